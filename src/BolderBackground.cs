@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Not_Another_Gravity_Platformer;
 
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The

@@ -40,7 +40,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // While GotDevice is true Save is always grey, even when InGameMenuOpt is 2, so it
             // never shows the white selected colour.
-            if (DeviceHander.GotDevice == true)
+            if (DeviceHander.GotDevice == 1)
                 guiBatch.DrawString(FontPack.DebugFontLarge, "Save Level", new Vector2(400, 350), Color.Gray);
             else
                 if (InGameMenuOpt == 2)
@@ -49,7 +49,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     guiBatch.DrawString(FontPack.DebugFontLarge, "Save Level", new Vector2(400, 350), Color.Yellow);
 
             // Same rule as Save: grey whenever GotDevice is true, whatever InGameMenuOpt holds.
-            if (DeviceHander.GotDevice == true)
+            if (DeviceHander.GotDevice == 1)
                 guiBatch.DrawString(FontPack.DebugFontLarge, "Load Level", new Vector2(400, 400), Color.Gray);
             else
                 if (InGameMenuOpt == 3)

@@ -5,13 +5,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
-using RsLevellingSystem;
-using FarseerPhysics.Dynamics;
-using FarseerPhysics;
-using FarseerPhysics.Collision;
-using FarseerPhysics.Common.Decomposition;
-using FarseerPhysics.Factories;
-using FarseerPhysics.Common;
 using ProjectMercury;
 using ProjectMercury.Emitters;
 using ProjectMercury.Renderers;
@@ -151,7 +144,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // beyond 255 or below 0.
                             if (GameTurrets[i].Bullets[zz].Lifetime > 160f)
                             {
-                                gameBatch.Draw(TexturePack.BulletTexture, GameTurrets[i].Bullets[zz].body.Position - Player1Camera.pos, null, new Color(255, 255, 255, (byte)(400f - GameTurrets[i].Bullets[zz].Lifetime)), 0f, new Vector2(1, 1), 1f, SpriteEffects.None, 0f);
+                                gameBatch.Draw(TexturePack.BulletTexture, GameTurrets[i].Bullets[zz].body.Position - Player1Camera.pos, null, new Color((byte)255, (byte)255, (byte)255, (byte)(400f - GameTurrets[i].Bullets[zz].Lifetime)), 0f, new Vector2(1, 1), 1f, SpriteEffects.None, 0f);
                             }
                             else
                             {

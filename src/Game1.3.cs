@@ -17,53 +17,6 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
         /// <summary>
-        /// Each pointer is the exclusive upper bound scanned in its array. Slots below it may be
-        /// null and are skipped. A pointer above its array's length makes these loops throw.
-        /// </summary>
-        public int SwitchPointer = 0;
-        public int TeleporterPointer = 0;
-        public int rollingstonepointer = 0;
-        public int gravityfieldpointer = 0;
-        public int BackdropPointer = 0;
-        public int ObjectPointer = 0;
-        public int TurretPointer = 0;
-        public int RegionPointer = 0;
-        public int SolderPointer = 0;
-
-        public CameraClass Player1Camera;
-
-        public GameMouse gameMouse;
-        public ButtonHandlerClass ButtonHandler;
-
-        public TextureList TexturePack;
-
-        public GamePadState Pad1;
-        public KeyboardState kb;
-
-        /// <summary>
-        /// This holds the world-space mouse position of the previous drag frame. Drag deltas are
-        /// measured from it.
-        /// </summary>
-        Vector2 clickLoc = new Vector2();
-
-        /// <summary>
-        /// Capacities are fixed at 256 per kind, and 4096 for scene objects.
-        /// </summary>
-        public SwitchesClass[] GameSwitchs = new SwitchesClass[256];
-        public TeliporterClass[] GameTeleporters = new TeliporterClass[256];
-        public RollingStoneClass[] GameRollingStones = new RollingStoneClass[256];
-        public GravityFieldClass[] GameGravityFields = new GravityFieldClass[256];
-        public backdropclass[] GameBackDrops = new backdropclass[256];
-        public GameObjectsClass[] GameObjects = new GameObjectsClass[4096];
-        public Turretclass[] GameTurrets = new Turretclass[256];
-        public RegionClass[] GameRegions = new RegionClass[256];
-        public EnimyPlayerClass[] GameSolders = new EnimyPlayerClass[256];
-        
-        /// <summary>
-        /// Empty means no box is active. Release always resets it to empty.
-        /// </summary>
-        Rectangle dragarea = new Rectangle();//added for RTS selection
-        /// <summary>
         /// This handles one frame of mouse selection. It uses the button state of this frame and
         /// the last one, and the toolbar strip is any Y below 150.
         /// </summary>

@@ -164,9 +164,6 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 if (kb.IsKeyDown(Keys.Q) && DebugMode == true)
                 {
-                    // The worker thread is aborted before Exit so that it cannot keep the process
-                    // alive.
-                    Threadone.Abort();
                     Exit();
                 }
 

@@ -530,7 +530,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The {
 			if (!_Thread_Phyiscs_Prossesing_Load) {
 				// The GUI batch uses zoom only, with no rotation.
 				ScalingMatrix = Matrix.CreateScale(new Vector3(Zoom, Zoom, 1f));
-				guiBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScalingMatrix);
+				guiBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScalingMatrix);
 				RsLib.DrawFade(ref guiBatch, ref ViewPort);
 				RsLib.DrawFlash(ref guiBatch, ref ViewPort);
 
@@ -544,7 +544,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The {
 				}
 				ScalingMatrix *= Matrix.CreateTranslation(new Vector3(ViewPort.Width / 2, ViewPort.Height / 2, 0f));
 				ScalingMatrix *= Matrix.CreateScale(new Vector3(Zoom, Zoom, 1f));
-				gameBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScalingMatrix);
+				gameBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScalingMatrix);
 
 				if (Menus.ShowTextBackground) {
 					guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(250, 200, 780, 400), Color.Black);

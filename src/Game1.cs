@@ -12,13 +12,11 @@ using ProjectMercury;
 using ProjectMercury.Emitters;
 using ProjectMercury.Modifiers;
 
-using XMLFramework;
 
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Controllers;
 using Highscores;
 
-using Storage;
 using Level_Saving_And_Loading;
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The
@@ -637,6 +635,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // The physics thread starts only after all content and objects it may touch exist.
             Threadone = new Thread(PhysicsThread);
+            Threadone.IsBackground = true;
             Threadone.Start();
 
             // The sign-in handlers are attached after the thread starts, so a sign-in event may
@@ -650,9 +649,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         protected override void UnloadContent()
         {
-            // Aborting the thread stops the physics loop at once, wherever it is, when content is
-            // unloaded.
-            Threadone.Abort();
+            // The physics thread is a background thread, so it ends with the process.
         }
 
         /// <summary>

@@ -5,10 +5,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using rro.IO;
-using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
-using FarseerPhysics.Controllers;
 using Microsoft.Xna.Framework.GamerServices;
 #endregion
 
@@ -415,7 +411,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             ScaleMatrix = Matrix.CreateScale(new Vector3(Parent.Zoom, Parent.Zoom, 1));
             // Immediate sorting draws sprites in call order, so backdrops come out before objects
             // without depth values.
-            backgroundBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScaleMatrix);
+            backgroundBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
             for (int i = 0; i < Parent.BackdropPointer; i++)
             {
                 if (Parent.GameBackDrops[i] != null)
@@ -442,7 +438,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
 
             //Draw Menu Stuff
-            menuBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScaleMatrix);
+            menuBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
             // These four menus share the backdrop and borders, which are drawn before the
             // menu-specific content so that content lands on top.
             if (CurrentMenu == "mainmenu" || CurrentMenu == "Options" || CurrentMenu == "singleplayer" || CurrentMenu == "dif")

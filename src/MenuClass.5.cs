@@ -23,7 +23,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 menuBatch.Draw(Parent.ButtonHandler.TaskBar, new Rectangle(0, 150, 1280, 450), Color.Black);
                 menuBatch.Draw(Parent.ButtonHandler.TaskBar, new Rectangle(0, 650, 1280, 150), Color.Black);
                 backgroundBatch.End();
-                backgroundBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScaleMatrix);
+                backgroundBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
                 menuBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, SpeedRunNames[LevelSetSelected], new Vector2(150, 50), Color.White);
 
                 int numberofLevelsInSet = 0;
@@ -37,7 +37,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // loop.
                 menuBatch.End();
                 Parent.GraphicsDevice.Viewport = MenuViewPort;
-                menuBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScaleMatrix);
+                menuBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
                 for (int Level = 0; Level < Parent.NumberOfPuzzleLevels; Level++)
                 {
                     // numberofLevelsInSet and Level start at 0 and step together, so this is the
@@ -56,7 +56,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
                 menuBatch.End();
                 Parent.GraphicsDevice.Viewport = Parent.RenderViewport;
-                menuBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, ScaleMatrix);
+                menuBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
                 menuBatch.Draw(Parent.ButtonHandler.TaskBar, new Rectangle(400, 240, 200, 5), Color.White);
                 // Indices 0 to 21 are campaign levels and higher indices are puzzle levels. For
                 // example, 22 shows "Puzzle Level 1", which matches the level + 21 texture index

@@ -175,7 +175,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             menuBatch.Draw(Parent.ButtonHandler.TaskBar, new Rectangle(0, 150, 1280, 450), Color.Black);
             menuBatch.Draw(Parent.ButtonHandler.TaskBar, new Rectangle(0, 650, 1280, 150), Color.Black);
             backgroundBatch.End();
-            backgroundBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.None, ScaleMatrix); 
+            backgroundBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix); 
             
             menuBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, "Games", new Vector2(150, 50), Color.White);
             int i = 0;
@@ -187,7 +187,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // clipping the cards to MenuViewPort and restarted after.
             menuBatch.End();
             Parent.GraphicsDevice.Viewport = MenuViewPort;
-            menuBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.None, ScaleMatrix);
+            menuBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
             for (int j = 0; j < 3; j++)
             {
                 
@@ -211,7 +211,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
             menuBatch.End();
             Parent.GraphicsDevice.Viewport = Parent.RenderViewport;
-            menuBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.None, ScaleMatrix);  
+            menuBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);  
             menuBatch.Draw(Parent.ButtonHandler.TaskBar, new Rectangle(400, 240, 200, 5), Color.White);
             if (optSelected == 0)
                 menuBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, "High Jump", new Vector2(600, 145), Color.White);
