@@ -109,6 +109,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public void Update()
         {
+            this.engine.Update();
             if (this.play)
             {
                 if (this.Mode != this.LastMode)
