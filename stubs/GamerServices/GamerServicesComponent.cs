@@ -1,0 +1,30 @@
+// Stand-in for XNA's GamerServicesComponent: closes the Guide stand-in a frame after it opened,
+// and attaches the virtual gamepad (stubs/GamePad) when VIRTUAL_PAD is "1".
+using System;
+
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    public class GamerServicesComponent : GameComponent
+    {
+        /// <summary>
+        /// The game that created the component (the video stand-in draws its blank frame with
+        /// this game's GraphicsDevice).
+        /// </summary>
+        internal static Game CurrentGame;
+
+        public GamerServicesComponent(Game game)
+            : base(game)
+        {
+            CurrentGame = game;
+            // MonoGame's Game constructor has initialised SDL by now.
+            if (Environment.GetEnvironmentVariable("VIRTUAL_PAD") == "1")
+                Stubs.VirtualGamePad.Attach();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Guide.Tick();
+            base.Update(gameTime);
+        }
+    }
+}
