@@ -88,10 +88,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             filenames = Directory.GetFiles(container.Path, "*.map");
                             for (int i = 0; i < filenames.Length; i++)
                             {
-                                // Drops the first six characters of every returned path. A path
-                                // shorter than six characters throws, which lands in the catch
-                                // below.
-                                filenames[i] = filenames[i].Substring(6);
+                                // Keeps the file name; the load and the delete join it to the
+                                // container path.
+                                filenames[i] = Path.GetFileName(filenames[i]);
                             }
 
                             // The container is released right after listing, so it is not held

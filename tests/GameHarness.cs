@@ -14,7 +14,8 @@ namespace Tests
     /// </summary>
     public sealed class GameHarness : IDisposable
     {
-        static readonly List<Keys> keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        // The platform's list of held keys, which Keyboard.GetState reads; it exists once a game does.
+        static List<Keys> keys { get { return (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); } }
         public static readonly string DataHome = Path.Combine(Path.GetTempPath(), "gravity-tests-" + Environment.ProcessId);
 
         public readonly Game1 Game;
@@ -25,10 +26,10 @@ namespace Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
             Environment.SetEnvironmentVariable("GAMERTAG", gamertag);
             Environment.SetEnvironmentVariable("VIRTUAL_PAD", "1");
-            keys.Clear();
             Game = new Game1();
+            keys.Clear();
             // RunOneFrame does not read SDL's events (window, pad added); the platform's own loop step does.
-            object platform = typeof(Game).GetProperty("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
             pump = (Action)Delegate.CreateDelegate(typeof(Action), platform, "SdlRunLoop");
             Step(1);
         }
@@ -53,6 +54,12 @@ namespace Tests
 
         public void Hold(Keys key) { keys.Add(key); }
         public void Release(Keys key) { keys.Remove(key); }
+
+        /// <summary>Reads a field the game keeps private, such as a menu's boulders or a message's title.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
 
         public void Dispose()
         {

@@ -1,0 +1,46 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using The_Gravity_Effect_2_The_Rise_Of_The;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuTests
+    {
+        static string[] BolderTexts(GameHarness h)
+        {
+            var b = GameHarness.Field<BolderClassHandler>(h.Game.Menus, "Bolders").Bolders;
+            return new[] { b[0].Text, b[1].Text, b[2].Text, b[3].Text };
+        }
+
+        internal static string MessageTitle(GameHarness h)
+        {
+            return GameHarness.Field<string>(h.Game.MessageBoxHander, "Title");
+        }
+
+        /// <summary>Jobs 1 and 2: the intro ends on Enter, the title waits, Enter signs in and opens the main menu.</summary>
+        [Fact]
+        public void IntroTitleAndPressStartReachTheMainMenu()
+        {
+            using (var h = new GameHarness("Tester"))
+            {
+                h.Step(5);
+                Assert.True(h.Game.Menus.IntroMode);
+                Assert.Equal(MediaState.Playing, h.Game.videoPlayer.State);
+                h.Tap(Keys.Enter);
+                Assert.False(h.Game.Menus.IntroMode);
+                Assert.Equal("splashscreen", h.Game.Menus.CurrentMenu);
+
+                h.Step(70);
+                h.Tap(Keys.Enter);
+                h.Step(30);
+                Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
+                Assert.Equal("Tester", Gamer.SignedInGamers[PlayerIndex.One].Gamertag);
+                Assert.Equal(2, h.Game.DeviceHander.GotDevice);
+                Assert.Equal(new[] { "Play", "Purchase", "Options", "Exit" }, BolderTexts(h));
+            }
+        }
+    }
+}
