@@ -20,6 +20,16 @@ namespace Tests
             return GameHarness.Field<string>(h.Game.MessageBoxHander, "Title");
         }
 
+        /// <summary>Skips the intro and presses Enter on the title, as a player does.</summary>
+        internal static void ToMainMenu(GameHarness h)
+        {
+            h.Step(5);
+            h.Tap(Keys.Enter);
+            h.Step(70);
+            h.Tap(Keys.Enter);
+            h.Step(30);
+        }
+
         /// <summary>Jobs 1 and 2: the intro ends on Enter, the title waits, Enter signs in and opens the main menu.</summary>
         [Fact]
         public void IntroTitleAndPressStartReachTheMainMenu()
@@ -40,6 +50,34 @@ namespace Tests
                 Assert.Equal("Tester", Gamer.SignedInGamers[PlayerIndex.One].Gamertag);
                 Assert.Equal(2, h.Game.DeviceHander.GotDevice);
                 Assert.Equal(new[] { "Play", "Purchase", "Options", "Exit" }, BolderTexts(h));
+            }
+        }
+    
+        /// <summary>Jobs 4 to 6: Play, New Game, a slot, a difficulty, the Play hub; Backspace goes back.</summary>
+        [Fact]
+        public void PlayLeadsThroughSlotAndDifficultyToTheHub()
+        {
+            using (var h = new GameHarness())
+            {
+                ToMainMenu(h);
+                h.Tap(Keys.Down);
+                h.Tap(Keys.Up);
+                Assert.Equal(0, h.Game.Menus.optSelected);
+                h.Tap(Keys.Enter);
+                h.Tap(Keys.Down);
+                h.Tap(Keys.Enter);
+                h.Tap(Keys.Down);
+                h.Tap(Keys.Enter);
+                Assert.Equal("dif", h.Game.Menus.CurrentMenu);
+                Assert.Equal(1, h.Game.CurrentSaveingNumber);
+                h.Tap(Keys.Down);
+                h.Tap(Keys.Down);
+                h.Tap(Keys.Enter);
+                Assert.Equal("singleplayer", h.Game.Menus.CurrentMenu);
+                Assert.Equal(3, h.Game.Difficulty);
+                Assert.Equal(new[] { "Campaign", "Speed Runs", "Games", "Puzzle" }, BolderTexts(h));
+                h.Tap(Keys.Back);
+                Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
             }
         }
     }
