@@ -225,7 +225,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     }
     public void GetScore(IAsyncResult result)
     {
-        ScoreToRemover = (long)Convert.ToDouble(Guide.EndShowKeyboardInput(result));
+        // Text that is not a number (the keyboard left empty) gives 0, "no score".
+        double score;
+        double.TryParse(Guide.EndShowKeyboardInput(result), out score);
+        ScoreToRemover = (long)score;
     }
     public void GetLevelid(IAsyncResult result)
     {
@@ -277,8 +280,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         // and 0 counts as no score.
         if (kb.IsKeyDown(Keys.D) && lastkb.IsKeyUp(Keys.D))
         {
-            // These flags stay true unless some entry for the tag matches the score or the level
-            // on its own.
+            // These flags stay true unless some entry for the tag matches the score or the level.
             bool noscore=true;
             bool nolevel=true;
             if (GamerTagToRemove != "" && ScoreToRemover != 0 && LevelToRemove != "" )
@@ -306,6 +308,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 GamerTagToRemove = "";
                                 ScoreToRemover = 0;
                                 LevelToRemove = "";
+                                noscore = nolevel = false;
                             }
                             else 
                             {

@@ -136,11 +136,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 LastPad1 = Pad1;
                 if (filenumberselected >= 0)
                 {
-                    // The first four characters of the stored name are split off into
-                    // xboxsubstring and the rest becomes the editable name. For "abcdMyLevel" the
-                    // results are "abcd" and "MyLevel". A name shorter than four characters would
-                    // throw here.
-                    leveleditorcurrentfilename = filenames[filenumberselected].Substring(4);//kills the xxxx of name
+                    // The file's name becomes the editable name, so the next save offers it. The
+                    // first four characters are also kept in xboxsubstring.
+                    leveleditorcurrentfilename = filenames[filenumberselected];
                     xboxsubstring = filenames[filenumberselected].Substring(0, 4);
                 }
             }

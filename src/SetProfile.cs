@@ -80,10 +80,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                         parent.ContiuneSlot = Level.lastsaveslot;
 
-                        // -1 means no slot to continue.
+                        // -1 means no slot to continue; otherwise Continue is preselected.
                         if (parent.ContiuneSlot != -1)
                         {
-                            parent.Menus.SelectingNewGame = (byte)parent.ContiuneSlot;
+                            parent.Menus.SelectingNewGame = 0;
                         }
                         for (int I = 0; I < 40; I++)
                         {

@@ -252,7 +252,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public class EffectsSystemClass
         {
-            public int EffectVolume = 10;
+            // A float, so the callers' EffectVolume / 10 gives 0.1 to 1.0 rather than whole-number 0 or 1.
+            public float EffectVolume = 10;
 
             public SoundEffect SplashScreenStart;
 

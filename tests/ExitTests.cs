@@ -36,15 +36,15 @@ namespace Tests
                     Thread.Sleep(wait);
                     game.StandardInput.WriteLine("press " + button);
                     game.StandardInput.Flush();
-                    Thread.Sleep(300);
+                    Thread.Sleep(700);
                     game.StandardInput.WriteLine("release " + button);
                     game.StandardInput.Flush();
                 };
                 press("A", 4000);      // ends the intro
-                press("Start", 2000);  // title: sign in, main menu
+                press("Start", 3000);  // title: sign in, main menu
                 press("DPadUp", 3000); // wraps from Play to Exit
-                press("A", 500);       // trial: buy or quit
-                Thread.Sleep(500);
+                press("A", 1000);      // trial: buy or quit
+                Thread.Sleep(1000);
                 game.StandardInput.WriteLine("press B"); // quit
                 game.StandardInput.Flush();
                 Assert.True(game.WaitForExit(30000), "the game did not exit");

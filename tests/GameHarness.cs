@@ -70,16 +70,24 @@ namespace Tests
             Step(1);
         }
 
+        /// <summary>
+        /// Runs frames. Each waits (up to half a second) for the physics thread's pass, since an
+        /// Update that finds the pass still running skips its whole input block (Game1.4.cs,
+        /// _Can_Load), and a busy machine would lose input.
+        /// </summary>
         public void Step(int frames = 1)
         {
-            OnGameThread(() =>
+            for (int i = 0; i < frames; i++)
             {
-                for (int i = 0; i < frames; i++)
+                DateTime until = DateTime.UtcNow.AddMilliseconds(500);
+                while (Game._Can_Load && !Game._Thread_Phyiscs_Prossesing_Load && DateTime.UtcNow < until)
+                    Thread.Sleep(1);
+                OnGameThread(() =>
                 {
                     pump();
                     Game.RunOneFrame();
-                }
-            });
+                });
+            }
         }
 
         /// <summary>Holds the keys for two frames, then lets them go for two.</summary>

@@ -82,5 +82,10 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
             gamers[(int)gamer.PlayerIndex] = gamer;
         }
+
+        internal void Clear()
+        {
+            Array.Clear(gamers, 0, gamers.Length);
+        }
     }
 }

@@ -16,6 +16,9 @@ namespace Microsoft.Xna.Framework.GamerServices
             : base(game)
         {
             CurrentGame = game;
+            // A game starts with nobody signed in, as a fresh start of the program does (tests
+            // start several games in one process, each with its own GAMERTAG).
+            Gamer.SignedInGamers.Clear();
             // MonoGame's Game constructor has initialised SDL by now.
             if (Environment.GetEnvironmentVariable("VIRTUAL_PAD") == "1")
                 Stubs.VirtualGamePad.Attach();

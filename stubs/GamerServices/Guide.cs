@@ -36,7 +36,8 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         /// <summary>
         /// Signs in the local profile on PlayerIndex.One. Its gamertag is GAMERTAG or else the
-        /// login name, kept to printable ASCII without path characters.
+        /// login name, kept to printable ASCII without path characters or ';' (the high score
+        /// table's field separator).
         /// </summary>
         public static void ShowSignIn(int paneCount, bool onlineOnly)
         {
@@ -92,7 +93,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             StringBuilder tag = new StringBuilder();
             foreach (char c in name ?? "")
             {
-                if (c >= 32 && c <= 126 && "/\\:*?\"<>|".IndexOf(c) < 0 && tag.Length < 15)
+                if (c >= 32 && c <= 126 && "/\\:*?\"<>|;".IndexOf(c) < 0 && tag.Length < 15)
                     tag.Append(c);
             }
             string result = tag.ToString().Trim();

@@ -1,5 +1,6 @@
 // Working replacement for the Mercury particle engine (ProjectMercury.Renderers), written from the game's calls:
-// draws an emitter's live particles with its texture through a SpriteBatch, additive or alpha blended.
+// draws an emitter's live particles with its texture through a SpriteBatch, additive or alpha blended,
+// fading each out over its life.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -38,7 +39,7 @@ namespace ProjectMercury.Renderers
             spriteBatch.Begin(SpriteSortMode.Deferred, blend, null, null, null, null, transform);
             emitter.ForEachParticle(delegate(ref Particle particle)
             {
-                Color colour = new Color(new Color(particle.Colour), particle.Opacity);
+                Color colour = new Color(new Color(particle.Colour), particle.Opacity * (1f - particle.Age));
                 spriteBatch.Draw(texture, particle.Position, null, colour, particle.Rotation, origin, particle.Scale, SpriteEffects.None, 0f);
             });
             spriteBatch.End();

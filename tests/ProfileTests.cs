@@ -1,0 +1,352 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using The_Gravity_Effect_2_The_Rise_Of_The;
+using Xunit;
+
+namespace Tests
+{
+    public class ProfileTests
+    {
+        /// <summary>
+        /// Runs frames, each once the physics thread has finished its pass: until then the game
+        /// skips its whole input block (Game1.4.cs, _Can_Load), and a busy machine would lose keys.
+        /// </summary>
+        static void Frame(GameHarness h, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                DateTime until = DateTime.UtcNow.AddMilliseconds(500);
+                while (h.Game._Can_Load && !h.Game._Thread_Phyiscs_Prossesing_Load && DateTime.UtcNow < until)
+                    Thread.Sleep(1);
+                h.Step(1);
+            }
+        }
+
+        /// <summary>As GameHarness.Tap: holds the keys two frames, lets go for two.</summary>
+        static void Press(GameHarness h, params Keys[] keys)
+        {
+            h.Hold(keys);
+            Frame(h, 2);
+            h.Release(keys);
+            Frame(h, 2);
+        }
+
+        /// <summary>As MenuTests.ToMainMenu, frame by frame.</summary>
+        static void ToMainMenu(GameHarness h)
+        {
+            Frame(h, 5);
+            Press(h, Keys.Enter);
+            Frame(h, 70);
+            Press(h, Keys.Enter);
+            Frame(h, 30);
+            Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
+        }
+
+        static string Description(GameHarness h, string line)
+        {
+            return GameHarness.Field<string>(h.Game.MessageBoxHander, line);
+        }
+
+        /// <summary>Steps frames until the level asked for has been read and built.</summary>
+        static void WaitForLevel(GameHarness h)
+        {
+            for (int i = 0; i < 600; i++)
+            {
+                h.Step(1);
+                if (h.Game.LevelSavingLoading.PercentCompleate >= 100 && !h.Game._Thread_Physics_LoadMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Load)
+                    break;
+            }
+            Assert.Equal(100, h.Game.LevelSavingLoading.PercentCompleate);
+            Frame(h, 5);
+        }
+
+        /// <summary>From the main menu: Play, New Game, the slot (Down presses), Hard, then Puzzle and its level 1 (full game).</summary>
+        static void PlayFirstPuzzle(GameHarness h, int slotDowns)
+        {
+            Press(h, Keys.Enter);
+            Press(h, Keys.Enter);
+            for (int i = 0; i < slotDowns; i++)
+                Press(h, Keys.Down);
+            Press(h, Keys.Enter);
+            Press(h, Keys.Down);
+            Press(h, Keys.Down);
+            Press(h, Keys.Enter);
+            Assert.Equal("singleplayer", h.Game.Menus.CurrentMenu);
+            Press(h, Keys.Down);
+            Press(h, Keys.Down);
+            Press(h, Keys.Down);
+            Press(h, Keys.Enter);
+            Assert.Equal("puzzlemode", h.Game.Menus.CurrentMenu);
+            Press(h, Keys.Enter); // the explanation
+            Press(h, Keys.Enter); // level 1
+            WaitForLevel(h);
+            Assert.True(h.Game.GameMode);
+        }
+
+        static bool ExitRequested(GameHarness h)
+        {
+            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Game);
+            return (int)platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(platform) > 0;
+        }
+
+        static void SetField(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
+        }
+
+        /// <summary>
+        /// Job 3: finishing a puzzle through its exit writes &lt;gamertag&gt;.sav; the next start with
+        /// that gamertag loads it, Continue is preselected and restores the slot, difficulty, stats,
+        /// unlocks and best times.
+        /// </summary>
+        [Fact]
+        public void ProgressIsSavedAndRestoredOnTheNextStart()
+        {
+            string save = Path.Combine(GameHarness.DataHome, "TheGravityEffect2", "Levels", "Saver.sav");
+            File.Delete(save);
+            using (var h = new GameHarness("Saver"))
+            {
+                ToMainMenu(h);
+                Guide.SimulateTrialMode = false;
+                try
+                {
+                    PlayFirstPuzzle(h, 1);
+                    // Earlier progress the save carries: a speed-run best time and an unlocked speed run.
+                    h.Game.PersonalBestTimes[4] = 123456789;
+                    h.Game.SpeedRunsLevelsUnloced[0] = true;
+                    TeliporterClass exit = Array.Find(h.Game.GameTeleporters, t => t != null && t.LinkToTeliporter == -5);
+                    GameHarness.OnGameThread(() => h.Game.Player1.body.Position = new Vector2(exit.Rect.Center.X, exit.Rect.Center.Y));
+                    Press(h, Keys.T);
+                    Assert.False(h.Game.GameMode);
+                }
+                finally
+                {
+                    Guide.SimulateTrialMode = true;
+                }
+                Assert.True(File.Exists(save));
+            }
+
+            using (var h = new GameHarness("Saver"))
+            {
+                ToMainMenu(h);
+                Assert.Equal(1, h.Game.ContiuneSlot);
+                Assert.False(h.Game.SpeedRunsLevelsUnloced[0]);
+                Press(h, Keys.Enter);
+                Assert.Equal(0, h.Game.Menus.SelectingNewGame);
+                Press(h, Keys.Enter);
+                Assert.Equal("dif", h.Game.Menus.CurrentMenu); // the campaign has not begun
+                Assert.Equal(1, h.Game.Menus.SlotSelected);
+                Assert.Equal(3, h.Game.Difficulty);
+                Assert.Equal(60, h.Game.Player1.Stats.GravitySelf.TotalExp);
+                Assert.Equal(60, h.Game.Player1.Stats.GravityProject.TotalExp);
+                Assert.Equal(2, h.Game.Player1.Stats.Staminer.Level);
+                Assert.True(h.Game.LockedLevelPuzzleMode[5]);
+                Assert.True(h.Game.SpeedRunsLevelsUnloced[0]);
+                Assert.Equal(123456789, h.Game.PersonalBestTimes[4]);
+            }
+        }
+
+        /// <summary>Job 9: in trial Create reads Purchase and says why nothing can be bought; the full game opens the editor on a blank level.</summary>
+        [Fact]
+        public void CreateIsPurchaseInTrialAndOpensTheEditorInTheFullGame()
+        {
+            using (var h = new GameHarness())
+            {
+                ToMainMenu(h);
+                Press(h, Keys.Down);
+                Assert.Equal("Purchase", GameHarness.Field<BolderClassHandler>(h.Game.Menus, "Bolders").Bolders[1].Text);
+                Press(h, Keys.Enter);
+                Assert.True(h.Game.MessageBoxHander.Is_Showing_Msg);
+                Assert.Equal("Purchase", MenuTests.MessageTitle(h));
+                Assert.Equal("in to xbox live to buy this game.", Description(h, "Description1"));
+                Assert.False(h.Game.LevelEditorMode);
+                Press(h, Keys.Enter);
+                Frame(h, 3);
+                Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg);
+
+                Guide.SimulateTrialMode = false;
+                try
+                {
+                    Press(h, Keys.Enter);
+                    Assert.Equal("Create", GameHarness.Field<BolderClassHandler>(h.Game.Menus, "Bolders").Bolders[1].Text);
+                    Assert.True(h.Game.LevelEditorMode);
+                    WaitForLevel(h);
+                    Assert.True(h.Game.LevelEditorMode);
+                    Assert.False(h.Game.GameMode);
+                    Assert.EndsWith("blank.map", h.Game._currentfilepath);
+                }
+                finally
+                {
+                    Guide.SimulateTrialMode = true;
+                }
+            }
+        }
+
+        /// <summary>Job 26: a developer gamertag toggles debug mode with A+N+P; in play L, K and J give experience; Q quits.</summary>
+        [Fact]
+        public void DeveloperTogglesDebugModeGainsExperienceAndQuits()
+        {
+            using (var h = new GameHarness("DevPlayerOne"))
+            {
+                ToMainMenu(h);
+                Press(h, Keys.A, Keys.N, Keys.P);
+                Assert.True(h.Game.DebugMode);
+                Press(h, Keys.A, Keys.N, Keys.P);
+                Assert.False(h.Game.DebugMode);
+                Press(h, Keys.A, Keys.N, Keys.P);
+                Assert.True(h.Game.DebugMode);
+
+                Guide.SimulateTrialMode = false;
+                try
+                {
+                    PlayFirstPuzzle(h, 0);
+                }
+                finally
+                {
+                    Guide.SimulateTrialMode = true;
+                }
+                float self = h.Game.Player1.Stats.GravitySelf.TotalExp;
+                float stamina = h.Game.Player1.Stats.Staminer.TotalExp;
+                float project = h.Game.Player1.Stats.GravityProject.TotalExp;
+                Press(h, Keys.L);
+                Press(h, Keys.K);
+                Press(h, Keys.J);
+                // 100 a frame while held (a slow frame may run Update more than once).
+                Assert.True(h.Game.Player1.Stats.GravitySelf.TotalExp >= self + 200);
+                Assert.True(h.Game.Player1.Stats.Staminer.TotalExp >= stamina + 200);
+                Assert.True(h.Game.Player1.Stats.GravityProject.TotalExp >= project + 200);
+
+                Assert.False(ExitRequested(h));
+                Press(h, Keys.Q);
+                Assert.True(ExitRequested(h));
+            }
+        }
+
+        /// <summary>Job 26: with a player's gamertag A+N+P and R+M+B do nothing, and Q does not quit.</summary>
+        [Fact]
+        public void PlayerCannotEnterDebugMode()
+        {
+            using (var h = new GameHarness("Tester"))
+            {
+                ToMainMenu(h);
+                Press(h, Keys.A, Keys.N, Keys.P);
+                Assert.False(h.Game.DebugMode);
+                Press(h, Keys.R, Keys.M, Keys.B);
+                Assert.False(h.Game.AdminMode);
+                Press(h, Keys.Q);
+                Assert.False(ExitRequested(h));
+            }
+        }
+
+        /// <summary>A developer's game in admin mode (debug mode, then R+M+B), its welcome closed.</summary>
+        static GameHarness AdminMode()
+        {
+            var h = new GameHarness("DevPlayerOne");
+            try
+            {
+                ToMainMenu(h);
+                Press(h, Keys.A, Keys.N, Keys.P);
+                Press(h, Keys.R, Keys.M, Keys.B);
+                Assert.True(h.Game.AdminMode);
+                Assert.Equal("Admin Mode", MenuTests.MessageTitle(h));
+                Press(h, Keys.Enter);
+                Frame(h, 3);
+                Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg);
+                return h;
+            }
+            catch
+            {
+                h.Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>Fills the three boxes as the admin typed them.</summary>
+        static void Enter(GameHarness h, string tag, long score, string level)
+        {
+            SetField(h.Game, "GamerTagToRemove", tag);
+            SetField(h.Game, "ScoreToRemover", score);
+            SetField(h.Game, "LevelToRemove", level);
+        }
+
+        /// <summary>
+        /// Job 27: in debug mode R+M+B opens admin mode; D finds the entered gamertag, score and
+        /// level in the high scores (a speed-run time is stored negative) and clears the boxes;
+        /// Back leaves admin and debug mode.
+        /// </summary>
+        [Fact]
+        public void AdminLooksUpAScore()
+        {
+            // An earlier game by "Dash;er" records a level-36 speed-run time. The sign-in drops
+            // the ';' (the high score file's separator), so the score, Dasher's, reads back.
+            using (var runner = new GameHarness("Dash;er"))
+            {
+                ToMainMenu(runner);
+                GameHarness.OnGameThread(() => runner.Game.GloableScores.SetNewScore(PlayerIndex.One, -1500, "36"));
+            }
+
+            using (var h = AdminMode())
+            {
+                Enter(h, "Dasher", 1500, "36");
+                Press(h, Keys.D);
+                Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg, Description(h, "Description"));
+                Assert.Equal("", GameHarness.Field<string>(h.Game, "GamerTagToRemove"));
+                Assert.Equal(0L, GameHarness.Field<long>(h.Game, "ScoreToRemover"));
+                Assert.Equal("", GameHarness.Field<string>(h.Game, "LevelToRemove"));
+
+                Press(h, Keys.Back);
+                Assert.False(h.Game.AdminMode);
+                Assert.False(h.Game.DebugMode);
+            }
+        }
+
+        /// <summary>
+        /// Job 27: failed lookups say why (blank box, unknown player, no such score, no such level);
+        /// the keyboard, which hands back the default text (none), empties each box.
+        /// </summary>
+        [Fact]
+        public void AdminLookupErrorsAndTheKeyboard()
+        {
+            using (var h = AdminMode())
+            {
+                GameHarness.OnGameThread(() => h.Game.GloableScores.SetNewScore(PlayerIndex.One, -1500, "36"));
+                Action<string, long, string, string> lookup = (tag, score, level, says) =>
+                {
+                    Enter(h, tag, score, level);
+                    Press(h, Keys.D);
+                    Assert.True(h.Game.MessageBoxHander.Is_Showing_Msg);
+                    Assert.Equal(says, Description(h, "Description"));
+                    Press(h, Keys.Enter);
+                    Frame(h, 3);
+                };
+                lookup("DevPlayerOne", 0, "36", "Some fields are blank.");
+                lookup("Nobody", 1500, "36", "Player does not exist");
+                lookup("DevPlayerOne", 1501, "36", "Score does not exist for the player");
+                lookup("DevPlayerOne", 1500, "35", "Level does not exist for the player");
+
+                Enter(h, "DevPlayerOne", 1500, "36");
+                Guide.SimulateTrialMode = false;
+                try
+                {
+                    Press(h, Keys.Enter);
+                    Press(h, Keys.Right);
+                    Press(h, Keys.Enter);
+                    Press(h, Keys.Right);
+                    Press(h, Keys.Enter);
+                }
+                finally
+                {
+                    Guide.SimulateTrialMode = true;
+                }
+                Assert.Equal("", GameHarness.Field<string>(h.Game, "GamerTagToRemove"));
+                Assert.Equal(0L, GameHarness.Field<long>(h.Game, "ScoreToRemover"));
+                Assert.Equal("", GameHarness.Field<string>(h.Game, "LevelToRemove"));
+            }
+        }
+    }
+}
