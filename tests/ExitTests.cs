@@ -40,15 +40,18 @@ namespace Tests
                     game.StandardInput.WriteLine("release " + button);
                     game.StandardInput.Flush();
                 };
-                press("A", 4000);      // ends the intro
-                press("Start", 3000);  // title: sign in, main menu
+                press("A", 5000);      // ends the intro (a slow start lets the 4 s intro end by itself)
+                press("Start", 6000);  // title: sign in, main menu
                 press("DPadUp", 3000); // wraps from Play to Exit
                 press("A", 1000);      // trial: buy or quit
                 Thread.Sleep(1000);
                 game.StandardInput.WriteLine("press B"); // quit
                 game.StandardInput.Flush();
-                Assert.True(game.WaitForExit(30000), "the game did not exit");
+                bool exited = game.WaitForExit(30000);
+                if (!exited)
+                    game.Kill();
                 game.WaitForExit();
+                Assert.True(exited, "the game did not exit");
                 lock (errors) Assert.True(game.ExitCode == 0, errors.ToString());
             }
         }

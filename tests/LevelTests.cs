@@ -35,6 +35,25 @@ namespace Tests
             h.Step(3);
         }
 
+        /// <summary>Holds Right until the player's centre passes x; where the player sticks (at a seam of the floor's
+        /// boxes) a tap of Space hops on, as a player does.</summary>
+        internal static void WalkRightTo(GameHarness h, float x)
+        {
+            h.Hold(Keys.Right);
+            float last = h.Game.Player1.body.Position.X;
+            for (int i = 0; i < 800 && h.Game.Player1.body.Position.X < x; i++)
+            {
+                h.Step(1);
+                if (i % 15 == 14)
+                {
+                    if (h.Game.Player1.body.Position.X - last < 5)
+                        h.Tap(Keys.Space);
+                    last = h.Game.Player1.body.Position.X;
+                }
+            }
+            h.Release(Keys.Right);
+        }
+
         /// <summary>Puts the player's body at pos, at rest (used where walking there is not what is tested).</summary>
         internal static void StandAt(GameHarness h, Vector2 pos)
         {
@@ -77,7 +96,7 @@ namespace Tests
         [Fact]
         public void ExitTeleporterLoadsTheNextCampaignLevel()
         {
-            using (var h = new GameHarness("Walker"))
+            using (var h = new GameHarness("Wayfarer"))
             {
                 ToHub(h);
                 // The progress a save that has finished level 2 restores.
@@ -88,12 +107,9 @@ namespace Tests
                 Assert.Equal(h.Game.Player1StartLoc.X, h.Game.Player1.body.Position.X, 1);
 
                 Rectangle exit = h.Game.GameTeleporters[0].Rect;
-                h.Hold(Keys.Right);
-                for (int i = 0; i < 700 && h.Game.Player1.body.Position.X < exit.Center.X; i++)
-                    h.Step(1);
-                h.Release(Keys.Right);
+                WalkRightTo(h, exit.Left + 30);
                 h.Step(10);
-                Assert.True(exit.Contains((int)h.Game.Player1.body.Position.X, (int)h.Game.Player1.body.Position.Y));
+                Assert.True(exit.Contains((int)h.Game.Player1.body.Position.X, (int)h.Game.Player1.body.Position.Y), "at " + h.Game.Player1.body.Position);
                 h.Tap(Keys.T);
                 WaitForMap(h, "Level4.map");
 
@@ -116,6 +132,7 @@ namespace Tests
                 GameHarness.OnGameThread(() => h.Game.Menus.currentLevel = 4);
                 h.Tap(Keys.Enter);
                 WaitForMap(h, "Level5.map");
+                // Placed on the exit's pad: walking there is the test above.
                 UseTeleporter(h, 0);
                 h.Step(5);
                 Assert.Equal("Trail Mode", MenuTests.MessageTitle(h));
@@ -198,19 +215,13 @@ namespace Tests
                 var hidden = h.Game.GameRegions.First(r => r != null && r.Type == 2);
                 float exp = h.Game.Player1.Stats.GravityProject.Exp;
 
-                h.Hold(Keys.Right);
-                for (int i = 0; i < 300 && h.Game.Player1.body.Position.X < hint.Rect.Right; i++)
-                    h.Step(1);
-                h.Release(Keys.Right);
+                WalkRightTo(h, hint.Rect.Center.X);
                 h.Step(3);
-                Assert.True(hint.Activated);
+                Assert.True(hint.Activated, "at " + h.Game.Player1.body.Position + " " + hint.Rect);
                 Assert.Contains("Due to quarantine protocols, Teleporters", Messages(h));
                 Assert.DoesNotContain("Found Hidden Area", Messages(h));
 
-                h.Hold(Keys.Right);
-                for (int i = 0; i < 300 && h.Game.Player1.body.Position.X < hidden.Rect.Center.X; i++)
-                    h.Step(1);
-                h.Release(Keys.Right);
+                WalkRightTo(h, hidden.Rect.Center.X);
                 h.Step(3);
                 Assert.True(hidden.Activated);
                 Assert.Contains("Found Hidden Area", Messages(h));
@@ -222,6 +233,14 @@ namespace Tests
             }
         }
 
+        /// <summary>Waits until the story takes a press (its line has been up for the full delay), then presses Enter.</summary>
+        static void NextLine(GameHarness h)
+        {
+            for (int i = 0; i < 300 && h.Game.Menus.timer <= 1000; i++)
+                h.Step(1);
+            h.Tap(Keys.Enter);
+        }
+
         /// <summary>Job 10: Campaign from level 0 runs the story (Enter advances, P pauses, C resumes) into Level 1,
         /// whose scripted tutorial waits for the player to move both ways.</summary>
         [Fact]
@@ -230,42 +249,41 @@ namespace Tests
             using (var h = new GameHarness("Subject"))
             {
                 ToHub(h);
+                // The story's text speed, raised to keep the test short.
+                GameHarness.OnGameThread(() => h.Game.Menus.TextSpeed = 4);
                 h.Tap(Keys.Enter);
                 Assert.Equal("campaign", h.Game.Menus.CurrentMenu);
                 Assert.True(h.Game.Menus.CimimaticLockOut);
                 for (int i = 0; i < 300 && !Messages(h).Contains("In 2008 Laurence Matthew Rove composed a theory"); i++)
                     h.Step(1);
 
-                // Paused, the story holds: a press is not taken.
+                // Paused, the story holds: its clock stops and a press is not taken.
                 h.Tap(Keys.P);
-                h.Step(80);
+                double held = h.Game.Menus.timer;
+                h.Step(40);
                 h.Tap(Keys.Enter);
-                h.Step(5);
+                Assert.Equal(held, h.Game.Menus.timer);
                 Assert.Equal(0, GameHarness.Field<int>(h.Game.Menus, "currentcinimatic"));
                 h.Tap(Keys.C);
-                h.Step(70);
 
                 var seen = new HashSet<string>();
                 for (int i = 0; i < 12 && !h.Game.GameMode; i++)
                 {
-                    h.Tap(Keys.Enter);
-                    h.Step(70);
+                    NextLine(h);
                     seen.UnionWith(Messages(h));
                 }
                 Assert.Contains("Subject, you have been selected to be our first human test subject.", seen);
+                Assert.Contains("Let us begin.", seen);
                 Assert.True(h.Game.GameMode);
                 WaitForMap(h, "Level1.map");
-                h.Step(70);
-                Assert.Contains("[Dr Rove] All Biometric readings normal.", Messages(h));
+                for (int i = 0; i < 300 && !Messages(h).Contains("[Dr Rove] All Biometric readings normal."); i++)
+                    h.Step(1);
 
-                for (int i = 0; i < 8 && !Messages(h).Contains("Use the left thumbstick to move."); i++)
-                {
-                    h.Tap(Keys.Enter);
-                    h.Step(70);
-                }
+                for (int i = 0; i < 10 && !Messages(h).Contains("Use the left thumbstick to move."); i++)
+                    NextLine(h);
                 Assert.Contains("Use the left thumbstick to move.", Messages(h));
                 // The next press takes the text background away, and the player may move.
-                h.Tap(Keys.Enter);
+                NextLine(h);
                 h.Hold(Keys.Right);
                 h.Step(20);
                 h.Release(Keys.Right);

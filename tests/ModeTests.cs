@@ -66,6 +66,7 @@ namespace Tests
                     h.Tap(Keys.Enter);
                     LevelTests.WaitForMap(h, "Level1p.map");
                     Assert.True(h.Game.GameMode);
+                    // Placed on each exit's pad: walking to an exit is LevelTests' job 15 test.
                     LevelTests.UseTeleporter(h, 0);
                     StepUntil(h, () => !h.Game.GameMode, 30);
                     Assert.Equal("puzzlemode", h.Game.Menus.CurrentMenu);
@@ -104,7 +105,7 @@ namespace Tests
         [Fact]
         public void SpeedRunTimeGoesOnTheBoard()
         {
-            using (var h = new GameHarness("Runner"))
+            using (var h = new GameHarness("Dasher"))
             {
                 LevelTests.ToHub(h);
                 h.Tap(Keys.Down);
@@ -131,6 +132,7 @@ namespace Tests
                 Dismiss(h);
                 Assert.True(h.Game.GameMode);
                 h.Step(60);
+                // Placed on the exit's pad after a second of run: walking there is LevelTests' job 15 test.
                 LevelTests.UseTeleporter(h, 0);
                 StepUntil(h, () => !h.Game.GameMode, 30);
                 Assert.Equal("speedruns", h.Game.Menus.CurrentMenu);
@@ -138,7 +140,7 @@ namespace Tests
                 Assert.True(time > 0);
                 Assert.Equal(time, h.Game.PersonalBestTimes[2]);
                 int offset = GameHarness.Field<int>(h.Game.Menus, "Score_Offset");
-                Assert.Equal("Runner", h.Game.Top50[offset].Gamer);
+                Assert.Equal("Dasher", h.Game.Top50[offset].Gamer);
                 Assert.Equal(-time, h.Game.Top50[offset].Score);
                 Assert.Equal("2", h.Game.Top50[offset].Message);
                 h.Step(2);
@@ -186,6 +188,7 @@ namespace Tests
                     Assert.Equal("Long Jump", MenuTests.MessageTitle(h));
                     LevelTests.WaitForMap(h, "longjump.map");
                     Dismiss(h);
+                    // Placed near the edge: the run-up of 2200 pixels would take over half a minute.
                     LevelTests.StandAt(h, new Vector2(2380, h.Game.Player1.body.Position.Y));
                     h.Hold(Keys.Right);
                     h.Tap(Keys.Space);
