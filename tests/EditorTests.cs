@@ -13,50 +13,15 @@ namespace Tests
 {
     public class EditorTests
     {
-        /// <summary>
-        /// Runs frames, each once the physics thread has finished its pass: until then the game
-        /// skips its whole input block (Game1.4.cs, _Can_Load), and a busy machine would lose input.
-        /// </summary>
-        internal static void Frame(GameHarness h, int frames = 1)
-        {
-            for (int i = 0; i < frames; i++)
-            {
-                DateTime until = DateTime.UtcNow.AddMilliseconds(500);
-                while (h.Game._Can_Load && !h.Game._Thread_Phyiscs_Prossesing_Load && DateTime.UtcNow < until)
-                    Thread.Sleep(1);
-                h.Step(1);
-            }
-        }
-
-        /// <summary>As GameHarness.Tap, frame by frame: holds the keys two frames, lets go for two.</summary>
-        internal static void Press(GameHarness h, params Keys[] keys)
-        {
-            h.Hold(keys);
-            Frame(h, 2);
-            h.Release(keys);
-            Frame(h, 2);
-        }
-
-        /// <summary>As MenuTests.ToMainMenu, frame by frame.</summary>
-        internal static void ToMainMenu(GameHarness h)
-        {
-            Frame(h, 5);
-            Press(h, Keys.Enter);
-            Frame(h, 70);
-            Press(h, Keys.Enter);
-            Frame(h, 30);
-            Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
-        }
-
         /// <summary>Main menu, Create (the test is behind the trial gate): the editor opens on an empty level.</summary>
         internal static void ToEditor(GameHarness h)
         {
-            ToMainMenu(h);
-            Press(h, Keys.Down);
-            Press(h, Keys.Enter);
+            MenuTests.ToMainMenu(h);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
             for (int i = 0; i < 300 && h.Game.LevelSavingLoading.PercentCompleate < 100; i++)
-                Frame(h, 1);
-            Frame(h, 5);
+                h.Step(1);
+            h.Step(5);
         }
 
         /// <summary>Moves the editor cursor with the left stick, as a player does, to within a few pixels of the point (screen space).</summary>
@@ -70,7 +35,7 @@ namespace Tests
                 float sx = Math.Abs(d.X) < 3 ? 0 : Math.Sign(d.X) * MathHelper.Clamp(Math.Abs(d.X) / 10f, 0.35f, 1f);
                 float sy = Math.Abs(d.Y) < 3 ? 0 : Math.Sign(d.Y) * MathHelper.Clamp(Math.Abs(d.Y) / 10f, 0.35f, 1f);
                 Pad(() => VirtualGamePad.SetLeftStick(sx, -sy));
-                Frame(h, 1);
+                h.Step(1);
             }
             Pad(() => VirtualGamePad.SetLeftStick(0, 0));
         }
@@ -81,17 +46,17 @@ namespace Tests
         internal static void Click(GameHarness h, Buttons b = Buttons.A)
         {
             Pad(() => VirtualGamePad.Press(b));
-            Frame(h, 1);
+            h.Step(1);
             Pad(() => VirtualGamePad.Release(b));
-            Frame(h, 1);
+            h.Step(1);
         }
 
         static void FlickRightStick(GameHarness h, float y)
         {
             Pad(() => VirtualGamePad.SetRightStick(0, y));
-            Frame(h, 1);
+            h.Step(1);
             Pad(() => VirtualGamePad.SetRightStick(0, 0));
-            Frame(h, 1);
+            h.Step(1);
         }
 
         /// <summary>Picks a tool of the toolbar strip with the cursor and A.</summary>
@@ -131,7 +96,7 @@ namespace Tests
         static void HoldStick(GameHarness h, bool left, float x, float y, int frames)
         {
             Pad(() => { if (left) VirtualGamePad.SetLeftStick(x, y); else VirtualGamePad.SetRightStick(x, y); });
-            Frame(h, frames);
+            h.Step(frames);
             Pad(() => { VirtualGamePad.SetLeftStick(0, 0); VirtualGamePad.SetRightStick(0, 0); });
         }
 
@@ -247,11 +212,11 @@ namespace Tests
                     Assert.False(g.GameTeleporters[t0].Selected || g.GameTeleporters[t1].Selected);
 
                     Pad(() => VirtualGamePad.Press(Buttons.A));
-                    Frame(h, 1);
+                    h.Step(1);
                     Vector2 cursor = g.gameMouse.pos;
                     HoldStick(h, true, 1f, -1f, 5);
                     Pad(() => VirtualGamePad.Release(Buttons.A));
-                    Frame(h, 1);
+                    h.Step(1);
                     Vector2 dragged = g.gameMouse.pos - cursor;
                     Assert.True(dragged.X > 40 && dragged.Y > 40);
                     Assert.InRange(Vector2.Distance(dragged, g.GameObjects[obj].body.Position - start), 0, 1);
@@ -351,17 +316,17 @@ namespace Tests
                     int box = Newest(g.GameObjects);
                     Click(h, Buttons.Back);
                     Assert.True(g.GameMode);
-                    Frame(h, 40);
+                    h.Step(40);
                     Vector2 fallen = g.GameObjects[box].body.Position;
                     Vector2 placed = GameHarness.Field<Vector2[]>(g, "GameObjectPos")[box];
                     Assert.InRange(Vector2.Distance(placed, new Vector2(640, 250)), 0, 10);
                     Assert.True(fallen.Y > placed.Y + 30, "the box did not fall in play: " + placed + " " + fallen);
 
-                    Press(h, Keys.Escape);
-                    Press(h, Keys.Up);
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Escape);
+                    h.Tap(Keys.Up);
+                    h.Tap(Keys.Enter);
                     Assert.True(g.MessageBoxHander.Is_Showing_Msg);
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Enter);
                     Assert.False(g.GameMode);
                     Assert.True(g.LevelEditorMode);
                     // Back at its start (the editor's own physics then lets it fall again).
@@ -385,27 +350,27 @@ namespace Tests
                 {
                     ToEditor(h);
                     Game1 g = h.Game;
-                    Press(h, Keys.Escape);
+                    h.Tap(Keys.Escape);
                     Assert.True(GameHarness.Field<bool>(g, "InGameMenu"));
                     for (int i = 0; i < 4; i++)
-                        Press(h, Keys.Down);
+                        h.Tap(Keys.Down);
                     Assert.Equal(4, GameHarness.Field<int>(g, "InGameMenuOpt"));
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Enter);
                     Assert.True(GameHarness.Field<bool>(g, "Showing_Level_Editor_Help"));
                     for (int page = 1; page <= 5; page++)
                     {
-                        Press(h, Keys.Right);
+                        h.Tap(Keys.Right);
                         Assert.Equal(Math.Min(page, 4), GameHarness.Field<byte>(g, "Current_Level_Editor_Help"));
                     }
-                    Press(h, Keys.Left);
+                    h.Tap(Keys.Left);
                     Assert.Equal(3, GameHarness.Field<byte>(g, "Current_Level_Editor_Help"));
                     Assert.NotNull(g.TexturePack.LevelEditorTutorials[4]);
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Enter);
                     Assert.False(GameHarness.Field<bool>(g, "Showing_Level_Editor_Help"));
                     Assert.True(GameHarness.Field<bool>(g, "InGameMenu"));
 
-                    Press(h, Keys.Down);
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Down);
+                    h.Tap(Keys.Enter);
                     Assert.False(g.LevelEditorMode);
                     Assert.Equal("mainmenu", g.Menus.CurrentMenu);
                 }

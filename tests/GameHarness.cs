@@ -90,6 +90,14 @@ namespace Tests
             }
         }
 
+        /// <summary>Steps until done, at most the given frames (a busy machine runs fewer updates than frames).</summary>
+        public bool StepUntil(Func<bool> done, int frames)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+                Step(1);
+            return done();
+        }
+
         /// <summary>Holds the keys for two frames, then lets them go for two.</summary>
         public void Tap(params Keys[] pressed)
         {

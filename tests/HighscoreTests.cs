@@ -15,21 +15,21 @@ namespace Tests
         /// <summary>Main menu, Play, New Game, slot, Normal, then Speed Runs: the board of level 1.</summary>
         static void ToSpeedRuns(GameHarness h)
         {
-            EditorTests.ToMainMenu(h);
-            EditorTests.Press(h, Keys.Enter);
-            EditorTests.Press(h, Keys.Down);
-            EditorTests.Press(h, Keys.Enter);
-            EditorTests.Press(h, Keys.Down);
-            EditorTests.Press(h, Keys.Enter);
+            MenuTests.ToMainMenu(h);
+            h.Tap(Keys.Enter);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
             // The second run finds the slot in use and asks first.
             for (int i = 0; i < 3 && h.Game.MessageBoxHander.Is_Showing_Msg; i++)
-                EditorTests.Press(h, Keys.Enter);
+                h.Tap(Keys.Enter);
             Assert.Equal("dif", h.Game.Menus.CurrentMenu);
-            EditorTests.Press(h, Keys.Down);
-            EditorTests.Press(h, Keys.Enter);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
             Assert.Equal("singleplayer", h.Game.Menus.CurrentMenu);
-            EditorTests.Press(h, Keys.Down);
-            EditorTests.Press(h, Keys.Enter);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
             Assert.Equal("speedruns", h.Game.Menus.CurrentMenu);
         }
 
@@ -58,7 +58,7 @@ namespace Tests
                 Assert.Equal(new[] { 12, 20, 30 }, mine.Select(s => (int)TimeSpan.FromTicks(-s.Score).TotalSeconds));
                 // The board scrolls to the run just made.
                 Assert.Same(mine[2], h.Game.Top50[GameHarness.Field<int>(h.Game.Menus, "Score_Offset")]);
-                EditorTests.Frame(h, 2);
+                h.Step(2);
             }
             Assert.True(File.Exists(Path.Combine(GameHarness.DataHome, "TheGravityEffect2", "Highscores", "Gravity.scores")));
 
@@ -78,8 +78,8 @@ namespace Tests
             using (var h = new GameHarness("Runner"))
             {
                 ToSpeedRuns(h);
-                EditorTests.Press(h, Keys.Down);
-                EditorTests.Press(h, Keys.Down);
+                h.Tap(Keys.Down);
+                h.Tap(Keys.Down);
                 Assert.Equal(2, h.Game.Menus.optSelected);
                 GameHarness.OnGameThread(() =>
                 {
@@ -116,7 +116,7 @@ namespace Tests
                     EditorTests.Put(h, 2, 420, 340);
                     EditorTests.Click(h, Microsoft.Xna.Framework.Input.Buttons.Back);
                     Assert.True(g.GameMode);
-                    EditorTests.Frame(h, 10);
+                    h.Step(10);
 
                     var walk = new System.Collections.Generic.HashSet<int>();
                     var gun = new System.Collections.Generic.HashSet<int>();
@@ -124,13 +124,13 @@ namespace Tests
                     h.Hold(Keys.Right);
                     for (int i = 0; i < 40; i++)
                     {
-                        EditorTests.Frame(h, 1);
+                        h.Step(1);
                         walk.Add(g.PlayerOneSprite.getframe);
                         gun.Add(g.TexturePack.TurretGun.getframe);
                         eye.Add(g.TexturePack.RsEyeAnimated.getframe);
                     }
                     h.Release(Keys.Right);
-                    EditorTests.Frame(h, 3);
+                    h.Step(3);
                     Assert.True(walk.Count >= 2, "walk frames: " + string.Join(",", walk));
                     Assert.Equal(0, g.PlayerOneSprite.getframe);
                     Assert.Equal(2, gun.Count);

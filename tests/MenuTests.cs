@@ -28,6 +28,7 @@ namespace Tests
             h.Step(70);
             h.Tap(Keys.Enter);
             h.Step(30);
+            Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
         }
 
         /// <summary>Jobs 1 and 2: the intro ends on Enter, the title waits, Enter signs in and opens the main menu.</summary>

@@ -21,13 +21,6 @@ namespace Tests
             Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg);
         }
 
-        static void StepUntil(GameHarness h, Func<bool> done, int frames)
-        {
-            for (int i = 0; i < frames && !done(); i++)
-                h.Step(1);
-            Assert.True(done());
-        }
-
         /// <summary>Job 17: Puzzle is closed in trial; behind the gate the grid opens on its explanation, a locked
         /// level will not start, level 1 plays and its exits complete it and unlock levels 2, 6 and 11.</summary>
         [Fact]
@@ -68,7 +61,7 @@ namespace Tests
                     Assert.True(h.Game.GameMode);
                     // Placed on each exit's pad: walking to an exit is LevelTests' job 15 test.
                     LevelTests.UseTeleporter(h, 0);
-                    StepUntil(h, () => !h.Game.GameMode, 30);
+                    Assert.True(h.StepUntil(() => !h.Game.GameMode, 30));
                     Assert.Equal("puzzlemode", h.Game.Menus.CurrentMenu);
                     Assert.True(h.Game.CompleatedLevelPuzzelMode[0]);
                     Assert.True(h.Game.LockedLevelPuzzleMode[1]);
@@ -79,12 +72,12 @@ namespace Tests
                     h.Tap(Keys.Enter);
                     LevelTests.WaitForMap(h, "Level1p.map");
                     LevelTests.UseTeleporter(h, 1);
-                    StepUntil(h, () => !h.Game.GameMode, 30);
+                    Assert.True(h.StepUntil(() => !h.Game.GameMode, 30));
                     Assert.True(h.Game.LockedLevelPuzzleMode[5]);
                     h.Tap(Keys.Enter);
                     LevelTests.WaitForMap(h, "Level1p.map");
                     LevelTests.UseTeleporter(h, 2);
-                    StepUntil(h, () => !h.Game.GameMode, 30);
+                    Assert.True(h.StepUntil(() => !h.Game.GameMode, 30));
                     Assert.True(h.Game.LockedLevelPuzzleMode[10]);
                     Assert.False(h.Game.CompleatedLevelPuzzelMode[1]);
 
@@ -134,7 +127,7 @@ namespace Tests
                 h.Step(60);
                 // Placed on the exit's pad after a second of run: walking there is LevelTests' job 15 test.
                 LevelTests.UseTeleporter(h, 0);
-                StepUntil(h, () => !h.Game.GameMode, 30);
+                Assert.True(h.StepUntil(() => !h.Game.GameMode, 30));
                 Assert.Equal("speedruns", h.Game.Menus.CurrentMenu);
                 long time = h.Game.LastAttempt[2];
                 Assert.True(time > 0);
@@ -179,7 +172,7 @@ namespace Tests
                     h.Release(Keys.W);
                     Assert.True(h.Game.MaxHeight > 0);
                     GameHarness.OnGameThread(() => h.Game.CurrentTimeRun = TimeSpan.FromSeconds(19.8));
-                    StepUntil(h, () => !h.Game.GameMode, 60);
+                    Assert.True(h.StepUntil(() => !h.Game.GameMode, 60));
                     AssertRanked(h, 0, h.Game.MaxHeight);
 
                     // Long Jump: from near the edge, run off it; landing past x 2460 ends it.
@@ -192,7 +185,7 @@ namespace Tests
                     LevelTests.StandAt(h, new Vector2(2380, h.Game.Player1.body.Position.Y));
                     h.Hold(Keys.Right);
                     h.Tap(Keys.Space);
-                    StepUntil(h, () => !h.Game.GameMode, 300);
+                    Assert.True(h.StepUntil(() => !h.Game.GameMode, 300));
                     h.Release(Keys.Right);
                     Assert.True(h.Game.CurrentLength > 0);
                     AssertRanked(h, 1, h.Game.CurrentLength);
@@ -205,13 +198,13 @@ namespace Tests
                     Dismiss(h);
                     h.Step(20);
                     h.Hold(Keys.LeftShift, Keys.Up);
-                    StepUntil(h, () => h.Game.Player1.ForcePos.Y <= -260, 200);
+                    Assert.True(h.StepUntil(() => h.Game.Player1.ForcePos.Y <= -260, 200));
                     h.Release(Keys.Up);
                     h.Hold(Keys.Left);
-                    StepUntil(h, () => h.Game.Player1.ForcePos.X <= -80, 100);
+                    Assert.True(h.StepUntil(() => h.Game.Player1.ForcePos.X <= -80, 100));
                     h.Release(Keys.Left);
                     h.Hold(Keys.W, Keys.D);
-                    StepUntil(h, () => !h.Game.GameMode, 300);
+                    Assert.True(h.StepUntil(() => !h.Game.GameMode, 300));
                     h.Release(Keys.W, Keys.D, Keys.LeftShift);
                     Assert.True(h.Game.CurrentDistance > 0);
                     AssertRanked(h, 2, h.Game.CurrentDistance);
@@ -339,7 +332,7 @@ namespace Tests
 
         static void WaitForEditorLoad(GameHarness h)
         {
-            StepUntil(h, () => h.Game.LevelSavingLoading.PercentCompleate >= 100 && !h.Game._Thread_Physics_LoadMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Load, 600);
+            Assert.True(h.StepUntil(() => h.Game.LevelSavingLoading.PercentCompleate >= 100 && !h.Game._Thread_Physics_LoadMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Load, 600));
             h.Step(3);
         }
 
@@ -402,7 +395,7 @@ namespace Tests
                     h.Step(2);
                     Assert.Equal("File Already Exists!", MenuTests.MessageTitle(h));
                     h.Tap(Keys.Enter);
-                    StepUntil(h, () => !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100);
+                    Assert.True(h.StepUntil(() => !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100));
                     Assert.NotEqual(EveryKind, File.ReadAllText(Path.Combine(folder, "allkinds.map")));
 
                     EditorMenu(h, 1);
@@ -421,7 +414,7 @@ namespace Tests
                     EditorMenu(h, 1);
                     WaitForEditorLoad(h);
                     EditorMenu(h, 2);
-                    StepUntil(h, () => File.Exists(saved) && !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100);
+                    Assert.True(h.StepUntil(() => File.Exists(saved) && !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100));
                     SelectInLoadList(h, "Builderlevel.map");
                     h.Tap(Keys.Y);
                     Assert.Equal("Delete File", MenuTests.MessageTitle(h));

@@ -52,13 +52,6 @@ namespace Tests
             return h;
         }
 
-        /// <summary>Steps until done, at most the given frames (a busy machine runs fewer updates than frames).</summary>
-        static void StepUntil(GameHarness h, Func<bool> done, int frames)
-        {
-            for (int i = 0; i < frames && !done(); i++)
-                h.Step(1);
-        }
-
         /// <summary>
         /// Holds the key until the game has taken it, then lets go. The game reads input only on
         /// frames its physics thread has caught up with, so on a busy machine a two-frame tap can
@@ -67,7 +60,7 @@ namespace Tests
         static void Press(GameHarness h, Keys key, Func<bool> taken)
         {
             h.Hold(key);
-            StepUntil(h, taken, 100);
+            h.StepUntil(taken, 100);
             h.Release(key);
             Assert.True(taken(), key + " was not taken");
             h.Step(2);
@@ -83,44 +76,44 @@ namespace Tests
             using (var h = Play(FloorMap(300, 380), "walk.map"))
             {
                 PlayerClass p = h.Game.Player1;
-                StepUntil(h, () => p.Ground && p.body.LinearVelocity == Vector2.Zero, 300);
+                h.StepUntil(() => p.Ground && p.body.LinearVelocity == Vector2.Zero, 300);
                 Assert.True(p.Ground);
                 Assert.Equal(PlayerOnFloor, p.body.Position.Y, 0);
                 Assert.Equal(300, p.body.Position.X, 0);
                 Assert.Equal(100, p.Helth);
 
                 h.Hold(Keys.Right);
-                StepUntil(h, () => p.body.Position.X > 380, 300);
+                h.StepUntil(() => p.body.Position.X > 380, 300);
                 h.Release(Keys.Right);
                 Assert.True(p.body.Position.X > 380, "walked to " + p.body.Position.X);
                 Assert.Equal(PlayerOnFloor, p.body.Position.Y, 0);
                 h.Step(20);
                 float x = p.body.Position.X;
                 h.Hold(Keys.Left);
-                StepUntil(h, () => p.body.Position.X < x - 40, 300);
+                h.StepUntil(() => p.body.Position.X < x - 40, 300);
                 h.Release(Keys.Left);
                 Assert.True(p.body.Position.X < x - 40, "walked back to " + p.body.Position.X);
 
-                StepUntil(h, () => p.body.LinearVelocity == Vector2.Zero, 100);
+                h.StepUntil(() => p.body.LinearVelocity == Vector2.Zero, 100);
                 Press(h, Keys.Space, () => p.body.LinearVelocity.Y < 0);
                 float top = p.body.Position.Y;
-                StepUntil(h, () => (top = Math.Min(top, p.body.Position.Y)) < PlayerOnFloor - 60, 200);
+                h.StepUntil(() => (top = Math.Min(top, p.body.Position.Y)) < PlayerOnFloor - 60, 200);
                 Assert.True(top < PlayerOnFloor - 60, "jumped to " + top);
-                StepUntil(h, () => p.Ground && p.body.Position.Y > PlayerOnFloor - 1, 300);
+                h.StepUntil(() => p.Ground && p.body.Position.Y > PlayerOnFloor - 1, 300);
                 Assert.Equal(PlayerOnFloor, p.body.Position.Y, 0);
 
                 h.Hold(Keys.H, Keys.F);
-                StepUntil(h, () => h.Game.drawStats && p.IsSenceing && p.Staminer < p.MaxStaminer, 100);
+                h.StepUntil(() => h.Game.drawStats && p.IsSenceing && p.Staminer < p.MaxStaminer, 100);
                 Assert.True(h.Game.drawStats);
                 Assert.True(p.IsSenceing);
                 Assert.True(p.Staminer < p.MaxStaminer);
                 h.Release(Keys.H, Keys.F);
-                StepUntil(h, () => !h.Game.drawStats && !p.IsSenceing, 100);
+                h.StepUntil(() => !h.Game.drawStats && !p.IsSenceing, 100);
                 Assert.False(h.Game.drawStats);
                 Assert.False(p.IsSenceing);
 
                 GameHarness.OnGameThread(() => Stubs.VirtualGamePad.SetLeftStick(0, 1));
-                StepUntil(h, () => h.Game.viewoffset < -20, 300);
+                h.StepUntil(() => h.Game.viewoffset < -20, 300);
                 GameHarness.OnGameThread(() => Stubs.VirtualGamePad.SetLeftStick(0, 0));
                 Assert.True(h.Game.viewoffset < -20, "looked up by " + h.Game.viewoffset);
             }
@@ -137,20 +130,20 @@ namespace Tests
                 PlayerClass p = h.Game.Player1;
                 FarseerGames.FarseerPhysics.Dynamics.Body box = h.Game.GameObjects[20].body;
                 h.Hold(Keys.D);
-                StepUntil(h, () => p.body.Position.X > 306 || p.Ground, 300);
+                h.StepUntil(() => p.body.Position.X > 306 || p.Ground, 300);
                 h.Release(Keys.D);
                 Assert.True(p.body.Position.X > 306, "drifted to " + p.body.Position.X);
                 Assert.True(p.Staminer < p.MaxStaminer, "stamina " + p.Staminer + " of " + p.MaxStaminer);
-                StepUntil(h, () => p.Ground && box.LinearVelocity.Length() < 0.5f, 300);
+                h.StepUntil(() => p.Ground && box.LinearVelocity.Length() < 0.5f, 300);
                 float px = p.body.Position.X, bx = box.Position.X;
                 Assert.Equal(BoxOnFloor, box.Position.Y, 0);
                 Assert.InRange(p.Helth, 1, 99);
 
                 h.Hold(Keys.LeftShift, Keys.Up);
-                StepUntil(h, () => p.ForcePos.Y <= -10, 100);
+                h.StepUntil(() => p.ForcePos.Y <= -10, 100);
                 h.Release(Keys.Up);
                 h.Hold(Keys.D);
-                StepUntil(h, () => box.Position.X > bx + 15, 300);
+                h.StepUntil(() => box.Position.X > bx + 15, 300);
                 h.Release(Keys.D, Keys.LeftShift);
                 Assert.True(box.Position.X > bx + 15, "box pushed from " + bx + " to " + box.Position.X);
                 Assert.Equal(px, p.body.Position.X, 0);
@@ -176,23 +169,23 @@ namespace Tests
                 var pushed = g.GameObjects[20].body;
                 var lifted = g.GameObjects[21].body;
                 var stone = g.GameRollingStones[0].body;
-                StepUntil(h, () => pushed.LinearVelocity.Length() < 0.5f && lifted.LinearVelocity.Length() < 0.5f && pushed.Position.Y > 440, 300);
+                h.StepUntil(() => pushed.LinearVelocity.Length() < 0.5f && lifted.LinearVelocity.Length() < 0.5f && pushed.Position.Y > 440, 300);
                 Assert.Equal(BoxOnFloor, pushed.Position.Y, 0);
                 Assert.Equal(BoxOnFloor, lifted.Position.Y, 0);
                 Assert.False(g.GameGravityFields[0].on);
 
-                StepUntil(h, () => g.GameSwitchs[0].Activated, 300);
+                h.StepUntil(() => g.GameSwitchs[0].Activated, 300);
                 Assert.True(g.GameSwitchs[0].Activated);
                 Assert.True(g.GameGravityFields[0].on);
                 Assert.Equal(1400, g.GameObjects[22].body.Position.X, 0);
-                StepUntil(h, () => lifted.Position.Y < BoxOnFloor - 100 && g.GameObjects[23].body.Position.Y < BoxOnFloor - 100 && stone.Position.X < 2800, 300);
+                h.StepUntil(() => lifted.Position.Y < BoxOnFloor - 100 && g.GameObjects[23].body.Position.Y < BoxOnFloor - 100 && stone.Position.X < 2800, 300);
                 Assert.True(lifted.Position.Y < BoxOnFloor - 100, "lifted to " + lifted.Position.Y);
                 Assert.True(g.GameObjects[23].body.Position.Y < BoxOnFloor - 100, "round field pulled to " + g.GameObjects[23].body.Position.Y);
                 Assert.True(stone.Position.X < 2800, "stone at " + stone.Position.X);
                 Assert.Equal(Floor - 32, stone.Position.Y, 0);
 
                 h.Hold(Keys.Right);
-                StepUntil(h, () => pushed.Position.X > 460, 300);
+                h.StepUntil(() => pushed.Position.X > 460, 300);
                 h.Release(Keys.Right);
                 Assert.True(pushed.Position.X > 460, "box pushed to " + pushed.Position.X);
                 Assert.True(g.Player1.body.Position.X < pushed.Position.X - 40);
@@ -209,7 +202,7 @@ namespace Tests
             {
                 Game1 g = h.Game;
                 bool fired = false;
-                StepUntil(h, () => { fired |= g.GameTurrets[0].Bullets[0] != null; return g.Player1.Helth < 100; }, 600);
+                h.StepUntil(() => { fired |= g.GameTurrets[0].Bullets[0] != null; return g.Player1.Helth < 100; }, 600);
                 Assert.True(fired);
                 Assert.Equal(100 - 10 * g.Difficulty, g.Player1.Helth);
                 Assert.Equal(500, g.GameTurrets[0].TurretGunBody.Position.X, 0);
@@ -225,10 +218,10 @@ namespace Tests
             using (var h = Play(map, "spikes.map"))
             {
                 Game1 g = h.Game;
-                StepUntil(h, () => g.Player1.Helth < 100, 200);
+                h.StepUntil(() => g.Player1.Helth < 100, 200);
                 float hurt = g.Player1.Helth;
                 Assert.True(hurt > 0 && hurt < 100, "health " + hurt);
-                StepUntil(h, () => InGameMenu(h), 600);
+                h.StepUntil(() => InGameMenu(h), 600);
                 Assert.Equal(0, g.Player1.Helth);
                 Assert.True(InGameMenu(h));
                 Assert.Equal(1, InGameMenuOpt(h));
@@ -258,10 +251,10 @@ namespace Tests
                 h.Step(10);
                 Assert.Equal(held, box.Position);
                 Press(h, Keys.Enter, () => !InGameMenu(h));
-                StepUntil(h, () => box.Position.Y > 440 && box.LinearVelocity.Length() < 0.5f, 300);
+                h.StepUntil(() => box.Position.Y > 440 && box.LinearVelocity.Length() < 0.5f, 300);
                 Assert.Equal(BoxOnFloor, box.Position.Y, 0);
                 h.Hold(Keys.Right);
-                StepUntil(h, () => g.Player1.body.Position.X > 340, 300);
+                h.StepUntil(() => g.Player1.body.Position.X > 340, 300);
                 h.Release(Keys.Right);
                 Assert.True(g.Player1.body.Position.X > 340);
 
@@ -297,15 +290,15 @@ namespace Tests
             {
                 Game1 g = h.Game;
                 var box = g.GameObjects[20].body;
-                StepUntil(h, () => g.Player1.Ground && box.LinearVelocity.Length() < 0.5f, 300);
+                h.StepUntil(() => g.Player1.Ground && box.LinearVelocity.Length() < 0.5f, 300);
                 h.Hold(Keys.Right);
-                StepUntil(h, () => g.GotCheckPoint, 300);
+                h.StepUntil(() => g.GotCheckPoint, 300);
                 Assert.True(g.GotCheckPoint);
                 h.Step(2);
                 Vector2 player = GameHarness.Field<Vector2>(g, "CheckPointPlayer1StartLoc");
                 Assert.InRange(player.X, 400, 440);
                 Assert.Equal(560, box.Position.X, 0);
-                StepUntil(h, () => box.Position.X > 600, 300);
+                h.StepUntil(() => box.Position.X > 600, 300);
                 h.Release(Keys.Right);
                 Assert.True(box.Position.X > 600, "box pushed to " + box.Position.X);
 
@@ -319,7 +312,7 @@ namespace Tests
                 Assert.True(g.GotCheckPoint);
 
                 h.Hold(Keys.Right);
-                StepUntil(h, () => InGameMenu(h), 1000);
+                h.StepUntil(() => InGameMenu(h), 1000);
                 h.Release(Keys.Right);
                 Assert.Equal(0, g.Player1.Helth);
                 Assert.Equal(2, InGameMenuOpt(h));
@@ -340,10 +333,10 @@ namespace Tests
             using (var h = Play(map, "teleport.map"))
             {
                 Game1 g = h.Game;
-                StepUntil(h, () => g.Player1.Ground, 300);
+                h.StepUntil(() => g.Player1.Ground, 300);
                 Press(h, Keys.T, () => g.BeginTeleporting);
                 Assert.Equal(1350, g.GameObjects[20].body.Position.X, 0);
-                StepUntil(h, () => !g.BeginTeleporting, 600);
+                h.StepUntil(() => !g.BeginTeleporting, 600);
                 Assert.Equal(1300, g.Player1.body.Position.X, 0);
                 Assert.Equal(PlayerOnFloor, g.Player1.body.Position.Y, 0);
                 Assert.True(g.Player1.body.Enabled);
@@ -360,12 +353,12 @@ namespace Tests
             {
                 Game1 g = h.Game;
                 EnimyPlayerClass soldier = g.GameSolders[0];
-                StepUntil(h, () => g.Player1.Helth < 100, 600);
+                h.StepUntil(() => g.Player1.Helth < 100, 600);
                 Assert.Equal(100 - 30 * g.Difficulty, g.Player1.Helth);
                 Assert.True(soldier.IsInfected);
 
                 h.Hold(Keys.LeftShift, Keys.D);
-                StepUntil(h, () => !soldier.IsInfected, 600);
+                h.StepUntil(() => !soldier.IsInfected, 600);
                 h.Release(Keys.LeftShift, Keys.D);
                 Assert.False(soldier.IsInfected);
             }

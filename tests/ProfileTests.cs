@@ -12,41 +12,6 @@ namespace Tests
 {
     public class ProfileTests
     {
-        /// <summary>
-        /// Runs frames, each once the physics thread has finished its pass: until then the game
-        /// skips its whole input block (Game1.4.cs, _Can_Load), and a busy machine would lose keys.
-        /// </summary>
-        static void Frame(GameHarness h, int frames)
-        {
-            for (int i = 0; i < frames; i++)
-            {
-                DateTime until = DateTime.UtcNow.AddMilliseconds(500);
-                while (h.Game._Can_Load && !h.Game._Thread_Phyiscs_Prossesing_Load && DateTime.UtcNow < until)
-                    Thread.Sleep(1);
-                h.Step(1);
-            }
-        }
-
-        /// <summary>As GameHarness.Tap: holds the keys two frames, lets go for two.</summary>
-        static void Press(GameHarness h, params Keys[] keys)
-        {
-            h.Hold(keys);
-            Frame(h, 2);
-            h.Release(keys);
-            Frame(h, 2);
-        }
-
-        /// <summary>As MenuTests.ToMainMenu, frame by frame.</summary>
-        static void ToMainMenu(GameHarness h)
-        {
-            Frame(h, 5);
-            Press(h, Keys.Enter);
-            Frame(h, 70);
-            Press(h, Keys.Enter);
-            Frame(h, 30);
-            Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
-        }
-
         static string Description(GameHarness h, string line)
         {
             return GameHarness.Field<string>(h.Game.MessageBoxHander, line);
@@ -62,28 +27,28 @@ namespace Tests
                     break;
             }
             Assert.Equal(100, h.Game.LevelSavingLoading.PercentCompleate);
-            Frame(h, 5);
+            h.Step(5);
         }
 
         /// <summary>From the main menu: Play, New Game, the slot (Down presses), Hard, then Puzzle and its level 1 (full game).</summary>
         static void PlayFirstPuzzle(GameHarness h, int slotDowns)
         {
-            Press(h, Keys.Enter);
-            Press(h, Keys.Enter);
+            h.Tap(Keys.Enter);
+            h.Tap(Keys.Enter);
             for (int i = 0; i < slotDowns; i++)
-                Press(h, Keys.Down);
-            Press(h, Keys.Enter);
-            Press(h, Keys.Down);
-            Press(h, Keys.Down);
-            Press(h, Keys.Enter);
+                h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
             Assert.Equal("singleplayer", h.Game.Menus.CurrentMenu);
-            Press(h, Keys.Down);
-            Press(h, Keys.Down);
-            Press(h, Keys.Down);
-            Press(h, Keys.Enter);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Down);
+            h.Tap(Keys.Enter);
             Assert.Equal("puzzlemode", h.Game.Menus.CurrentMenu);
-            Press(h, Keys.Enter); // the explanation
-            Press(h, Keys.Enter); // level 1
+            h.Tap(Keys.Enter); // the explanation
+            h.Tap(Keys.Enter); // level 1
             WaitForLevel(h);
             Assert.True(h.Game.GameMode);
         }
@@ -111,7 +76,7 @@ namespace Tests
             File.Delete(save);
             using (var h = new GameHarness("Saver"))
             {
-                ToMainMenu(h);
+                MenuTests.ToMainMenu(h);
                 Guide.SimulateTrialMode = false;
                 try
                 {
@@ -121,7 +86,7 @@ namespace Tests
                     h.Game.SpeedRunsLevelsUnloced[0] = true;
                     TeliporterClass exit = Array.Find(h.Game.GameTeleporters, t => t != null && t.LinkToTeliporter == -5);
                     GameHarness.OnGameThread(() => h.Game.Player1.body.Position = new Vector2(exit.Rect.Center.X, exit.Rect.Center.Y));
-                    Press(h, Keys.T);
+                    h.Tap(Keys.T);
                     Assert.False(h.Game.GameMode);
                 }
                 finally
@@ -133,12 +98,12 @@ namespace Tests
 
             using (var h = new GameHarness("Saver"))
             {
-                ToMainMenu(h);
+                MenuTests.ToMainMenu(h);
                 Assert.Equal(1, h.Game.ContiuneSlot);
                 Assert.False(h.Game.SpeedRunsLevelsUnloced[0]);
-                Press(h, Keys.Enter);
+                h.Tap(Keys.Enter);
                 Assert.Equal(0, h.Game.Menus.SelectingNewGame);
-                Press(h, Keys.Enter);
+                h.Tap(Keys.Enter);
                 Assert.Equal("dif", h.Game.Menus.CurrentMenu); // the campaign has not begun
                 Assert.Equal(1, h.Game.Menus.SlotSelected);
                 Assert.Equal(3, h.Game.Difficulty);
@@ -157,22 +122,22 @@ namespace Tests
         {
             using (var h = new GameHarness())
             {
-                ToMainMenu(h);
-                Press(h, Keys.Down);
+                MenuTests.ToMainMenu(h);
+                h.Tap(Keys.Down);
                 Assert.Equal("Purchase", GameHarness.Field<BolderClassHandler>(h.Game.Menus, "Bolders").Bolders[1].Text);
-                Press(h, Keys.Enter);
+                h.Tap(Keys.Enter);
                 Assert.True(h.Game.MessageBoxHander.Is_Showing_Msg);
                 Assert.Equal("Purchase", MenuTests.MessageTitle(h));
                 Assert.Equal("in to xbox live to buy this game.", Description(h, "Description1"));
                 Assert.False(h.Game.LevelEditorMode);
-                Press(h, Keys.Enter);
-                Frame(h, 3);
+                h.Tap(Keys.Enter);
+                h.Step(3);
                 Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg);
 
                 Guide.SimulateTrialMode = false;
                 try
                 {
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Enter);
                     Assert.Equal("Create", GameHarness.Field<BolderClassHandler>(h.Game.Menus, "Bolders").Bolders[1].Text);
                     Assert.True(h.Game.LevelEditorMode);
                     WaitForLevel(h);
@@ -193,12 +158,12 @@ namespace Tests
         {
             using (var h = new GameHarness("DevPlayerOne"))
             {
-                ToMainMenu(h);
-                Press(h, Keys.A, Keys.N, Keys.P);
+                MenuTests.ToMainMenu(h);
+                h.Tap(Keys.A, Keys.N, Keys.P);
                 Assert.True(h.Game.DebugMode);
-                Press(h, Keys.A, Keys.N, Keys.P);
+                h.Tap(Keys.A, Keys.N, Keys.P);
                 Assert.False(h.Game.DebugMode);
-                Press(h, Keys.A, Keys.N, Keys.P);
+                h.Tap(Keys.A, Keys.N, Keys.P);
                 Assert.True(h.Game.DebugMode);
 
                 Guide.SimulateTrialMode = false;
@@ -213,16 +178,16 @@ namespace Tests
                 float self = h.Game.Player1.Stats.GravitySelf.TotalExp;
                 float stamina = h.Game.Player1.Stats.Staminer.TotalExp;
                 float project = h.Game.Player1.Stats.GravityProject.TotalExp;
-                Press(h, Keys.L);
-                Press(h, Keys.K);
-                Press(h, Keys.J);
+                h.Tap(Keys.L);
+                h.Tap(Keys.K);
+                h.Tap(Keys.J);
                 // 100 a frame while held (a slow frame may run Update more than once).
                 Assert.True(h.Game.Player1.Stats.GravitySelf.TotalExp >= self + 200);
                 Assert.True(h.Game.Player1.Stats.Staminer.TotalExp >= stamina + 200);
                 Assert.True(h.Game.Player1.Stats.GravityProject.TotalExp >= project + 200);
 
                 Assert.False(ExitRequested(h));
-                Press(h, Keys.Q);
+                h.Tap(Keys.Q);
                 Assert.True(ExitRequested(h));
             }
         }
@@ -233,12 +198,12 @@ namespace Tests
         {
             using (var h = new GameHarness("Tester"))
             {
-                ToMainMenu(h);
-                Press(h, Keys.A, Keys.N, Keys.P);
+                MenuTests.ToMainMenu(h);
+                h.Tap(Keys.A, Keys.N, Keys.P);
                 Assert.False(h.Game.DebugMode);
-                Press(h, Keys.R, Keys.M, Keys.B);
+                h.Tap(Keys.R, Keys.M, Keys.B);
                 Assert.False(h.Game.AdminMode);
-                Press(h, Keys.Q);
+                h.Tap(Keys.Q);
                 Assert.False(ExitRequested(h));
             }
         }
@@ -249,13 +214,13 @@ namespace Tests
             var h = new GameHarness("DevPlayerOne");
             try
             {
-                ToMainMenu(h);
-                Press(h, Keys.A, Keys.N, Keys.P);
-                Press(h, Keys.R, Keys.M, Keys.B);
+                MenuTests.ToMainMenu(h);
+                h.Tap(Keys.A, Keys.N, Keys.P);
+                h.Tap(Keys.R, Keys.M, Keys.B);
                 Assert.True(h.Game.AdminMode);
                 Assert.Equal("Admin Mode", MenuTests.MessageTitle(h));
-                Press(h, Keys.Enter);
-                Frame(h, 3);
+                h.Tap(Keys.Enter);
+                h.Step(3);
                 Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg);
                 return h;
             }
@@ -286,20 +251,20 @@ namespace Tests
             // the ';' (the high score file's separator), so the score, Dasher's, reads back.
             using (var runner = new GameHarness("Dash;er"))
             {
-                ToMainMenu(runner);
+                MenuTests.ToMainMenu(runner);
                 GameHarness.OnGameThread(() => runner.Game.GloableScores.SetNewScore(PlayerIndex.One, -1500, "36"));
             }
 
             using (var h = AdminMode())
             {
                 Enter(h, "Dasher", 1500, "36");
-                Press(h, Keys.D);
+                h.Tap(Keys.D);
                 Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg, Description(h, "Description"));
                 Assert.Equal("", GameHarness.Field<string>(h.Game, "GamerTagToRemove"));
                 Assert.Equal(0L, GameHarness.Field<long>(h.Game, "ScoreToRemover"));
                 Assert.Equal("", GameHarness.Field<string>(h.Game, "LevelToRemove"));
 
-                Press(h, Keys.Back);
+                h.Tap(Keys.Back);
                 Assert.False(h.Game.AdminMode);
                 Assert.False(h.Game.DebugMode);
             }
@@ -318,11 +283,11 @@ namespace Tests
                 Action<string, long, string, string> lookup = (tag, score, level, says) =>
                 {
                     Enter(h, tag, score, level);
-                    Press(h, Keys.D);
+                    h.Tap(Keys.D);
                     Assert.True(h.Game.MessageBoxHander.Is_Showing_Msg);
                     Assert.Equal(says, Description(h, "Description"));
-                    Press(h, Keys.Enter);
-                    Frame(h, 3);
+                    h.Tap(Keys.Enter);
+                    h.Step(3);
                 };
                 lookup("DevPlayerOne", 0, "36", "Some fields are blank.");
                 lookup("Nobody", 1500, "36", "Player does not exist");
@@ -333,11 +298,11 @@ namespace Tests
                 Guide.SimulateTrialMode = false;
                 try
                 {
-                    Press(h, Keys.Enter);
-                    Press(h, Keys.Right);
-                    Press(h, Keys.Enter);
-                    Press(h, Keys.Right);
-                    Press(h, Keys.Enter);
+                    h.Tap(Keys.Enter);
+                    h.Tap(Keys.Right);
+                    h.Tap(Keys.Enter);
+                    h.Tap(Keys.Right);
+                    h.Tap(Keys.Enter);
                 }
                 finally
                 {
