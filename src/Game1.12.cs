@@ -217,11 +217,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     }
 
     /// <summary>
-    /// Keyboard-input callbacks. Each stores the text the player entered into its field.
+    /// Keyboard-input callbacks. Each stores the text the player entered into its field; a
+    /// cancelled keyboard (null) leaves the field empty.
     /// </summary>
     public void GetGamerTag(IAsyncResult result)
     {
-        GamerTagToRemove = Guide.EndShowKeyboardInput(result);
+        GamerTagToRemove = Guide.EndShowKeyboardInput(result) ?? "";
     }
     public void GetScore(IAsyncResult result)
     {
@@ -232,7 +233,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     }
     public void GetLevelid(IAsyncResult result)
     {
-        LevelToRemove = Guide.EndShowKeyboardInput(result);
+        LevelToRemove = Guide.EndShowKeyboardInput(result) ?? "";
     }
 
     /// <summary>

@@ -79,6 +79,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Description2 = null;
             Is_Showing_Msg = true;
             ConfirmBox = true;
+            Confirm = Cancel = false;
             firstupdate = true;
         }
 
@@ -90,6 +91,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Description2 = null;
             Is_Showing_Msg = true;
             ConfirmBox = true;
+            Confirm = Cancel = false;
             firstupdate = true;
         }
 
@@ -101,6 +103,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Description2 = description2;
             Is_Showing_Msg = true;
             ConfirmBox = true;
+            Confirm = Cancel = false;
             firstupdate = true;
         }
 
@@ -113,7 +116,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
 
                 // Confirm and Cancel last one frame only. Once the box has closed, this body no
-                // longer runs, so the flags keep their last values until a new message opens.
+                // longer runs, so the flags keep their last values until a new confirmation box
+                // clears them.
                 ReadyForInput = false;
                 Cancel = false;
                 Confirm = false;

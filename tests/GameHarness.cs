@@ -6,7 +6,9 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Xunit;
 using The_Gravity_Effect_2_The_Rise_Of_The;
 
 namespace Tests
@@ -105,6 +107,15 @@ namespace Tests
             Step(2);
             Release(pressed);
             Step(2);
+        }
+
+        /// <summary>Answers the on-screen keyboard once it opens, as a line on standard input does; steps until the game has taken the answer.</summary>
+        public void Type(string line)
+        {
+            Assert.True(StepUntil(() => Guide.IsVisible, 100), "no keyboard prompt");
+            Guide.KeyboardCommand(line);
+            Assert.True(StepUntil(() => !Guide.IsVisible, 100), "the keyboard stayed open");
+            Step(1);
         }
 
         public void Hold(params Keys[] pressed) { OnGameThread(() => keys.AddRange(pressed)); }

@@ -76,6 +76,8 @@ namespace Tests
                 h.Tap(Keys.Enter);
                 Assert.Equal("singleplayer", h.Game.Menus.CurrentMenu);
                 Assert.Equal(3, h.Game.Difficulty);
+                // The rocks take their new texts once they have left the screen.
+                h.StepUntil(() => BolderTexts(h)[0] == "Campaign", 100);
                 Assert.Equal(new[] { "Campaign", "Speed Runs", "Games", "Puzzle" }, BolderTexts(h));
                 h.Tap(Keys.Back);
                 Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);

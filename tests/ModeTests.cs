@@ -359,16 +359,18 @@ namespace Tests
             "<Regions><Region Slot=\"0\" X=\"2500\" Y=\"0\" Width=\"120\" Height=\"80\" Type=\"3\" Id=\"5\" /></Regions></Map>";
 
         /// <summary>Job 24: in the editor (behind the gate) a level is loaded from the list, saved over its name after
-        /// the overwrite question, emptied by New, and loads back with every entity and property equal; a new level
-        /// saves under the default name, the list shows it, deleting removes it; clear empties the level.</summary>
+        /// the overwrite question, emptied by New, and loads back with every entity and property equal; new levels
+        /// save under the names typed, but not under three letters; deleting a file asks first, whatever an earlier
+        /// box answered: B keeps it, A deletes it; clear empties the level.</summary>
         [Fact]
         public void EditorSavesLoadsAndDeletesLevels()
         {
             string folder = LevelTests.LevelsFolder;
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "allkinds.map"), EveryKind);
-            string saved = Path.Combine(folder, "Builderlevel.map");
-            File.Delete(saved);
+            string first = Path.Combine(folder, "first level.map"), second = Path.Combine(folder, "second.map");
+            File.Delete(first);
+            File.Delete(second);
             using (var h = new GameHarness("Builder"))
             {
                 MenuTests.ToMainMenu(h);
@@ -392,7 +394,7 @@ namespace Tests
 
                     // Saved over its own name: the editor asks first.
                     EditorMenu(h, 2);
-                    h.Step(2);
+                    h.Type("text allkinds");
                     Assert.Equal("File Already Exists!", MenuTests.MessageTitle(h));
                     h.Tap(Keys.Enter);
                     Assert.True(h.StepUntil(() => !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100));
@@ -410,17 +412,34 @@ namespace Tests
                     foreach (string body in settled.Keys)
                         Assert.Equal(settled[body], settledAgain[body], new VectorNear());
 
-                    // A new level saves under the default name and shows in the list; Y deletes it.
+                    // A new level saves under each name typed; three letters are too few.
                     EditorMenu(h, 1);
                     WaitForEditorLoad(h);
                     EditorMenu(h, 2);
-                    Assert.True(h.StepUntil(() => File.Exists(saved) && !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100));
-                    SelectInLoadList(h, "Builderlevel.map");
+                    h.Type("text abc");
+                    Assert.Equal("You must enter a map name with more", GameHarness.Field<string>(h.Game.MessageBoxHander, "Description"));
+                    h.Tap(Keys.Enter);
+                    foreach (string name in new[] { first, second })
+                    {
+                        EditorMenu(h, 2);
+                        h.Type("text " + Path.GetFileNameWithoutExtension(name));
+                        Assert.True(h.StepUntil(() => File.Exists(name) && !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100));
+                    }
+                    Assert.False(File.Exists(Path.Combine(folder, "abc.map")));
+
+                    // Y asks before it deletes, though the last box was answered Yes; B keeps the file, Y then A deletes it.
+                    SelectInLoadList(h, "first level.map");
                     h.Tap(Keys.Y);
                     Assert.Equal("Delete File", MenuTests.MessageTitle(h));
-                    h.Tap(Keys.Enter);
+                    Assert.True(h.Game.MessageBoxHander.Is_Showing_Msg);
+                    h.Tap(Keys.B);
+                    Assert.True(File.Exists(first));
+                    h.Tap(Keys.Y);
+                    Assert.True(h.Game.MessageBoxHander.Is_Showing_Msg);
+                    EditorTests.Click(h, Buttons.A);
                     h.Step(3);
-                    Assert.False(File.Exists(saved));
+                    Assert.False(File.Exists(first));
+                    Assert.True(File.Exists(second));
                     Assert.True(File.Exists(Path.Combine(folder, "allkinds.map")));
                     h.Tap(Keys.Back);
 

@@ -119,6 +119,26 @@ namespace Tests
             }
         }
 
+        /// <summary>Job 11: walking slowly (the pad's stick at 0.5) from where his right edge meets the joint of two
+        /// floor platforms whose tops are flush, the player gets over it; a wall stops him.</summary>
+        [Fact]
+        public void PlayerWalksOverAJointAndAWallStopsHim()
+        {
+            var map = FloorMap(492, 380);
+            map.Objects.Add(new MapObject { Slot = 20, X = 800, Y = Floor - 128, Rotation = MathHelper.PiOver2, Static = true, Image = 0 });
+            using (var h = Play(map, "joint.map"))
+            {
+                PlayerClass p = h.Game.Player1;
+                h.StepUntil(() => p.Ground && p.body.LinearVelocity == Vector2.Zero, 300);
+                GameHarness.OnGameThread(() => Stubs.VirtualGamePad.SetLeftStick(0.5f, 0));
+                h.StepUntil(() => p.body.Position.X > 600, 600);
+                Assert.True(p.body.Position.X > 600, "stopped at " + p.body.Position.X);
+                h.StepUntil(() => p.body.Position.X > 784, 300);
+                GameHarness.OnGameThread(() => Stubs.VirtualGamePad.SetLeftStick(0, 0));
+                Assert.InRange(p.body.Position.X, 700, 765);
+            }
+        }
+
         /// <summary>Job 11: D bends the player's own gravity sideways in the air at a cost of stamina; the hard landing hurts (job 12); LeftShift projects gravity onto a box, which slides while the player stays.</summary>
         [Fact]
         public void SelfGravityAndProjection()

@@ -240,9 +240,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// Job 27: in debug mode R+M+B opens admin mode; D finds the entered gamertag, score and
-        /// level in the high scores (a speed-run time is stored negative) and clears the boxes;
-        /// Back leaves admin and debug mode.
+        /// Job 27: in debug mode R+M+B opens admin mode; Enter on each box opens the keyboard for
+        /// it; D finds the typed gamertag, score and level in the high scores (a speed-run time is
+        /// stored negative) and clears the boxes; Back leaves admin and debug mode.
         /// </summary>
         [Fact]
         public void AdminLooksUpAScore()
@@ -257,7 +257,20 @@ namespace Tests
 
             using (var h = AdminMode())
             {
-                Enter(h, "Dasher", 1500, "36");
+                Guide.SimulateTrialMode = false;
+                try
+                {
+                    foreach (string typed in new[] { "Dasher", "1500", "36" })
+                    {
+                        h.Tap(Keys.Enter);
+                        h.Type("text " + typed);
+                        h.Tap(Keys.Right);
+                    }
+                }
+                finally
+                {
+                    Guide.SimulateTrialMode = true;
+                }
                 h.Tap(Keys.D);
                 Assert.False(h.Game.MessageBoxHander.Is_Showing_Msg, Description(h, "Description"));
                 Assert.Equal("", GameHarness.Field<string>(h.Game, "GamerTagToRemove"));
@@ -272,7 +285,7 @@ namespace Tests
 
         /// <summary>
         /// Job 27: failed lookups say why (blank box, unknown player, no such score, no such level);
-        /// the keyboard, which hands back the default text (none), empties each box.
+        /// the keyboard, cancelled, empties each box.
         /// </summary>
         [Fact]
         public void AdminLookupErrorsAndTheKeyboard()
@@ -299,10 +312,14 @@ namespace Tests
                 try
                 {
                     h.Tap(Keys.Enter);
+                    h.Type("cancel");
                     h.Tap(Keys.Right);
                     h.Tap(Keys.Enter);
+                    h.Type("cancel");
                     h.Tap(Keys.Right);
                     h.Tap(Keys.Enter);
+                    h.Type("cancel");
+                    h.Step(3);
                 }
                 finally
                 {

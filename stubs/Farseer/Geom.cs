@@ -148,8 +148,12 @@ namespace FarseerGames.FarseerPhysics.Collisions
     /// <summary>Narrow phase: contacts between two geoms (convex hulls and circles).</summary>
     internal static class Collider
     {
-        /// <summary>Fills list with the contacts of a and b, normals pointing from a to b.</summary>
-        internal static void Collide(Geom a, Geom b, ContactList list)
+        // How far apart two faces may lie and still count as flush.
+        private const float FlushTolerance = 0.5f;
+
+        /// <summary>Fills list with the contacts of a and b, normals pointing from a to b. A face
+        /// that one of the fixed geoms lies flush against makes no contact.</summary>
+        internal static void Collide(Geom a, Geom b, ContactList list, List<Geom> fixedGeoms)
         {
             if (a.Radius > 0 && b.Radius > 0)
             {
@@ -173,7 +177,7 @@ namespace FarseerGames.FarseerPhysics.Collisions
             }
             else
             {
-                PolygonPolygon(a, b, list);
+                PolygonPolygon(a, b, list, fixedGeoms);
             }
         }
 
@@ -236,7 +240,7 @@ namespace FarseerGames.FarseerPhysics.Collisions
         }
 
         /// <summary>Separating axis test with clipping, as two-point manifolds keep boxes steady.</summary>
-        private static void PolygonPolygon(Geom a, Geom b, ContactList list)
+        private static void PolygonPolygon(Geom a, Geom b, ContactList list, List<Geom> fixedGeoms)
         {
             int faceA, faceB;
             float sepA = MaxSeparation(a, b, out faceA);
@@ -290,6 +294,13 @@ namespace FarseerGames.FarseerPhysics.Collisions
             {
                 return;
             }
+            // Where two platforms meet with their tops flush, the side face of one lies against
+            // the other: a corner that has sunk into the top there has not hit that side.
+            Vector2 at = (p1 + p2) / 2;
+            if (Joint(reference, face, incident, at, fixedGeoms) || Joint(incident, inc, reference, at, fixedGeoms))
+            {
+                return;
+            }
             float s1 = Vector2.Dot(n, p1 - v1), s2 = Vector2.Dot(n, p2 - v1);
             if (s1 <= 0)
             {
@@ -318,6 +329,31 @@ namespace FarseerGames.FarseerPhysics.Collisions
                 p2 = p2 + (p1 - p2) * (d2 / (d2 - d1));
             }
             return true;
+        }
+
+        /// <summary>Whether a fixed geom other than the pair lies back to back with g's face at the
+        /// point: whatever touches the face there touches that geom too, and is held by it.</summary>
+        private static bool Joint(Geom g, int face, Geom other, Vector2 at, List<Geom> fixedGeoms)
+        {
+            Vector2 n = g.WorldNormals[face], v = g.WorldHull[face];
+            foreach (Geom r in fixedGeoms)
+            {
+                if (r == g || r == other || r.Radius > 0
+                    || at.X < r.Min.X - 1 || at.X > r.Max.X + 1 || at.Y < r.Min.Y - 1 || at.Y > r.Max.Y + 1)
+                {
+                    continue;
+                }
+                for (int j = 0; j < r.WorldHull.Length; j++)
+                {
+                    Vector2 w1 = r.WorldHull[j], w2 = r.WorldHull[(j + 1) % r.WorldHull.Length];
+                    if (Vector2.Dot(r.WorldNormals[j], n) < -0.99f && System.Math.Abs(Vector2.Dot(w1 - v, n)) < FlushTolerance
+                        && Vector2.Dot(at - w1, w2 - w1) > 0 && Vector2.Dot(at - w2, w1 - w2) > 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         private static float MaxSeparation(Geom a, Geom b, out int face)

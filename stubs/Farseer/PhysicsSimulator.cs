@@ -39,6 +39,8 @@ namespace FarseerGames.FarseerPhysics
         }
 
         private readonly List<Pair> pairs = new List<Pair>();
+        // The geoms whose bodies do not move (static ones), gathered at each step.
+        private readonly List<Geom> still = new List<Geom>();
         // The last step's contacts per pair: their impulses start the next step (warm starting).
         private Dictionary<long, ContactList> previous = new Dictionary<long, ContactList>();
         private Dictionary<long, ContactList> current = new Dictionary<long, ContactList>();
@@ -189,7 +191,7 @@ namespace FarseerGames.FarseerPhysics
         {
             pairs.Clear();
             List<Geom> moving = new List<Geom>();
-            List<Geom> still = new List<Geom>();
+            still.Clear();
             foreach (Geom g in GeomList.ToArray())
             {
                 if (Active(g))
@@ -235,7 +237,7 @@ namespace FarseerGames.FarseerPhysics
                 return;
             }
             ContactList list = new ContactList();
-            Collider.Collide(a, b, list);
+            Collider.Collide(a, b, list, still);
             if (list.Count == 0)
             {
                 return;

@@ -1,6 +1,7 @@
 // Stand-in for a gamepad: an SDL2 virtual game controller attached in-process, which MonoGame
 // then reads as a real pad (PlayerIndex.One when no other pad is connected). It rests with
-// everything released and is driven by the static methods below or by lines on standard input:
+// everything released and is driven by the static methods below or by lines on standard input
+// (read by the GamerServicesComponent stand-in):
 //   press <button> | release <button> | stick left|right <x> <y> | trigger left|right <value>
 // Buttons: A B X Y Back Start LeftShoulder RightShoulder LeftStick RightStick DPadUp DPadDown
 // DPadLeft DPadRight. Stick values -1..1 (y up positive), trigger values 0..1.
@@ -9,7 +10,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
-using System.Threading;
 using Microsoft.Xna.Framework.Input;
 
 namespace Stubs
@@ -64,7 +64,7 @@ namespace Stubs
         }
 
         /// <summary>
-        /// Attaches the pad (once) and starts reading commands from standard input. Call after
+        /// Attaches the pad (once). Call after
         /// MonoGame's Game constructor has initialised SDL.
         /// </summary>
         public static void Attach()
@@ -79,11 +79,6 @@ namespace Stubs
             SDL_GameControllerAddMapping(Encoding.ASCII.GetString(guid).TrimEnd('\0') + Mapping);
             joystick = SDL_JoystickOpen(index);
             Reset();
-
-            Thread reader = new Thread(ReadCommands);
-            reader.IsBackground = true;
-            reader.Name = "VirtualGamePad input";
-            reader.Start();
         }
 
         /// <summary>
@@ -179,22 +174,6 @@ namespace Stubs
             if (side != "left" && side != "right")
                 throw new ArgumentException("Expected left or right: " + side);
             return side == "left";
-        }
-
-        static void ReadCommands()
-        {
-            string line;
-            while ((line = Console.In.ReadLine()) != null)
-            {
-                try
-                {
-                    Command(line);
-                }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("VirtualGamePad: " + e.Message);
-                }
-            }
         }
 
         static IntPtr Joystick

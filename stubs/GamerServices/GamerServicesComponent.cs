@@ -1,6 +1,8 @@
 // Stand-in for XNA's GamerServicesComponent: closes the Guide stand-in a frame after it opened,
-// and attaches the virtual gamepad (stubs/GamePad) when VIRTUAL_PAD is "1".
+// attaches the virtual gamepad (stubs/GamePad) when VIRTUAL_PAD is "1", and reads standard
+// input: keyboard answers for the Guide, other lines for the pad.
 using System;
+using System.Threading;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
@@ -11,6 +13,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// this game's GraphicsDevice).
         /// </summary>
         internal static Game CurrentGame;
+        static Thread reader;
 
         public GamerServicesComponent(Game game)
             : base(game)
@@ -22,6 +25,30 @@ namespace Microsoft.Xna.Framework.GamerServices
             // MonoGame's Game constructor has initialised SDL by now.
             if (Environment.GetEnvironmentVariable("VIRTUAL_PAD") == "1")
                 Stubs.VirtualGamePad.Attach();
+            if (reader == null)
+            {
+                reader = new Thread(ReadCommands);
+                reader.IsBackground = true;
+                reader.Name = "Standard input";
+                reader.Start();
+            }
+        }
+
+        static void ReadCommands()
+        {
+            string line;
+            while ((line = Console.In.ReadLine()) != null)
+            {
+                try
+                {
+                    if (!Guide.KeyboardCommand(line))
+                        Stubs.VirtualGamePad.Command(line);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e.Message);
+                }
+            }
         }
 
         public override void Update(GameTime gameTime)

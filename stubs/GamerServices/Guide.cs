@@ -1,6 +1,7 @@
 // Stand-in for XNA's Guide (the console's system UI): sign-in signs in one local profile, the
-// store buys nothing, the keyboard hands back the default text, the storage selector hands back
-// the one storage device. Trial mode answers true unless a test sets SimulateTrialMode = false.
+// store buys nothing, the keyboard prints its prompt and waits for a line on standard input
+// ("text <answer>" or "cancel"), the storage selector hands back the one storage device. Trial
+// mode answers true unless a test sets SimulateTrialMode = false.
 using System;
 using System.Text;
 using System.Threading;
@@ -13,6 +14,9 @@ namespace Microsoft.Xna.Framework.GamerServices
         // Updates of GamerServicesComponent left before the sign-in pane closes. It stays open
         // for one whole frame so callers see the sign-in while the Guide is visible, as on XNA.
         static int visibleUpdates;
+        // The open keyboard prompt and its callback, until Tick hands on its answer.
+        static GuideResult keyboard;
+        static AsyncCallback keyboardCallback;
 
         static Guide()
         {
@@ -21,7 +25,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static bool IsVisible
         {
-            get { return visibleUpdates > 0; }
+            get { return visibleUpdates > 0 || keyboard != null; }
         }
 
         /// <summary>
@@ -52,8 +56,25 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static IAsyncResult BeginShowKeyboardInput(PlayerIndex player, string title, string description, string defaultText, AsyncCallback callback, object state)
         {
-            // Confirming the keyboard at once; a null default comes back as empty text.
-            return Complete(defaultText ?? "", callback, state);
+            Console.WriteLine(title + ": " + description + " [" + defaultText + "] (text <answer> or cancel)");
+            keyboardCallback = callback;
+            return keyboard = new GuideResult(null, state, false);
+        }
+
+        /// <summary>
+        /// Answers the open keyboard prompt: "text <answer>" (the rest of the line, which may be
+        /// empty) or "cancel" (null). Its callback runs at the next update. False for other lines.
+        /// </summary>
+        public static bool KeyboardCommand(string line)
+        {
+            bool cancel = line.Trim() == "cancel";
+            if (!cancel && !(line + " ").StartsWith("text "))
+                return false;
+            GuideResult result = keyboard;
+            if (result == null || result.IsCompleted)
+                throw new InvalidOperationException("No keyboard prompt is open.");
+            result.Complete(cancel ? null : line.Substring(Math.Min(5, line.Length)));
+            return true;
         }
 
         public static string EndShowKeyboardInput(IAsyncResult result)
@@ -75,11 +96,18 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
             if (visibleUpdates > 0)
                 visibleUpdates--;
+            GuideResult answered = keyboard;
+            if (answered != null && answered.IsCompleted)
+            {
+                keyboard = null;
+                if (keyboardCallback != null)
+                    keyboardCallback(answered);
+            }
         }
 
         static IAsyncResult Complete(object value, AsyncCallback callback, object state)
         {
-            GuideResult result = new GuideResult(value, state);
+            GuideResult result = new GuideResult(value, state, true);
             if (callback != null)
                 callback(result);
             return result;
@@ -102,25 +130,36 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         class GuideResult : IAsyncResult
         {
-            WaitHandle waitHandle;
+            ManualResetEvent waitHandle;
+            volatile bool completed;
 
-            public GuideResult(object value, object state)
+            public GuideResult(object value, object state, bool completed)
             {
                 Value = value;
                 AsyncState = state;
+                this.completed = CompletedSynchronously = completed;
             }
 
             public object Value { get; private set; }
             public object AsyncState { get; private set; }
-            public bool CompletedSynchronously { get { return true; } }
-            public bool IsCompleted { get { return true; } }
+            public bool CompletedSynchronously { get; private set; }
+            public bool IsCompleted { get { return completed; } }
+
+            /// <summary>Sets the value before the flag that another thread reads.</summary>
+            public void Complete(object value)
+            {
+                Value = value;
+                completed = true;
+                if (waitHandle != null)
+                    waitHandle.Set();
+            }
 
             public WaitHandle AsyncWaitHandle
             {
                 get
                 {
                     if (waitHandle == null)
-                        waitHandle = new ManualResetEvent(true);
+                        waitHandle = new ManualResetEvent(completed);
                     return waitHandle;
                 }
             }
