@@ -319,7 +319,6 @@ namespace Tests
                     h.Tap(Keys.Right);
                     h.Tap(Keys.Enter);
                     h.Type("cancel");
-                    h.Step(3);
                 }
                 finally
                 {
