@@ -64,8 +64,7 @@ namespace Stubs
         }
 
         /// <summary>
-        /// Attaches the pad (once). Call after
-        /// MonoGame's Game constructor has initialised SDL.
+        /// Attaches the pad (once). Call after MonoGame's Game constructor has initialised SDL.
         /// </summary>
         public static void Attach()
         {
