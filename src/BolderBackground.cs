@@ -291,7 +291,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Rot = (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() / 100;
             // This gives a random starting angle in [-pi, pi).
             Angle = (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() * (MathHelper.Pi * 2) - MathHelper.Pi;
-            sprite = parent.Content.Load<Texture2D>("imgs\\gui\\bolder" + parent.Soundsystem.EffectSystem.randomNumber.Next(1, 4).ToString());
+            sprite = parent.Content.Load<Texture2D>("imgs\\gui\\bolder" + parent.Soundsystem.EffectSystem.randomNumber.Next(1, 5).ToString());
             center = new Vector2(sprite.Width / 2, sprite.Height / 2);
             // Scale is random in [0, 0.5).
             scale = (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble()/2f;

@@ -269,8 +269,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public void Give_Damage(float amount)
         {
             InfectionLevel -= amount;
-            // Dropping below zero clamps to zero and cures the soldier.
-            if (InfectionLevel < 0)
+            // Dropping to zero or below clamps to zero and cures the soldier.
+            if (InfectionLevel <= 0)
             {
                 InfectionLevel = 0;
                 this.IsInfected = false;

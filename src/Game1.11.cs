@@ -31,8 +31,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Vector2 cambox = Player1Camera.pos + new Vector2(640, 400);
             Vector2 tegrvec = Vector2.Zero;
             // First backdrop pass draws the layers at or below 1 behind everything else; the
-            // layers above 1 are drawn in the second pass near the end so they sit in front of the
-            // player and enemies.
+            // layers above 1, and images 29 to 34 whatever their layer, are drawn in the second
+            // pass near the end so they sit in front of the player and enemies.
             for (int i = 0; i < BackdropPointer; i++)
             {
 
@@ -42,7 +42,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // image is a plain sprite.
                     if (GameBackDrops[i].imgid != 40)
                     {
-                        if (GameBackDrops[i].Layer <= 1f)
+                        if (GameBackDrops[i].Layer <= 1f && (GameBackDrops[i].imgid < 29 || GameBackDrops[i].imgid >= 35))
                         {
                             // Parallax factor: the backdrop moves by Layer times the camera
                             // movement. A Layer of 0.5 with the camera at (400, 0) shifts the
@@ -501,9 +501,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 if (GameBackDrops[i] != null)
                 {
-                    // The front pass also draws images 29 to 34 whatever their layer, so those
-                    // images with a layer of 1 or less are drawn twice. This pass also scales
-                    // after subtracting the camera, (Pos - cam) * factor, unlike the back pass.
+                    // The front pass also draws images 29 to 34 whatever their layer, which the
+                    // back pass leaves out. This pass scales after subtracting the camera,
+                    // (Pos - cam) * factor, unlike the back pass.
                     if (GameBackDrops[i].Layer > 1f || (GameBackDrops[i].imgid >= 29 &&
 
                         GameBackDrops[i].imgid < 35))

@@ -260,7 +260,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 adminmodecounter--;
                                 
         if (kb.IsKeyDown(Keys.Right) && lastkb.IsKeyUp(Keys.Right))
-            if (adminmodecounter < 3)
+            if (adminmodecounter < 2)
                     adminmodecounter++;
 
         if (kb.IsKeyDown(Keys.Enter) && lastkb.IsKeyUp(Keys.Enter))

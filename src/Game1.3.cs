@@ -313,12 +313,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             if (GameGravityFields[i] != null && GameGravityFields[i].Selected)
                             {
-                                // The delta is cast to int each frame while the anchor keeps the
-                                // full float position, so the fractional part is dropped every
-                                // frame. Moving under one unit per frame leaves these rectangles
-                                // in place while body-based items follow.
-                                GameGravityFields[i].rect.X += (int)(gameMouse.RealGamePos.X - clickLoc.X);
-                                GameGravityFields[i].rect.Y += (int)(gameMouse.RealGamePos.Y - clickLoc.Y);
+                                // The delta is taken between the whole-unit positions, so the
+                                // fraction left over from one frame counts in the next and these
+                                // rectangles keep up with body-based items.
+                                GameGravityFields[i].rect.X += (int)gameMouse.RealGamePos.X - (int)clickLoc.X;
+                                GameGravityFields[i].rect.Y += (int)gameMouse.RealGamePos.Y - (int)clickLoc.Y;
                             }
                         }
                         for (int i = 0; i < SwitchPointer; i++)
@@ -344,8 +343,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             if (GameTeleporters[i] != null && GameTeleporters[i].Selected)
                             {
-                                GameTeleporters[i].Rect.X += (int)(gameMouse.RealGamePos.X - clickLoc.X);
-                                GameTeleporters[i].Rect.Y += (int)(gameMouse.RealGamePos.Y - clickLoc.Y);
+                                GameTeleporters[i].Rect.X += (int)gameMouse.RealGamePos.X - (int)clickLoc.X;
+                                GameTeleporters[i].Rect.Y += (int)gameMouse.RealGamePos.Y - (int)clickLoc.Y;
                             }
                         }
                         for (int i = 0; i < BackdropPointer; i++)
@@ -359,8 +358,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             if (GameRegions[i] != null && GameRegions[i].Selected)
                             {
-                                GameRegions[i].Rect.X += (int)(gameMouse.RealGamePos.X - clickLoc.X);
-                                GameRegions[i].Rect.Y += (int)(gameMouse.RealGamePos.Y - clickLoc.Y);
+                                GameRegions[i].Rect.X += (int)gameMouse.RealGamePos.X - (int)clickLoc.X;
+                                GameRegions[i].Rect.Y += (int)gameMouse.RealGamePos.Y - (int)clickLoc.Y;
                             }
                         }
                         for (int i = 0; i < rollingstonepointer; i++)

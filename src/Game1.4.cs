@@ -672,7 +672,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 if (kb.IsKeyDown(Keys.R) && kb.IsKeyDown(Keys.M) && kb.IsKeyDown(Keys.B) && (lastkb.IsKeyUp(Keys.B)) && Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler] != null)
                 {
-                    if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag.ToLower() == "devplayerone" || Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag.ToLower() == "devplayertwb")
+                    if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag.ToLower() == "devplayerone" || Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag.ToLower() == "devplayertwo")
                     {
                         AdminMode = !AdminMode;
                         if (AdminMode)
@@ -778,7 +778,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     }
                     else
                     {
-                        MessageBoxHander.NewMsg("Erorr", "File name not valid", illegalchars.Length.ToString() + " Illegal characters found");
+                        MessageBoxHander.NewMsg("Erorr", "File name not valid", (illegalchars.Length / 3).ToString() + " Illegal characters found");
                     }
                 }
                 else

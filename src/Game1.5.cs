@@ -682,7 +682,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             if (GameRegions[i] != null && GameRegions[i].Selected)
                             {
                                 Nothing = false;
-                                if (lastkb.IsKeyUp(Keys.Left) && (LastPad1.ThumbSticks.Right.X > -0.2f))
+                                if (lastkb.IsKeyUp(Keys.Left) && (LastPad1.ThumbSticks.Right.X > -0.2f) && GameRegions[i].idnumber > 0)
                                 {
                                     GameRegions[i].idnumber -= 1;
                                 }

@@ -326,9 +326,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         (Pad1.ThumbSticks.Left.Y < -0.5f &&
                         LastPad1.ThumbSticks.Left.Y > -0.5f))
                     {
-                        // When filenames is null the index still increments, so filenumberselected
-                        // can exceed the list bounds here.
-                        if (filenames == null || filenumberselected < filenames.Length - 1)
+                        // The index stops at the last listed file.
+                        if (filenames != null && filenumberselected < filenames.Length - 1)
                         {
                             filenumberselected++;
                         }

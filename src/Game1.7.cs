@@ -387,11 +387,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The {
 				LastPad1 = Pad1;
 			}
 
-			// Cancel clears every pending choice, so none of the actions below run.
+			// Cancel clears every pending choice, so none of the actions below run. It is taken
+			// once, so a later choice that asks nothing is not cancelled by it.
 			if (MessageBoxHander.Cancel) {
 				restart = false;
 				retry = false;
 				exitgame = false;
+				MessageBoxHander.Cancel = false;
 			}
 
 			// Each action runs once its confirmation box has closed, or at once if no box was
@@ -605,7 +607,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The {
 				guiBatch.End();
 			} else if ((Menus.CurrentMenu == "campaign" && Menus.currentLevel > 1) || Menus.CurrentMenu == "speedruns" || Menus.CurrentMenu == "games" || Menus.CurrentMenu == "puzzlemode" || (LevelEditorMode && !GameMode)) {
 				GraphicsDevice.Clear(Color.Black);
-				ScalingMatrix *= Matrix.CreateTranslation(new Vector3(-ViewPort.Width / 2, -ViewPort.Height / 2, 0f));
+				ScalingMatrix = Matrix.CreateTranslation(new Vector3(-ViewPort.Width / 2, -ViewPort.Height / 2, 0f));
 				if (GameMode) {
 					ScalingMatrix *= Matrix.CreateRotationZ(-Player1Camera.Rotation);
 				} else {

@@ -306,18 +306,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             {
                                 NewRect = new Microsoft.Xna.Framework.Rectangle(GameGravityFields[t].rect.X - (int)Player1Camera.pos.X, GameGravityFields[t].rect.Y - (int)Player1Camera.pos.Y, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Height);
                                 // A selected rectangular field that overlaps the viewport claims
-                                // one emitter slot. At 10 the loop breaks, so that field and every
-                                // later field, selected or not, are skipped for this frame.
+                                // one emitter slot, up to the 10 there are; later fields are still
+                                // drawn.
                                 if (ViewPort.Intersects(NewRect))
                                 {
                                     gravityfieldemitterpointer++;
-                                    if (gravityfieldemitterpointer >= 10)
+                                    if (gravityfieldemitterpointer > 10)
                                     {
-                                        break;
+                                        gravityfieldemitterpointer = 10;
                                     }
                                 }
-                                // Drawn after the count check, so the field that reaches the limit
-                                // of 10 breaks before its own red rectangle is drawn.
                                 gameBatch.Draw(ButtonHandler.TaskBar, NewRect, Color.Red);
                             }
                             else

@@ -117,6 +117,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             SWheelState -= 1;
                         }
                     }
+                    // The continuous scroll goes on from the step taken here.
+                    wheelstate = SWheelState;
                 }
             }
             #endregion

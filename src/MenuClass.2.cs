@@ -1137,10 +1137,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 
                                 }
-                                if (!CinamaticTriggers[88] && timer > 1000 && currentcinimatic == 63)
+                                if (!CinamaticTriggers[99] && timer > 1000 && currentcinimatic == 63)
                                 {
                                     timer = 0;
-                                    CinamaticTriggers[88] = true;
+                                    CinamaticTriggers[99] = true;
                                     Parent.OutputHandler.WriteMsg("Dr Rove are you there??", ref time, Color.LightBlue, float.PositiveInfinity, new Vector2(400, 340), true);
 
 
@@ -1571,12 +1571,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // by GravityFlip, which is set outside this method.
                 if (GravityFlip)
                 {
-                    if (!CinamaticTriggers[130])
+                    // Its first flag is 135, since the ending's last step uses 130.
+                    if (!CinamaticTriggers[135])
                     {
                         ShowTextBackground = true;
                         Parent.OutputHandler.Clear();
                         Parent.OutputHandler.WriteMsg("[" + GamerServices.Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag + "] What on earth was that?", ref time, Color.LightBlue, float.PositiveInfinity, new Vector2(400, 250), true);
-                        CinamaticTriggers[130] = true;
+                        CinamaticTriggers[135] = true;
                         timer = 0;
                     }
 

@@ -392,7 +392,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                                 // Speed-run unlocks are copied from the save when present.
                                 // Otherwise the save gets an all-false array and the live flags
-                                // are left as they are.
+                                // are cleared with it.
                                 if (Parent.SaveData[Parent.ContiuneSlot].SpeedrunModeUnlockedLevels != null)
                                 {
                                     for (int I = 0; I < Parent.NumberOfPuzzleLevels; I++)
@@ -407,6 +407,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     for (int I = 0; I < Parent.NumberOfPuzzleLevels; I++)
                                     {
                                         Parent.SaveData[Parent.ContiuneSlot].SpeedrunModeUnlockedLevels[I] = false;
+                                        Parent.SpeedRunsLevelsUnloced[I] = false;
                                     }
                                 }
 
@@ -517,6 +518,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             for (int I = 0; I < Parent.NumberOfPuzzleLevels; I++)
                             {
                                 Parent.SaveData[SlotSelected].SpeedrunModeUnlockedLevels[I] = false;
+                                Parent.SpeedRunsLevelsUnloced[I] = false;
                             }
 
 
@@ -584,6 +586,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 for (int I = 0; I < Parent.NumberOfPuzzleLevels; I++)
                                 {
                                     Parent.SaveData[SlotSelected].SpeedrunModeUnlockedLevels[I] = false;
+                                    Parent.SpeedRunsLevelsUnloced[I] = false;
                                 }
                             }
 
@@ -869,7 +872,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (CurrentMenu == "speedruns")
             {
                 RsLib.ClearFade();
-                Score_Last_Name = Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag;
+                Score_Last_Name = Gamer.SignedInGamers[Parent.ProfileOne.Controler]?.Gamertag;
                 Score_Last_Score = Parent.CurrentTimeRun.Ticks * -1L;
 
 
@@ -935,7 +938,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Parent.GloableScores.SetNewScore(Parent.ProfileOne.Controler, (long)amount, overload.ToString());
             Parent.GloableScores.Update(Parent.GloableTimeSpan);
             numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
-            Score_Last_Name = Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag;
+            Score_Last_Name = Gamer.SignedInGamers[Parent.ProfileOne.Controler]?.Gamertag;
             Score_Last_Score = (long)amount;
 
             // Game personal bests and last attempts sit at optSelected + 37 in the same arrays as

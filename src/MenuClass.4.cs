@@ -386,20 +386,21 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             ShowLicense = false;
                         }
                     }
-
-                    // This block runs after the licence block in the same frame, so a single Enter
-                    // or A press while the licence is shown closes both the licence and the
-                    // credits.
-                    if (Parent.kb.IsKeyDown(Keys.Enter) & Parent.lastkb.IsKeyUp(Keys.Enter) || Parent.Pad1.Buttons.A == ButtonState.Pressed)
+                    else
                     {
-                        if (Parent.LastPad1.Buttons.A == ButtonState.Released)
+                        // The credits close only while the licence is not shown, so a press that
+                        // closes the licence leaves the credits up.
+                        if (Parent.kb.IsKeyDown(Keys.Enter) & Parent.lastkb.IsKeyUp(Keys.Enter) || Parent.Pad1.Buttons.A == ButtonState.Pressed)
+                        {
+                            if (Parent.LastPad1.Buttons.A == ButtonState.Released)
+                            {
+                                ShowingCredits = false;
+                            }
+                        }
+                        if (Parent.kb.IsKeyDown(Keys.Back) & Parent.lastkb.IsKeyUp(Keys.Back) || Parent.Pad1.Buttons.B == ButtonState.Pressed & Parent.LastPad1.Buttons.B == ButtonState.Released)
                         {
                             ShowingCredits = false;
                         }
-                    }
-                    if (Parent.kb.IsKeyDown(Keys.Back) & Parent.lastkb.IsKeyUp(Keys.Back) || Parent.Pad1.Buttons.B == ButtonState.Pressed & Parent.LastPad1.Buttons.B == ButtonState.Released)
-                    {
-                        ShowingCredits = false;
                     }
                 }
             }

@@ -119,21 +119,23 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 }
                             }
                             numberofitems++;
-                            if (numberofitems >= 20)
-                                break;
                         }
                         // A score equal to the entry above it repeats the rank of the last row
                         // that was not tied. lastpos holds the loop index, so Score_Offset is
-                        // added back. For example, if rows 3 and 4 tie, both show 4.
+                        // added back. For example, if rows 3 and 4 tie, both show 4. Empty rows
+                        // get no rank.
                         if (((i + Score_Offset - 1) >= 0) && (Parent.Top50[i + Score_Offset] != null && Parent.Top50[i + Score_Offset].Score == Parent.Top50[i + Score_Offset - 1].Score))
                             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (lastpos + Score_Offset + 1).ToString(), new Vector2(600, 270 + (i + 1) * numberofbackgroundbolders), Color.White);
-                        else
+                        else if (Parent.Top50[i + Score_Offset] != null)
                         {
                             // Rows are spaced numberofbackgroundbolders apart, starting one step
                             // below the header at 270.
                             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (i + Score_Offset + 1).ToString(), new Vector2(600, 270 + (i + 1) * numberofbackgroundbolders), Color.White);
                             lastpos = (byte)i;
                         }
+                        // The twentieth row is the last, after its rank is drawn.
+                        if (numberofitems >= 20)
+                            break;
                     }
                 }
             }

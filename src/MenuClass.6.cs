@@ -248,14 +248,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // drawn, only the rank numbers.
                     if (Gamer.SignedInGamers[Parent.ProfileOne.Controler] != null)
                     {
-                        // Only the first row that matches the signed-in gamertag would be yellow,
-                        // but havehilighedscore is never set true, so every matching row is
-                        // yellow.
+                        // Only the first row that matches the signed-in gamertag is yellow.
                         if (Parent.Top50[i2 + Score_Offset].Gamer == Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag && !havehilighedscore)
                         {
                             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i2 + Score_Offset].Gamer, new Vector2(650, 270 + (i2 + 1) * numberofbackgroundbolders), Color.Yellow);
                             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i2 + Score_Offset].Score.ToString(), new Vector2(950, 270 + (i2 + 1) * numberofbackgroundbolders), Color.Yellow);
-
+                            havehilighedscore = true;
                         }
                         else
                         {

@@ -132,6 +132,18 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 Parent.SaveData[SlotSelected].Diff = Parent.Difficulty;
 
+                // A slot no game has been started in yet (the editor's test play) gets its
+                // arrays here, as Continue gives them to a save without them.
+                if (Parent.SaveData[SlotSelected].LockedLevelPuzzleMode == null)
+                {
+                    Parent.SaveData[SlotSelected].LockedLevelPuzzleMode = new bool[15];
+                    Parent.SaveData[SlotSelected].CompleatedLevelPuzzelMode = new bool[15];
+                }
+                if (Parent.SaveData[SlotSelected].SpeedrunModeUnlockedLevels == null)
+                {
+                    Parent.SaveData[SlotSelected].SpeedrunModeUnlockedLevels = new bool[Parent.NumberOfPuzzleLevels];
+                }
+
                 // Copies a fixed 15 entries, so both puzzle-mode arrays on the parent and in the
                 // slot must hold at least 15 elements.
                 for (int x = 0; x < 15; x++)

@@ -7,8 +7,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 {
     /// <summary>
     /// A single modal box with two modes. Continue mode closes on Enter or A. Confirm mode sets
-    /// Confirm (Enter or A) or Cancel (B) for one frame. The caller should stop other input while
-    /// Is_Showing_Msg is true.
+    /// Confirm (Enter or A) or Cancel (B), which stay set until the next confirmation box clears
+    /// them. The caller should stop other input while Is_Showing_Msg is true.
     /// </summary>
     public class MessageBoxClass
     {

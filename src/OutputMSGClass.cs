@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -171,12 +172,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // with offset 5000 expires after 22000 ms.
                     if (msg.Timer+this.MessageDisplay+msg.TimerOffset < time.TotalGameTime.TotalMilliseconds)
                     {
-                        // This removes the head of the queue and then breaks, so at most one
-                        // message leaves per Update. Leaving the loop is required, because
-                        // changing a Queue while enumerating it throws on the next step.
+                        // This takes the expired message (and any identical copy) out of the queue
+                        // and then breaks, so one message leaves per Update. Leaving the loop is
+                        // required, because the queue has just been replaced.
                         if (this.Msgs.Count > 0)
                         {
-                            this.Msgs.Dequeue();
+                            this.Msgs = new Queue<MsgClass>(this.Msgs.Where(m => !m.Equals(msg)));
                         }
                         break;
                     }

@@ -65,40 +65,46 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 path = Path.Combine(container.Path, file);
                 Level = new Datuma();
-                if (File.Exists(path))
+                try
                 {
-                    FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read);
-                    try
+                    if (File.Exists(path))
                     {
-                        XmlSerializer serializer = new XmlSerializer(typeof(Datuma));
-                        Level = (Datuma)serializer.Deserialize(stream);
-                        // The file must hold at least three slots and, if times are present, 40 of
-                        // them, or indexing throws.
-                        for (int I = 0; I < 3; I++)
+                        FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read);
+                        try
                         {
-                            parent.SaveData[I] = Level.GameSave[I];
-                        }
-                        parent.ContiuneSlot = Level.lastsaveslot;
-
-                        // -1 means no slot to continue; otherwise Continue is preselected.
-                        if (parent.ContiuneSlot != -1)
-                        {
-                            parent.Menus.SelectingNewGame = 0;
-                        }
-                        for (int I = 0; I < 40; I++)
-                        {
-                            if (Level.SpeedRunTimesSave != null)
+                            XmlSerializer serializer = new XmlSerializer(typeof(Datuma));
+                            Level = (Datuma)serializer.Deserialize(stream);
+                            // The file must hold at least three slots and, if times are present, 40 of
+                            // them, or indexing throws.
+                            for (int I = 0; I < 3; I++)
                             {
-                                parent.PersonalBestTimes[I] = Level.SpeedRunTimesSave[I];
+                                parent.SaveData[I] = Level.GameSave[I];
+                            }
+                            parent.ContiuneSlot = Level.lastsaveslot;
+
+                            // -1 means no slot to continue; otherwise Continue is preselected.
+                            if (parent.ContiuneSlot != -1)
+                            {
+                                parent.Menus.SelectingNewGame = 0;
+                            }
+                            for (int I = 0; I < 40; I++)
+                            {
+                                if (Level.SpeedRunTimesSave != null)
+                                {
+                                    parent.PersonalBestTimes[I] = Level.SpeedRunTimesSave[I];
+                                }
                             }
                         }
-                    }
-                    finally
-                    {
-                        stream.Close();
+                        finally
+                        {
+                            stream.Close();
+                        }
                     }
                 }
-                container.Dispose();
+                finally
+                {
+                    container.Dispose();
+                }
             }
         }
         /// <summary>
@@ -119,33 +125,39 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             string filename = Path.Combine(container.Path, file);
 
-            if (container.StorageDevice.FreeSpace > 150 * 1024)
+            try
             {
-                // FileMode.Create replaces any earlier save in full.
-                FileStream stream = File.Open(filename, FileMode.Create);
-                try
+                if (container.StorageDevice.FreeSpace > 150 * 1024)
                 {
-                    Level = new Datuma(parent);
+                    // FileMode.Create replaces any earlier save in full.
+                    FileStream stream = File.Open(filename, FileMode.Create);
+                    try
+                    {
+                        Level = new Datuma(parent);
 
-                    XmlSerializer serializer = new XmlSerializer(typeof(Datuma));
-                    serializer.Serialize(stream, Level);
+                        XmlSerializer serializer = new XmlSerializer(typeof(Datuma));
+                        serializer.Serialize(stream, Level);
+
+                    }
+                    finally
+                    {
+                        stream.Close();
+                    }
+
+
 
                 }
-                finally
+                else
                 {
-                    stream.Close();
+
+                    parent.MessageBoxHander.NewMsg("Error", "Not enough free space to save progress.", "Please free up some space in order", "to save your progress");
+
                 }
-
-
-
             }
-            else
+            finally
             {
-
-                parent.MessageBoxHander.NewMsg("Error", "Not enough free space to save progress.", "Please free up some space in order", "to save your progress");
-
+                container.Dispose();
             }
-            container.Dispose();
 
 
         }

@@ -53,7 +53,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 
 
             }
-            else if (LinkToTeliporter != -1 && LinkToTeliporter < parent.TeleporterPointer)
+            else if (LinkToTeliporter >= 0 && LinkToTeliporter < parent.TeleporterPointer)
             {
                 if (parent.GameTeleporters[LinkToTeliporter] != null)
                 {

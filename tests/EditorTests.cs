@@ -176,6 +176,17 @@ namespace Tests
                     Click(h);
                     Assert.Equal(dropped, Counts(g));
 
+                    // The right stick held up steps the wheel once, then scrolls on up, never a step back down.
+                    bool down = false;
+                    Pad(() => VirtualGamePad.SetRightStick(0, 1f));
+                    for (int i = 0; i < 45; i++)
+                    {
+                        h.Step(1);
+                        down |= g.gameMouse.SWheelDown;
+                    }
+                    Pad(() => VirtualGamePad.SetRightStick(0, 0));
+                    Assert.False(down);
+
                     // Pushed into the right edge, the cursor stays on screen and the view scrolls.
                     float cameraX = g.Player1Camera.pos.X;
                     HoldStick(h, true, 1f, 0f, 12);
@@ -301,14 +312,16 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 23: Back test-plays the level from the start location; the pause menu's Exit Game, confirmed, returns to the editor with the level as it was.</summary>
+        /// <summary>Job 23: Back test-plays the level from the start location; the pause menu's Exit Game, confirmed, returns to the editor with the level as it was;
+        /// a teleporter linked -4 (key 4), taken with a box in it, ends the test-play too.</summary>
         [Fact]
         public void TestPlayAndReturnToTheEditor()
         {
             Guide.SimulateTrialMode = false;
             try
             {
-                using (var h = new GameHarness())
+                // A profile of its own, since the -4 teleporter saves its progress.
+                using (var h = new GameHarness("Builder"))
                 {
                     ToEditor(h);
                     Game1 g = h.Game;
@@ -331,6 +344,24 @@ namespace Tests
                     Assert.True(g.LevelEditorMode);
                     // Back at its start (the editor's own physics then lets it fall again).
                     Assert.InRange(Vector2.Distance(placed, g.GameObjects[box].body.Position), 0, 10);
+
+                    Put(h, 7, 900, 400);
+                    int tele = Newest(g.GameTeleporters);
+                    Put(h, 0, 900, 486);
+                    Put(h, 1, 900, 440);
+                    int inside = Newest(g.GameObjects);
+                    MoveCursor(h, 900, 400);
+                    Click(h);
+                    Assert.True(g.GameTeleporters[tele].Selected);
+                    h.Tap(Keys.D4);
+                    Assert.Equal(-4, g.GameTeleporters[tele].LinkToTeliporter);
+                    Click(h, Buttons.Back);
+                    Assert.True(g.GameMode);
+                    h.Step(20);
+                    Assert.True(g.GameTeleporters[tele].Rect.Contains((int)g.GameObjects[inside].body.Position.X, (int)g.GameObjects[inside].body.Position.Y));
+                    LevelTests.UseTeleporter(h, tele);
+                    Assert.True(h.StepUntil(() => !g.GameMode, 30));
+                    Assert.True(g.LevelEditorMode);
                 }
             }
             finally

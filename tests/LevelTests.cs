@@ -6,6 +6,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using The_Gravity_Effect_2_The_Rise_Of_The;
 using Xunit;
 
 namespace Tests
@@ -231,6 +232,20 @@ namespace Tests
                 h.Step(30);
                 Assert.Equal(exp + 40, h.Game.Player1.Stats.GravityProject.Exp, 1);
             }
+
+            // The log: a line that runs out goes, and a lasting line written before it stays.
+            var log = new OutputMSGClass(null, Vector2.Zero);
+            var start = new GameTime(TimeSpan.Zero, TimeSpan.Zero);
+            var later = new GameTime(TimeSpan.FromSeconds(16), TimeSpan.Zero);
+            log.WriteMsg("Stays", ref start, Color.White, float.PositiveInfinity, new Vector2(400, 250), true);
+            log.WriteMsg("Goes", ref start, Color.White, true);
+            log.Update(ref start);
+            log.Update(ref start);
+            log.Update(ref later);
+            var left = new List<string>();
+            foreach (object msg in GameHarness.Field<IEnumerable>(log, "Msgs"))
+                left.Add((string)msg.GetType().GetField("Msg").GetValue(msg));
+            Assert.Equal(new[] { "Stays" }, left);
         }
 
         /// <summary>Waits until the story takes a press (its line has been up for the full delay), then presses Enter.</summary>
@@ -292,6 +307,21 @@ namespace Tests
                 h.Release(Keys.Left);
                 h.Step(3);
                 Assert.Contains("[Dr Rove] That's fine, all readings normal.", Messages(h));
+
+                // The first gravity field's side script, then the ending (started as its region
+                // does), whose last step still returns to the menus.
+                GameHarness.OnGameThread(() => { h.Game.Menus.GravityFlip = true; h.Game.Menus.CimimaticLockOut = true; });
+                h.Step(2);
+                Assert.Contains("[Subject] What on earth was that?", Messages(h));
+                GameHarness.OnGameThread(() =>
+                {
+                    MenuClass m = h.Game.Menus;
+                    m.DrRoveNeedHelp = m.FoundDrRove = m.HitResetSwitch = m.CompleatedGame = true;
+                });
+                for (int i = 0; i < 15 && h.Game.GameMode; i++)
+                    NextLine(h);
+                Assert.False(h.Game.GameMode);
+                Assert.Equal("singleplayer", h.Game.Menus.CurrentMenu);
             }
         }
     }

@@ -54,13 +54,15 @@ namespace Tests
             }
         }
     
-        /// <summary>Jobs 4 to 6: Play, New Game, a slot, a difficulty, the Play hub; Backspace goes back.</summary>
+        /// <summary>Jobs 4 to 6: Play, Load Game, a slot, a difficulty, the Play hub; Backspace goes back; New Game in
+        /// a slot. Loading an empty slot or a new game locks the speed runs a slot played before had opened.</summary>
         [Fact]
         public void PlayLeadsThroughSlotAndDifficultyToTheHub()
         {
             using (var h = new GameHarness())
             {
                 ToMainMenu(h);
+                GameHarness.OnGameThread(() => h.Game.SpeedRunsLevelsUnloced[2] = true);
                 h.Tap(Keys.Down);
                 h.Tap(Keys.Up);
                 Assert.Equal(0, h.Game.Menus.optSelected);
@@ -71,6 +73,7 @@ namespace Tests
                 h.Tap(Keys.Enter);
                 Assert.Equal("dif", h.Game.Menus.CurrentMenu);
                 Assert.Equal(1, h.Game.CurrentSaveingNumber);
+                Assert.False(h.Game.SpeedRunsLevelsUnloced[2]);
                 h.Tap(Keys.Down);
                 h.Tap(Keys.Down);
                 h.Tap(Keys.Enter);
@@ -81,6 +84,15 @@ namespace Tests
                 Assert.Equal(new[] { "Campaign", "Speed Runs", "Games", "Puzzle" }, BolderTexts(h));
                 h.Tap(Keys.Back);
                 Assert.Equal("mainmenu", h.Game.Menus.CurrentMenu);
+
+                GameHarness.OnGameThread(() => h.Game.SpeedRunsLevelsUnloced[2] = true);
+                h.Tap(Keys.Enter);
+                h.Tap(Keys.Up);
+                Assert.Equal(1, h.Game.Menus.SelectingNewGame);
+                h.Tap(Keys.Enter);
+                h.Tap(Keys.Enter);
+                Assert.Equal("dif", h.Game.Menus.CurrentMenu);
+                Assert.False(h.Game.SpeedRunsLevelsUnloced[2]);
             }
         }
     }

@@ -229,7 +229,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 12 and 13: spikes hurt until health reaches 0; the player dies, the pause menu opens on Re-Start Level, and Enter restarts at once.</summary>
+        /// <summary>Job 12 and 13: spikes hurt until health reaches 0; the player dies, the pause menu opens on Re-Start Level, and Enter restarts at once, though an Exit Game was answered No before.</summary>
         [Fact]
         public void SpikesKillAndRestartRevives()
         {
@@ -238,6 +238,16 @@ namespace Tests
             using (var h = Play(map, "spikes.map"))
             {
                 Game1 g = h.Game;
+                Press(h, Keys.Escape, () => InGameMenu(h));
+                Press(h, Keys.Down, () => InGameMenuOpt(h) == 1);
+                Press(h, Keys.Down, () => InGameMenuOpt(h) == 3);
+                Press(h, Keys.Enter, () => g.MessageBoxHander.Is_Showing_Msg);
+                Press(h, Keys.B, () => !g.MessageBoxHander.Is_Showing_Msg);
+                Press(h, Keys.Up, () => InGameMenuOpt(h) == 1);
+                Press(h, Keys.Up, () => InGameMenuOpt(h) == 0);
+                Press(h, Keys.Enter, () => !InGameMenu(h));
+                Assert.True(g.GameMode);
+
                 h.StepUntil(() => g.Player1.Helth < 100, 200);
                 float hurt = g.Player1.Helth;
                 Assert.True(hurt > 0 && hurt < 100, "health " + hurt);

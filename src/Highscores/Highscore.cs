@@ -18,8 +18,8 @@ namespace Highscores
 
         public string Encode()
         {
-            // Fields are joined with ';', so a Gamer or Message containing ';' gives more than
-            // four parts and Decode rejects the entry.
+            // Fields are joined with ';'. Decode takes the Message as the rest of the line, so
+            // only a Gamer containing ';' gives more than four parts and is rejected.
             return string.Format("{0};{1};{2};{3}", When.Ticks, Gamer, Score, Message);
         }
 
@@ -30,10 +30,9 @@ namespace Highscores
                 if (str == null)
                     return false;
 
-                string[] bits = str.Split(';');
+                string[] bits = str.Split(new char[] { ';' }, 4);
 
-                // Anything other than exactly four parts is treated as malformed rather than
-                // partly read.
+                // Fewer than four parts is treated as malformed rather than partly read.
                 if (bits.Length != 4)
                     return false;
 
