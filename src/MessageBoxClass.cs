@@ -7,8 +7,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 {
     /// <summary>
     /// A single modal box with two modes. Continue mode closes on Enter or A. Confirm mode sets
-    /// Confirm (Enter or A) or Cancel (B), which stay set until the next confirmation box clears
-    /// them. The caller should stop other input while Is_Showing_Msg is true.
+    /// Confirm (Enter or A) or Cancel (B), which stay set until the next confirmation box, or the
+    /// caller that takes them, clears them. The caller should stop other input while
+    /// Is_Showing_Msg is true.
     /// </summary>
     public class MessageBoxClass
     {
@@ -115,9 +116,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (Is_Showing_Msg)
             {
 
-                // Confirm and Cancel last one frame only. Once the box has closed, this body no
-                // longer runs, so the flags keep their last values until a new confirmation box
-                // clears them.
+                // Confirm and Cancel are cleared on each frame the box shows. Once the box has
+                // closed, this body no longer runs, so the flags keep their last values until a
+                // new confirmation box clears them.
                 ReadyForInput = false;
                 Cancel = false;
                 Confirm = false;
