@@ -308,13 +308,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // A selected rectangular field that overlaps the viewport claims
                                 // one emitter slot, up to the 10 there are; later fields are still
                                 // drawn.
-                                if (ViewPort.Intersects(NewRect))
+                                if (ViewPort.Intersects(NewRect) && gravityfieldemitterpointer < 10)
                                 {
                                     gravityfieldemitterpointer++;
-                                    if (gravityfieldemitterpointer > 10)
-                                    {
-                                        gravityfieldemitterpointer = 10;
-                                    }
                                 }
                                 gameBatch.Draw(ButtonHandler.TaskBar, NewRect, Color.Red);
                             }

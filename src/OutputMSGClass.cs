@@ -173,8 +173,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     if (msg.Timer+this.MessageDisplay+msg.TimerOffset < time.TotalGameTime.TotalMilliseconds)
                     {
                         // This takes the expired message (and any identical copy) out of the queue
-                        // and then breaks, so one message leaves per Update. Leaving the loop is
-                        // required, because the queue has just been replaced.
+                        // and then breaks, so one message leaves per Update.
                         if (this.Msgs.Count > 0)
                         {
                             this.Msgs = new Queue<MsgClass>(this.Msgs.Where(m => !m.Equals(msg)));
