@@ -75,7 +75,8 @@ namespace Tests
         /// <summary>
         /// Runs frames. Each waits (up to half a second) for the physics thread's pass, since an
         /// Update that finds the pass still running skips its whole input block (Game1.4.cs,
-        /// _Can_Load), and a busy machine would lose input.
+        /// _Can_Load), and a busy machine would lose input. The wait is then dropped from the
+        /// game's clock, so that a frame runs one update, not the catch-up updates of a busy machine.
         /// </summary>
         public void Step(int frames = 1)
         {
@@ -87,6 +88,7 @@ namespace Tests
                 OnGameThread(() =>
                 {
                     pump();
+                    Game.ResetElapsedTime();
                     Game.RunOneFrame();
                 });
             }
