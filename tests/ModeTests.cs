@@ -203,9 +203,6 @@ namespace Tests
                     h.Hold(Keys.Left);
                     Assert.True(h.StepUntil(() => h.Game.Player1.ForcePos.X <= -80, 100));
                     h.Release(Keys.Left);
-                    // A busy machine runs several updates in a frame, and the area overshoots; it is set where the keys aimed it,
-                    // its corner 60 left of and 80 above the box's centre, so the throw lands before the stamina runs out.
-                    GameHarness.OnGameThread(() => h.Game.Player1.ForcePos = h.Game.GameObjects[4].body.Position + new Vector2(-60, -80) - h.Game.Player1.body.Position);
                     h.Hold(Keys.W, Keys.D);
                     Assert.True(h.StepUntil(() => !h.Game.GameMode, 300));
                     h.Release(Keys.W, Keys.D, Keys.LeftShift);
