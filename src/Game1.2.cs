@@ -211,7 +211,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 CheckPointEmitter.Update((float)GloableTimeSpan.TotalGameTime.TotalSeconds, (float)GloableTimeSpan.ElapsedGameTime.TotalSeconds);
                 // Exactly ten gravity field emitters are updated; GravityFieldEmiters must hold at
                 // least ten entries.
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < MaxGravityFieldEmitters; i++)
                 {
                     BuildEmiters.GravityFieldEmiters[i].Update((float)GloableTimeSpan.TotalGameTime.TotalSeconds, (float)GloableTimeSpan.ElapsedGameTime.TotalSeconds);
                 }
@@ -478,9 +478,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
 
-            // The cap of 20 is hard-coded here, so GameRollingStones must have room for at least
-            // 20 entries.
-            if (foundspace == false && rollingstonepointer < 20)
+            // The cap is MaxRollingStones, the length of GameRollingStones.
+            if (foundspace == false && rollingstonepointer < MaxRollingStones)
             {
                 GameRollingStones[rollingstonepointer] = new RollingStoneClass(this, gameMouse.RealGamePos);
                 rollingstonepointer++;
@@ -499,7 +498,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
 
-            if (foundspace == false && SolderPointer < 20)
+            if (foundspace == false && SolderPointer < MaxSolders)
             {
                 GameSolders[SolderPointer] = new EnimyPlayerClass(this, gameMouse.RealGamePos);
                 SolderPointer++;
@@ -649,7 +648,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // Capped at 50 fields, while the emitter loop in PhysicsThread updates only ten
             // emitters.
-            if (foundspace == false && gravityfieldpointer < 50)
+            if (foundspace == false && gravityfieldpointer < MaxGravityFields)
             {
                 GameGravityFields[gravityfieldpointer] = new GravityFieldClass(new Rectangle((int)gameMouse.RealGamePos.X - (ButtonHandler.TaskBar.Width / 2), (int)gameMouse.RealGamePos.Y - (ButtonHandler.TaskBar.Height / 2), ButtonHandler.TaskBar.Width, ButtonHandler.TaskBar.Height), new Vector2(0.0f, -9.81f), true);
                 gravityfieldpointer++;
@@ -668,7 +667,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
 
-            if (foundspace == false && SwitchPointer < 20)
+            if (foundspace == false && SwitchPointer < MaxSwitches)
             {
                 GameSwitchs[SwitchPointer] = new SwitchesClass(this, new Vector2(gameMouse.RealGamePos.X, gameMouse.RealGamePos.Y), ButtonHandler.Rotation);
                 SwitchPointer++;
@@ -687,7 +686,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
 
-            if (foundspace == false && TeleporterPointer < 50)
+            if (foundspace == false && TeleporterPointer < MaxTeleporters)
             {
                 GameTeleporters[TeleporterPointer] = new TeliporterClass(new Rectangle((int)(gameMouse.RealGamePos.X - TeleporterTexture.Width / 2), (int)(gameMouse.RealGamePos.Y - TeleporterTexture.Height / 2), TeleporterTexture.Width, TeleporterTexture.Height), this);
                 TeleporterPointer++;
@@ -722,7 +721,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
 
             // Turrets are capped at 10.
-            if (foundspace == false && TurretPointer < 10)
+            if (foundspace == false && TurretPointer < MaxTurrets)
             {
                 GameTurrets[TurretPointer] = new Turretclass(this, gameMouse.RealGamePos);
                 TurretPointer++;
@@ -742,7 +741,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
 
             // The region is created with 0 as its first argument.
-            if (foundspace == false && RegionPointer < 20)
+            if (foundspace == false && RegionPointer < MaxRegions)
             {
                 GameRegions[RegionPointer] = new RegionClass(0, gameMouse.RealGamePos, this);
                 RegionPointer++;
