@@ -27,7 +27,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // This branch needs lastLbutton Released, so a drag that started below the strip and
             // is still held falls through to the else branch and keeps moving items. Only a fresh
             // press in the strip clears picks.
-            if (gameMouse.pos.Y < 150 && gameMouse.lastLbutton == ButtonState.Released)
+            if (gameMouse.pos.Y < ButtonHandlerClass.StripHeight && gameMouse.lastLbutton == ButtonState.Released)
             {
                 if (gameMouse.Lbutton == ButtonState.Pressed && gameMouse.lastLbutton == ButtonState.Released)
                 {
