@@ -612,7 +612,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // The player needs the content manager and this game instance, so it is built here and
             // not in the constructor.
-            Player1 = new PlayerClass(Vector2.Zero, (int)TotalNumberOfLevels,
+            Player1 = new PlayerClass(Vector2.Zero, TotalNumberOfLevels,
                 Content.Load<Texture2D>("imgs\\mobs\\player"), this);
 
             dottexture = Content.Load<Texture2D>("imgs\\gui\\dot");
