@@ -321,7 +321,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         string GamerTagToRemove = "";
         string LevelToRemove = "";
 
-        public Thread Threadone;
+        public Thread PhysicsWorkerThread;
 
         public Thread RendererThead;
         /// <summary>
@@ -634,9 +634,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             PlayerReciveDamage = Content.Load<Texture2D>("imgs\\mobs\\damage");
 
             // The physics thread starts only after all content and objects it may touch exist.
-            Threadone = new Thread(PhysicsThread);
-            Threadone.IsBackground = true;
-            Threadone.Start();
+            PhysicsWorkerThread = new Thread(PhysicsThread);
+            PhysicsWorkerThread.IsBackground = true;
+            PhysicsWorkerThread.Start();
 
             // The sign-in handlers are attached after the thread starts, so a sign-in event may
             // arrive while physics is already running.
