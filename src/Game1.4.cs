@@ -361,7 +361,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // The player's force area is ForcePos offset from the body position
                             // and sized by ForceSize. It is rebuilt every frame so it follows the
                             // player.
-                            Rectangle newGravity = new Rectangle((int)(Player1.ForcePos.X + Player1.body.Position.X), (int)(Player1.ForcePos.Y + Player1.body.Position.Y), (int)Player1.ForceSize.X, (int)Player1.ForceSize.Y);
+                            Rectangle forceArea = new Rectangle((int)(Player1.ForcePos.X + Player1.body.Position.X), (int)(Player1.ForcePos.Y + Player1.body.Position.Y), (int)Player1.ForceSize.X, (int)Player1.ForceSize.Y);
 
 
                             // Gravity shift this is the section that controls the force that the player uses to manipulate objects
@@ -382,7 +382,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                             foreach (Vector2 pos in GameObjects[i].Col.WorldVertices)
                                             {
                                                 Point point = new Point((int)pos.X, (int)pos.Y);
-                                                if (newGravity.Contains(point))
+                                                if (forceArea.Contains(point))
                                                 {
                                                     count += 1;
                                                 }
@@ -399,7 +399,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                                 foreach (Vector2 pos in GameObjects[i].Col.WorldVertices)
                                                 {
                                                     Point point = new Point((int)pos.X, (int)pos.Y);
-                                                    if (newGravity.Contains(point))
+                                                    if (forceArea.Contains(point))
                                                     {
                                                         GameObjects[i].body.ApplyForceAtWorldPoint(Player1.ForceGravity * GameObjects[i].body.Mass / (float)GameObjects[i].Col.WorldVertices.Count, new Vector2(point.X, point.Y));
                                                     }
@@ -438,7 +438,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     {
                                         if (GameTurrets[i] != null && GameTurrets[i].Bullets[j] != null)
                                         {
-                                            if (GameTurrets[i].Bullets[j].Alive && newGravity.Contains(new Point((int)GameTurrets[i].Bullets[j].body.Position.X, (int)GameTurrets[i].Bullets[j].body.Position.Y)))
+                                            if (GameTurrets[i].Bullets[j].Alive && forceArea.Contains(new Point((int)GameTurrets[i].Bullets[j].body.Position.X, (int)GameTurrets[i].Bullets[j].body.Position.Y)))
                                             {
                                                 // Bullets are pushed with four times ForceGravity,
                                                 // not scaled by mass, so the deflection does not
@@ -457,7 +457,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     // any levitation is cleared.
                                     if (GameSolders[i] != null && Player1.ForceGravity.Length() > 0)
                                     {
-                                        if (newGravity.Intersects(GameSolders[i].rect))
+                                        if (forceArea.Intersects(GameSolders[i].rect))
                                         {
                                             // Levitation needs GravityProject level 2 or higher
                                             // and Staminer above 10. Damage is 0.1 of the force
@@ -709,35 +709,35 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             // This is the callback for Guide.BeginShowKeyboardInput. The result is null when the
             // user cancels.
-            String str = Guide.EndShowKeyboardInput(result);
+            String typedName = Guide.EndShowKeyboardInput(result);
             IsGettingKeyboardInput = false;
 
-            if (str != null)
+            if (typedName != null)
             {
                 // A name must be longer than 4 characters and shorter than TotalNumberOfLevels.
                 // Anything else falls through to the error messages below.
-                if (str.Length > 4 && str.Length < TotalNumberOfLevels)
+                if (typedName.Length > 4 && typedName.Length < TotalNumberOfLevels)
                 {
                     // ".map" is added unless the name already ends with it, so "cave" becomes
                     // "cave.map".
-                    string str2 = str.Substring(str.Length - 4);
-                    if (str2 == ".map")
+                    string mapFileName = typedName.Substring(typedName.Length - 4);
+                    if (mapFileName == ".map")
                     {
-                        str2 = str;
+                        mapFileName = typedName;
                     }
                     else
                     {
-                        str2 = str + ".map";
+                        mapFileName = typedName + ".map";
                     }
 
                     string illegalchars = "";
-                    for (int i = 0; i < str2.Length; i++)
+                    for (int i = 0; i < mapFileName.Length; i++)
                     {
                         // Any character the debug font cannot draw is rejected, so saved names can
                         // always be shown on screen.
-                        if (!FontPack.DebugFont.Characters.Contains(str2[i]))
+                        if (!FontPack.DebugFont.Characters.Contains(mapFileName[i]))
                         {
-                            illegalchars += str2[i].ToString() + ", ";
+                            illegalchars += mapFileName[i].ToString() + ", ";
                         }
                     }
 
@@ -749,7 +749,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             StorageContainer container = DeviceHander.MainDevice.OpenContainer("Levels");
                             string filename;
 
-                            filename = Path.Combine(container.Path, str2);
+                            filename = Path.Combine(container.Path, mapFileName);
 
                             if (File.Exists(filename) == true)
                             {
@@ -759,16 +759,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 MessageBoxHander.NewMsgConfirm("File Already Exists!", "Do you wish to override?");
                                 // Both the full file name and the typed name are kept, so an
                                 // overwrite confirmed later can complete the save.
-                                WaitForUsrPathName = str2;
+                                WaitForUsrPathName = mapFileName;
                                 WaitForUsrConfermation = true;
-                                UsrPathname = str;
+                                UsrPathname = typedName;
                             }
                             else
                             {
                                 container.Dispose();
-                                LevelSavingLoading.Save(str2);
+                                LevelSavingLoading.Save(mapFileName);
                                 SaveCompleate = true;
-                                leveleditorcurrentfilename = str;
+                                leveleditorcurrentfilename = typedName;
                             }
                         }
                         catch
@@ -783,7 +783,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
                 else
                 {
-                    if (str.Length >= TotalNumberOfLevels)
+                    if (typedName.Length >= TotalNumberOfLevels)
                     {
                         MessageBoxHander.NewMsg("Error", "You must enter a map name with less ", "than 30 characters");
                     }
