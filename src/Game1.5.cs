@@ -534,22 +534,22 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 if (Pad1.IsConnected == false)
                                 {
                                     // 0.05 radians per frame, about 2.9 degrees.
-                                    GameObjects[i].body.Rotation += (Single)(0.05f);
+                                    GameObjects[i].body.Rotation += 0.05f;
                                 }
                                 else
                                 {
-                                    GameObjects[i].body.Rotation += (Single)(0.05f) * Pad1.ThumbSticks.Right.X;
+                                    GameObjects[i].body.Rotation += 0.05f * Pad1.ThumbSticks.Right.X;
                                 }
                             }
                             else
                             {
                                 if (Pad1.IsConnected == false)// Normal Keyboard.
                                 {
-                                    GameObjects[i].body.Mass += (Single)(0.5f);
+                                    GameObjects[i].body.Mass += 0.5f;
                                 }
                                 else// With the gemapad, the arrow keys are ment to be used
                                 {
-                                    GameObjects[i].body.Mass += (Single)(0.5f) * Pad1.ThumbSticks.Right.X;
+                                    GameObjects[i].body.Mass += 0.5f * Pad1.ThumbSticks.Right.X;
                                 }
                                 // Moment of inertia of a solid rectangle, m(w² + h²)/12,
                                 // recomputed whenever the mass changes. For a 3 by 4 object of
@@ -626,11 +626,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             {
                                 if (Pad1.IsConnected == false)// normal kb
                                 {
-                                    GameObjects[i].body.Rotation -= (Single)(0.05f);
+                                    GameObjects[i].body.Rotation -= 0.05f;
                                 }
                                 else
                                 {
-                                    GameObjects[i].body.Rotation -= (Single)(0.05f) * -Pad1.ThumbSticks.Right.X;
+                                    GameObjects[i].body.Rotation -= 0.05f * -Pad1.ThumbSticks.Right.X;
                                 }
                             }
                             else if (GameObjects[i].body.Mass > 1f)
@@ -641,7 +641,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 }
                                 else
                                 {
-                                    GameObjects[i].body.Mass -= (Single)(0.5f) * -Pad1.ThumbSticks.Right.X;
+                                    GameObjects[i].body.Mass -= 0.5f * -Pad1.ThumbSticks.Right.X;
                                 }
                                 GameObjects[i].body.MomentOfInertia = ((GameObjects[i].body.Mass * ((GameObjects[i].size.X * GameObjects[i].size.X) + (GameObjects[i].size.Y * GameObjects[i].size.Y)))) / 12;
                             }
@@ -921,7 +921,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// Never returns. Each pass blocks until RenderStartThread is signalled and then waits
         /// again.
         /// </summary>
-        public void _PartialThread()
+        public void RenderThreadLoop()
         {
             while (true)
             {
