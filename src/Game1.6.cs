@@ -65,7 +65,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // Each axis is the velocity on that axis scaled by the normal's cosine or
                     // sine. Any component below 0.1, including every negative one, is zeroed
                     // below, so only positive-direction impacts count toward the thresholds.
-                    ColDir = new Vector2((float)(Math.Cos((double)Angle) * geom1.Body.LinearVelocity.X), ((float)(Math.Sin((double)Angle) * geom1.Body.LinearVelocity.Y)));
+                    ColDir = new Vector2((float)(Math.Cos(Angle) * geom1.Body.LinearVelocity.X), ((float)(Math.Sin(Angle) * geom1.Body.LinearVelocity.Y)));
 
 
                     if (ColDir.X < 0.1f)
@@ -94,28 +94,28 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                             // Mass/100 - 0.1, clamped to [-1, 1], is passed negated as the sound's
                             // pitch. Heavier boxes sound lower: mass 60 gives pitch -0.5.
-                            float position = ((geom1.Body.Mass) / 100 - 0.1f);
-                            if (position < -1f)
+                            float pitch = ((geom1.Body.Mass) / 100 - 0.1f);
+                            if (pitch < -1f)
                             {
-                                position = -1f;
+                                pitch = -1f;
                             }
-                            if (position > 1f)
+                            if (pitch > 1f)
                             {
-                                position = 1;
+                                pitch = 1;
                             }
 
                             // Volume falls off linearly with distance from the player. It is 1 at
                             // the player and 0 from 1000 units away; 400 units gives 0.6.
-                            float Player_pos_check = 1 - ((Player1.body.Position - geom1.Body.Position).Length() / 1000); 
+                            float distanceVolume = 1 - ((Player1.body.Position - geom1.Body.Position).Length() / 1000); 
                             
 
-                            if (Player_pos_check < 0)
+                            if (distanceVolume < 0)
                             {
-                                Player_pos_check = 0;
+                                distanceVolume = 0;
                             }
-                            if (Player_pos_check > 1)
+                            if (distanceVolume > 1)
                             {
-                                Player_pos_check = 1f;
+                                distanceVolume = 1f;
                             }
 
                             // Horizontal offset divided by 1000 and clamped becomes the pan. A box
@@ -134,24 +134,24 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Caps the combined volume factor at 1 by forcing both terms to 1. The
                             // product is later multiplied by EffectVolume/10, so EffectVolume 10
                             // is full volume.
-                            if (power * Player_pos_check > 1)
+                            if (power * distanceVolume > 1)
                             {
                                 power = 1f;
-                                Player_pos_check = 1;
+                                distanceVolume = 1;
                             }
                             // Impacts against the player make no sound here; only box-on-world
                             // hits play.
                             if (geom1.Tag == "mettlebox" && geom2.Tag != "player")
                             {
-                                Soundsystem.EffectSystem.MettleHit1.Play((power * Player_pos_check) * (Soundsystem.EffectSystem.EffectVolume / 10), position * -1, player_Dir);
+                                Soundsystem.EffectSystem.MettleHit1.Play((power * distanceVolume) * (Soundsystem.EffectSystem.EffectVolume / 10), pitch * -1, player_Dir);
                             }
                             else if (geom1.Tag == "woodbox" && geom2.Tag != "player")
                             {
-                                Soundsystem.EffectSystem.WoodHit1.Play(((power * Player_pos_check) * (Soundsystem.EffectSystem.EffectVolume / 10)), position * -1, player_Dir);
+                                Soundsystem.EffectSystem.WoodHit1.Play(((power * distanceVolume) * (Soundsystem.EffectSystem.EffectVolume / 10)), pitch * -1, player_Dir);
                             }
                             else if (geom2.Tag != "player")
                             {
-                                Soundsystem.EffectSystem.BoxBang.Play(((power * Player_pos_check) * (Soundsystem.EffectSystem.EffectVolume / 10)), position * -1f, player_Dir);
+                                Soundsystem.EffectSystem.BoxBang.Play(((power * distanceVolume) * (Soundsystem.EffectSystem.EffectVolume / 10)), pitch * -1f, player_Dir);
                             }
 
                         }
@@ -183,11 +183,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // Negative angles are shifted by TwoPi inside the sine; positive angles use
                     // TwoPi - Angle and negate Y velocity. Either way the Y term measures motion
                     // into the surface.
-                    ColDir = new Vector2((float)(Math.Cos((double)Angle) * geom1.Body.LinearVelocity.X), ((float)(Math.Sin((double)MathHelper.TwoPi + Angle)) * geom1.Body.LinearVelocity.Y));
+                    ColDir = new Vector2((float)(Math.Cos(Angle) * geom1.Body.LinearVelocity.X), ((float)(Math.Sin((double)MathHelper.TwoPi + Angle)) * geom1.Body.LinearVelocity.Y));
                 }
                 else
                 {
-                    ColDir = new Vector2((float)(Math.Cos((double)Angle) * geom1.Body.LinearVelocity.X), ((float)(Math.Sin((double)MathHelper.TwoPi - Angle)) * -geom1.Body.LinearVelocity.Y));
+                    ColDir = new Vector2((float)(Math.Cos(Angle) * geom1.Body.LinearVelocity.X), ((float)(Math.Sin((double)MathHelper.TwoPi - Angle)) * -geom1.Body.LinearVelocity.Y));
                 }
                 if (ColDir.X < 0.1f)
                 {
@@ -317,7 +317,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // index 0 exists.
                         Player1Camera.pos = GameObjects[0].body.Position;
                     }
-                    TurretParticalRing.Update((float)(float)time.TotalGameTime.TotalSeconds, (float)time.ElapsedGameTime.TotalSeconds);
+                    TurretParticalRing.Update((float)time.TotalGameTime.TotalSeconds, (float)time.ElapsedGameTime.TotalSeconds);
                     // done the turret effects.
                 }
                 else
@@ -367,11 +367,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                             // Uses the currently highlighted index, so the selection must still be
                             // in range when confirm arrives.
-                            string jam = System.IO.Path.Combine(container.Path, filenames[filenumberselected]);
+                            string filePath = System.IO.Path.Combine(container.Path, filenames[filenumberselected]);
 
-                            if (System.IO.File.Exists(jam))
+                            if (System.IO.File.Exists(filePath))
                             {
-                                System.IO.File.Delete(jam);
+                                System.IO.File.Delete(filePath);
                                 LoadAMapFile = false;
                                 LoadFromFile = false;
                             }
