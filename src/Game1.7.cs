@@ -281,7 +281,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The {
 
 			// Exactly 10 circle gravity field emitters are updated here, whatever the pointer
 			// count.
-			for (int i = 0; i < 10; i++) {
+			for (int i = 0; i < MaxGravityFieldEmitters; i++) {
 				BuildEmiters.CircleGravityFieldEmitters[i].Update((float)time.TotalGameTime.TotalSeconds, (float)time.ElapsedGameTime.TotalSeconds);
 			}
 
