@@ -60,9 +60,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
          /// </summary>
          public void DrawGameMenu()
         {
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(0), (int)(0), (int)(1280), (int)(100)), Color.Black);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(0, 0, 1280, 100), Color.Black);
 
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(0), (int)(MaxBackDrops), (int)(1280), (int)(720-150)), Color.Black);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(0, (int)(MaxBackDrops), 1280, 720-150), Color.Black);
 
             guiBatch.DrawString(FontPack.DebugFontLarge, "Game Menu", new Vector2(400, 200), Color.White);
 
@@ -187,28 +187,28 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     /// </summary>
     public void DrawAdminMode()
     {
-        guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(200), (int)(100), (int)(1280 - 2 * 200), (int)(720 - 2 * 100)), Color.Black);
+        guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(200, 100, 1280 - 2 * 200, 720 - 2 * 100), Color.Black);
 
-        guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(200), (int)(100), (int)(1280 - 2 * 200), (int)(720 - 2 * 100)), Color.Black);
+        guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(200, 100, 1280 - 2 * 200, 720 - 2 * 100), Color.Black);
 
         // Indexes SignedInGamers by the profile's controller, so a profile must be signed in on
         // that pad.
         guiBatch.DrawString(FontPack.DebugFontLarge, "Hello " + Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag, new Vector2(250, 150), Color.White);
 
         if (adminmodecounter == 0)
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(250), (int)(300), (int)(200), (int)(40)), Color.Green);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(250, 300, 200, 40), Color.Green);
         else
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(250), (int)(300), (int)(200), (int)(40)), Color.White);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(250, 300, 200, 40), Color.White);
 
         if (adminmodecounter == 1)
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(500), (int)(300), (int)(200), (int)(40)), Color.Green);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(500, 300, 200, 40), Color.Green);
         else
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(500), (int)(300), (int)(200), (int)(40)), Color.White);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(500, 300, 200, 40), Color.White);
 
         if (adminmodecounter == 2)
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(750), (int)(300), (int)(200), (int)(40)), Color.Green);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(750, 300, 200, 40), Color.Green);
         else
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle((int)(750), (int)(300), (int)(200), (int)(40)), Color.White);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(750, 300, 200, 40), Color.White);
 
 
         guiBatch.DrawString(FontPack.DebugFont, GamerTagToRemove, new Vector2(255, 305), Color.Black);

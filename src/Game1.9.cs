@@ -78,7 +78,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // truncated to int, sized by the object's size field, and rotated about
                         // its center. The two casts truncate independently, so a sprite can sit up
                         // to one pixel off the float position.
-                        gameBatch.Draw(TexturePack.Textures[GameObjects[j].imgid], new Microsoft.Xna.Framework.Rectangle((int)(GameObjects[j].body.Position.X - (float)Player1Camera.pos.X), (int)(GameObjects[j].body.Position.Y - (float)Player1Camera.pos.Y), (int)GameObjects[j].size.X, (int)GameObjects[j].size.Y), null, Color.Red, GameObjects[j].body.Rotation, GameObjects[j].center, SpriteEffects.None, 0f);
+                        gameBatch.Draw(TexturePack.Textures[GameObjects[j].imgid], new Microsoft.Xna.Framework.Rectangle((int)(GameObjects[j].body.Position.X - Player1Camera.pos.X), (int)(GameObjects[j].body.Position.Y - Player1Camera.pos.Y), (int)GameObjects[j].size.X, (int)GameObjects[j].size.Y), null, Color.Red, GameObjects[j].body.Rotation, GameObjects[j].center, SpriteEffects.None, 0f);
                     }
                     else
                     {
@@ -86,14 +86,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // stay visible and selectable in the editor.
                         if (GameObjects[j].body.Enabled)
                         {
-                            gameBatch.Draw(TexturePack.Textures[GameObjects[j].imgid], new Microsoft.Xna.Framework.Rectangle((int)(GameObjects[j].body.Position.X - (float)Player1Camera.pos.X), (int)(GameObjects[j].body.Position.Y - (float)Player1Camera.pos.Y), (int)GameObjects[j].size.X, (int)GameObjects[j].size.Y), null, Color.White, GameObjects[j].body.Rotation, GameObjects[j].center, SpriteEffects.None, 0f);
+                            gameBatch.Draw(TexturePack.Textures[GameObjects[j].imgid], new Microsoft.Xna.Framework.Rectangle((int)(GameObjects[j].body.Position.X - Player1Camera.pos.X), (int)(GameObjects[j].body.Position.Y - Player1Camera.pos.Y), (int)GameObjects[j].size.X, (int)GameObjects[j].size.Y), null, Color.White, GameObjects[j].body.Rotation, GameObjects[j].center, SpriteEffects.None, 0f);
                         }
                         // Each local collision vertex is rotated by the body angle and moved to
                         // the body position, then drawn as a dot centered with the (2,2) origin.
                         // This outline is drawn even in PrintScreenMode for unselected objects.
                         for (k = 0; k < GameObjects[j].Col.LocalVertices.Count; k++)
                         {
-                            gameBatch.Draw(dottexture, Vector2.Transform(new Vector2(GameObjects[j].Col.LocalVertices[k].X, GameObjects[j].Col.LocalVertices[k].Y), Matrix.CreateRotationZ(GameObjects[j].body.Rotation)) + GameObjects[j].body.Position - (Vector2)Player1Camera.pos, null, Color.White, 0f, new Vector2(2f, 2f), 1f, SpriteEffects.None, 0f);
+                            gameBatch.Draw(dottexture, Vector2.Transform(new Vector2(GameObjects[j].Col.LocalVertices[k].X, GameObjects[j].Col.LocalVertices[k].Y), Matrix.CreateRotationZ(GameObjects[j].body.Rotation)) + GameObjects[j].body.Position - Player1Camera.pos, null, Color.White, 0f, new Vector2(2f, 2f), 1f, SpriteEffects.None, 0f);
                         }
                     }
                 }
@@ -110,21 +110,21 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // The panel is a 410x100 bar placed directly above the object's top-left
                         // corner (position minus center, then 100 up). The text lines below sit at
                         // -100, -70 and -40 inside it.
-                        gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)(GameObjects[l].body.Position.X - (float)Player1Camera.pos.X - GameObjects[l].center.X), (int)(GameObjects[l].body.Position.Y - 100f - (float)Player1Camera.pos.Y - GameObjects[l].center.Y), 410, 100), Color.White);
+                        gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)(GameObjects[l].body.Position.X - Player1Camera.pos.X - GameObjects[l].center.X), (int)(GameObjects[l].body.Position.Y - 100f - Player1Camera.pos.Y - GameObjects[l].center.Y), 410, 100), Color.White);
                         // Dynamic bodies show their mass in the middle line. Static bodies show
                         // their rotation in degrees there instead, since the rotation is the
                         // editable value that matters for fixed geometry.
                         if (!GameObjects[l].body.IsStatic)
                         {
-                            gameBatch.DrawString(FontPack.DebugFont, "Friction: " + GameObjects[l].Col.FrictionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 100f) - (Vector2)Player1Camera.pos - GameObjects[l].center, Color.White);
-                            gameBatch.DrawString(FontPack.DebugFont, "Weight: " + GameObjects[l].body.Mass.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 70f) - (Vector2)Player1Camera.pos - GameObjects[l].center, Color.White);
-                            gameBatch.DrawString(FontPack.DebugFont, "Bounce: " + GameObjects[l].Col.RestitutionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 40f) - (Vector2)Player1Camera.pos - GameObjects[l].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Friction: " + GameObjects[l].Col.FrictionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 100f) - Player1Camera.pos - GameObjects[l].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Weight: " + GameObjects[l].body.Mass.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 70f) - Player1Camera.pos - GameObjects[l].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Bounce: " + GameObjects[l].Col.RestitutionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 40f) - Player1Camera.pos - GameObjects[l].center, Color.White);
                         }
                         else
                         {
-                            gameBatch.DrawString(FontPack.DebugFont, "Friction: " + GameObjects[l].Col.FrictionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 100f) - (Vector2)Player1Camera.pos - GameObjects[l].center, Color.White);
-                            gameBatch.DrawString(FontPack.DebugFont, "Rotation: " + MathHelper.ToDegrees(GameObjects[l].body.Rotation).ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 70f) - (Vector2)Player1Camera.pos - GameObjects[l].center, Color.White);
-                            gameBatch.DrawString(FontPack.DebugFont, "Bounce: " + GameObjects[l].Col.RestitutionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 40f) - (Vector2)Player1Camera.pos - GameObjects[l].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Friction: " + GameObjects[l].Col.FrictionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 100f) - Player1Camera.pos - GameObjects[l].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Rotation: " + MathHelper.ToDegrees(GameObjects[l].body.Rotation).ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 70f) - Player1Camera.pos - GameObjects[l].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Bounce: " + GameObjects[l].Col.RestitutionCoefficient.ToString(), new Vector2(GameObjects[l].body.Position.X + 10f, GameObjects[l].body.Position.Y - 40f) - Player1Camera.pos - GameObjects[l].center, Color.White);
                         }
                         // Selected objects get their outline dots here. PrintScreenMode hides them
                         // only for the selection, not for the dots drawn in the earlier pass.
@@ -132,7 +132,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             for (m = 0; m < GameObjects[l].Col.LocalVertices.Count; m++)
                             {
-                                gameBatch.Draw(dottexture, Vector2.Transform(new Vector2(GameObjects[l].Col.LocalVertices[m].X, GameObjects[l].Col.LocalVertices[m].Y), Matrix.CreateRotationZ(GameObjects[l].body.Rotation)) + GameObjects[l].body.Position - (Vector2)Player1Camera.pos, null, Color.White, 0f, new Vector2(2f, 2f), 1f, SpriteEffects.None, 0f);
+                                gameBatch.Draw(dottexture, Vector2.Transform(new Vector2(GameObjects[l].Col.LocalVertices[m].X, GameObjects[l].Col.LocalVertices[m].Y), Matrix.CreateRotationZ(GameObjects[l].body.Rotation)) + GameObjects[l].body.Position - Player1Camera.pos, null, Color.White, 0f, new Vector2(2f, 2f), 1f, SpriteEffects.None, 0f);
                             }
                         }
                     }
@@ -148,25 +148,25 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         // The last argument, a layer depth of 1, only affects ordering in a
                         // depth-sorted SpriteBatch. Objects elsewhere use 0.
-                        gameBatch.Draw(SwitchTexture, (Vector2)GameSwitchs[n].body.Position - (Vector2)Player1Camera.pos, null, Color.Red, GameSwitchs[n].body.Rotation, GameSwitchs[n].center, 1f, SpriteEffects.None, 1f);
-                        gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)(GameSwitchs[n].body.Position.X - (float)Player1Camera.pos.X - GameSwitchs[n].center.X), (int)(GameSwitchs[n].body.Position.Y - 100f - (float)Player1Camera.pos.Y - GameSwitchs[n].center.Y), 410, 100), Color.White);
+                        gameBatch.Draw(SwitchTexture, GameSwitchs[n].body.Position - Player1Camera.pos, null, Color.Red, GameSwitchs[n].body.Rotation, GameSwitchs[n].center, 1f, SpriteEffects.None, 1f);
+                        gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)(GameSwitchs[n].body.Position.X - Player1Camera.pos.X - GameSwitchs[n].center.X), (int)(GameSwitchs[n].body.Position.Y - 100f - Player1Camera.pos.Y - GameSwitchs[n].center.Y), 410, 100), Color.White);
                         if (GameSwitchs[n].StayOn)
                         {
-                            gameBatch.DrawString(FontPack.DebugFont, "Stick: On", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 100f) - (Vector2)Player1Camera.pos - GameSwitchs[n].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Stick: On", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 100f) - Player1Camera.pos - GameSwitchs[n].center, Color.White);
                         }
                         else
                         {
-                            gameBatch.DrawString(FontPack.DebugFont, "Stick: Off", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 100f) - (Vector2)Player1Camera.pos - GameSwitchs[n].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Stick: Off", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 100f) - Player1Camera.pos - GameSwitchs[n].center, Color.White);
                         }
                         if (GameSwitchs[n].Pan)
                         {
-                            gameBatch.DrawString(FontPack.DebugFont, "Pan: On", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 50f) - (Vector2)Player1Camera.pos - GameSwitchs[n].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Pan: On", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 50f) - Player1Camera.pos - GameSwitchs[n].center, Color.White);
                         }
                         else
                         {
-                            gameBatch.DrawString(FontPack.DebugFont, "Pan: Off", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 50f) - (Vector2)Player1Camera.pos - GameSwitchs[n].center, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Pan: Off", new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 50f) - Player1Camera.pos - GameSwitchs[n].center, Color.White);
                         }
-                        gameBatch.DrawString(FontPack.DebugFont, "Time before Deactiveate: " + GameSwitchs[n].timer.ToString(), new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 70f) - (Vector2)Player1Camera.pos - GameSwitchs[n].center, Color.White);
+                        gameBatch.DrawString(FontPack.DebugFont, "Time before Deactiveate: " + GameSwitchs[n].timer.ToString(), new Vector2(GameSwitchs[n].body.Position.X + 10f, GameSwitchs[n].body.Position.Y - 70f) - Player1Camera.pos - GameSwitchs[n].center, Color.White);
                         // point1 and point2 are drawn in screen space with no camera subtraction.
                         // They only line up with the switch while the camera is at the origin,
                         // unless those fields already hold screen coordinates.
@@ -179,11 +179,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // A selected switch always uses the off texture tinted red.
                         if (GameSwitchs[n].Activated)
                         {
-                            gameBatch.Draw(SwitchTextureOn, (Vector2)GameSwitchs[n].body.Position - (Vector2)Player1Camera.pos, null, Color.White, GameSwitchs[n].body.Rotation, GameSwitchs[n].center, 1f, SpriteEffects.None, 1f);
+                            gameBatch.Draw(SwitchTextureOn, GameSwitchs[n].body.Position - Player1Camera.pos, null, Color.White, GameSwitchs[n].body.Rotation, GameSwitchs[n].center, 1f, SpriteEffects.None, 1f);
                         }
                         else
                         {
-                            gameBatch.Draw(SwitchTexture, (Vector2)GameSwitchs[n].body.Position - (Vector2)Player1Camera.pos, null, Color.White, GameSwitchs[n].body.Rotation, GameSwitchs[n].center, 1f, SpriteEffects.None, 1f);
+                            gameBatch.Draw(SwitchTexture, GameSwitchs[n].body.Position - Player1Camera.pos, null, Color.White, GameSwitchs[n].body.Rotation, GameSwitchs[n].center, 1f, SpriteEffects.None, 1f);
                         }
                     }
                 }
@@ -209,11 +209,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // time. Calling this once per selected turret advances the emitter more
                         // than once per frame.
                         TurretParticalRing.Update((float)time.TotalGameTime.TotalSeconds, 0f);
-                        TexturePack.TurretGun.Draw(time, gameBatch, (Vector2)GameTurrets[o].TurretGunBody.Position - (Vector2)Player1Camera.pos, Color.Red, 1f, GameTurrets[o].TurretGunBody.Rotation, SpriteEffects.None);
+                        TexturePack.TurretGun.Draw(time, gameBatch, GameTurrets[o].TurretGunBody.Position - Player1Camera.pos, Color.Red, 1f, GameTurrets[o].TurretGunBody.Rotation, SpriteEffects.None);
                     }
                     else
                     {
-                        TexturePack.TurretGun.Draw(time, gameBatch, (Vector2)GameTurrets[o].TurretGunBody.Position - (Vector2)Player1Camera.pos, Color.White, 1f, GameTurrets[o].TurretGunBody.Rotation, SpriteEffects.None);
+                        TexturePack.TurretGun.Draw(time, gameBatch, GameTurrets[o].TurretGunBody.Position - Player1Camera.pos, Color.White, 1f, GameTurrets[o].TurretGunBody.Rotation, SpriteEffects.None);
                     }
                     // Each turret has a fixed pool of 10 bullet slots, and a null slot means it is
                     // unused. Bullets are drawn even when the turret is not selected.
@@ -227,11 +227,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Lifetime stays at or below 800.
                             if (GameTurrets[o].Bullets[p].Lifetime > (float)550)
                             {
-                                gameBatch.Draw(TexturePack.BulletTexture, GameTurrets[o].Bullets[p].body.Position - (Vector2)Player1Camera.pos, null, new Color((byte)255, (byte)255, (byte)255, (byte)(800f - GameTurrets[o].Bullets[p].Lifetime)), 0f, new Vector2(1f, 1f), 1f, SpriteEffects.None, 0f);
+                                gameBatch.Draw(TexturePack.BulletTexture, GameTurrets[o].Bullets[p].body.Position - Player1Camera.pos, null, new Color((byte)255, (byte)255, (byte)255, (byte)(800f - GameTurrets[o].Bullets[p].Lifetime)), 0f, new Vector2(1f, 1f), 1f, SpriteEffects.None, 0f);
                             }
                             else
                             {
-                                gameBatch.Draw(TexturePack.BulletTexture, GameTurrets[o].Bullets[p].body.Position - (Vector2)Player1Camera.pos, null, Color.White, 0f, new Vector2(1f, 1f), 1f, SpriteEffects.None, 0f);
+                                gameBatch.Draw(TexturePack.BulletTexture, GameTurrets[o].Bullets[p].body.Position - Player1Camera.pos, null, Color.White, 0f, new Vector2(1f, 1f), 1f, SpriteEffects.None, 0f);
                             }
                         }
                     }
@@ -257,11 +257,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // truncated before subtracting. This can differ by one pixel from bodies
                         // that subtract in float and then truncate.
                         gameBatch.Draw(TeleporterTexture, new Microsoft.Xna.Framework.Rectangle(GameTeleporters[r].Rect.X - (int)Player1Camera.pos.X, GameTeleporters[r].Rect.Y - (int)Player1Camera.pos.Y, GameTeleporters[r].Rect.Width, GameTeleporters[r].Rect.Height), Color.Red);
-                        gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)((float)GameTeleporters[r].Rect.X - (float)Player1Camera.pos.X), (int)((float)(GameTeleporters[r].Rect.Y - 100) - (float)Player1Camera.pos.Y), 410, 100), Color.White);
-                        gameBatch.DrawString(FontPack.DebugFont, "Teleporter Id Number " + r.ToString(), new Vector2((float)(GameTeleporters[r].Rect.X + 10), (float)(GameTeleporters[r].Rect.Y - 100)) - (Vector2)Player1Camera.pos, Color.White);
+                        gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)((float)GameTeleporters[r].Rect.X - Player1Camera.pos.X), (int)((float)(GameTeleporters[r].Rect.Y - 100) - Player1Camera.pos.Y), 410, 100), Color.White);
+                        gameBatch.DrawString(FontPack.DebugFont, "Teleporter Id Number " + r.ToString(), new Vector2((float)(GameTeleporters[r].Rect.X + 10), (float)(GameTeleporters[r].Rect.Y - 100)) - Player1Camera.pos, Color.White);
                         // LinkToTeliporter is shown as is and is expected to be an index into
                         // GameTeleporters.
-                        gameBatch.DrawString(FontPack.DebugFont, "Teleport To " + GameTeleporters[r].LinkToTeliporter.ToString(), new Vector2((float)(GameTeleporters[r].Rect.X + 10), (float)(GameTeleporters[r].Rect.Y - 70)) - (Vector2)Player1Camera.pos, Color.White);
+                        gameBatch.DrawString(FontPack.DebugFont, "Teleport To " + GameTeleporters[r].LinkToTeliporter.ToString(), new Vector2((float)(GameTeleporters[r].Rect.X + 10), (float)(GameTeleporters[r].Rect.Y - 70)) - Player1Camera.pos, Color.White);
                     }
                     else
                     {
@@ -277,11 +277,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     if (GameRollingStones[s].Selected)
                     {
-                        gameBatch.Draw(TexturePack.RollingStonesTexture, (Vector2)GameRollingStones[s].body.Position - (Vector2)Player1Camera.pos, null, Color.Red, GameRollingStones[s].body.Rotation, GameRollingStones[s].center, 1f, SpriteEffects.None, 0f);
+                        gameBatch.Draw(TexturePack.RollingStonesTexture, GameRollingStones[s].body.Position - Player1Camera.pos, null, Color.Red, GameRollingStones[s].body.Rotation, GameRollingStones[s].center, 1f, SpriteEffects.None, 0f);
                     }
                     else
                     {
-                        gameBatch.Draw(TexturePack.RollingStonesTexture, (Vector2)GameRollingStones[s].body.Position - (Vector2)Player1Camera.pos, null, Color.White, GameRollingStones[s].body.Rotation, GameRollingStones[s].center, 1f, SpriteEffects.None, 0f);
+                        gameBatch.Draw(TexturePack.RollingStonesTexture, GameRollingStones[s].body.Position - Player1Camera.pos, null, Color.White, GameRollingStones[s].body.Rotation, GameRollingStones[s].center, 1f, SpriteEffects.None, 0f);
                     }
                 }
             }
@@ -319,39 +319,39 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // A circular field uses rect.Width as its diameter and is centered
                                 // on CirPos. Width 200 at CirPos (500, 300) with the camera at 0
                                 // gives a box from (400, 200) to (600, 400).
-                                gameBatch.Draw(GravityFieldCirclueTexture, new Microsoft.Xna.Framework.Rectangle((int)(GameGravityFields[t].CirPos.X - (float)Player1Camera.pos.X) - GameGravityFields[t].rect.Width / 2, (int)(GameGravityFields[t].CirPos.Y - (float)Player1Camera.pos.Y) - GameGravityFields[t].rect.Width / 2, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Width), Color.White);
+                                gameBatch.Draw(GravityFieldCirclueTexture, new Microsoft.Xna.Framework.Rectangle((int)(GameGravityFields[t].CirPos.X - Player1Camera.pos.X) - GameGravityFields[t].rect.Width / 2, (int)(GameGravityFields[t].CirPos.Y - Player1Camera.pos.Y) - GameGravityFields[t].rect.Width / 2, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Width), Color.White);
                             }
                             gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(GameGravityFields[t].rect.X - (int)Player1Camera.pos.X, GameGravityFields[t].rect.Y - 100 - (int)Player1Camera.pos.Y, 410, 100), Color.White);
                             // The panel for every field is anchored to rect.X/Y, even for circular
                             // fields whose drawn shape is centered on CirPos.
-                            gameBatch.DrawString(FontPack.DebugFont, "Gravity Field Strenth: ", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 100)) - (Vector2)Player1Camera.pos, Color.White);
+                            gameBatch.DrawString(FontPack.DebugFont, "Gravity Field Strenth: ", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 100)) - Player1Camera.pos, Color.White);
                             // A rectangular field shows its gravity vector, and a circular field
                             // shows a scalar Strength.
                             if (GameGravityFields[t].RectField)
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, GameGravityFields[t].gravity.ToString(), new Vector2((float)(GameGravityFields[t].rect.X + 100), (float)(GameGravityFields[t].rect.Y - 80)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, GameGravityFields[t].gravity.ToString(), new Vector2((float)(GameGravityFields[t].rect.X + 100), (float)(GameGravityFields[t].rect.Y - 80)) - Player1Camera.pos, Color.White);
                             }
                             else
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, GameGravityFields[t].Strength.ToString(), new Vector2((float)(GameGravityFields[t].rect.X + 100), (float)(GameGravityFields[t].rect.Y - 80)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, GameGravityFields[t].Strength.ToString(), new Vector2((float)(GameGravityFields[t].rect.X + 100), (float)(GameGravityFields[t].rect.Y - 80)) - Player1Camera.pos, Color.White);
                             }
                             if (GameGravityFields[t].on)
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Gravity Field On", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 55)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Gravity Field On", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 55)) - Player1Camera.pos, Color.White);
                             }
                             else
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Gravity Field Off", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 55)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Gravity Field Off", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 55)) - Player1Camera.pos, Color.White);
                             }
                             if (GameGravityFields[t].RotateCam)
                             {
                                 // The Y offset uses TotalNumberOfLevels as a pixel distance, so
                                 // this line moves whenever that count changes.
-                                gameBatch.DrawString(FontPack.DebugFont, "Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - TotalNumberOfLevels)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - TotalNumberOfLevels)) - Player1Camera.pos, Color.White);
                             }
                             else
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Don't Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - TotalNumberOfLevels)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Don't Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - TotalNumberOfLevels)) - Player1Camera.pos, Color.White);
                             }
                         }
                         else if (GameGravityFields[t].RectField)
@@ -363,7 +363,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                         else
                         {
-                            gameBatch.Draw(GravityFieldCirclueTexture, new Microsoft.Xna.Framework.Rectangle((int)(GameGravityFields[t].CirPos.X - (float)Player1Camera.pos.X) - GameGravityFields[t].rect.Width / 2, (int)(GameGravityFields[t].CirPos.Y - (float)Player1Camera.pos.Y) - GameGravityFields[t].rect.Width / 2, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Width), Color.White);
+                            gameBatch.Draw(GravityFieldCirclueTexture, new Microsoft.Xna.Framework.Rectangle((int)(GameGravityFields[t].CirPos.X - Player1Camera.pos.X) - GameGravityFields[t].rect.Width / 2, (int)(GameGravityFields[t].CirPos.Y - Player1Camera.pos.Y) - GameGravityFields[t].rect.Width / 2, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Width), Color.White);
                         }
                     }
                 }
@@ -379,19 +379,19 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(GameRegions[u].Rect.X - (int)Player1Camera.pos.X, GameRegions[u].Rect.Y - 100 - (int)Player1Camera.pos.Y, 410, 100), Color.White);
                             if (GameRegions[u].Type == 0)
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Check Point", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Check Point", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - Player1Camera.pos, Color.White);
                             }
                             else if (GameRegions[u].Type == 1)
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Text", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Text", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - Player1Camera.pos, Color.White);
                             }
                             else if (GameRegions[u].Type == 2)
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Script", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Script", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - Player1Camera.pos, Color.White);
                             }
                             else if (GameRegions[u].Type == 3)
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Trigger", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - (Vector2)Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Region Type: Trigger", new Vector2((float)(GameRegions[u].Rect.X + 10), (float)(GameRegions[u].Rect.Y - 100)) - Player1Camera.pos, Color.White);
                             }
                         }
                         else
@@ -408,11 +408,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 if (HaveStartLocPlayer1)
                 {
-                    gameBatch.Draw(Player1StartLocTexture, (Vector2)Player1StartLoc - (Vector2)Player1Camera.pos, Color.White);
+                    gameBatch.Draw(Player1StartLocTexture, Player1StartLoc - Player1Camera.pos, Color.White);
                 }
                 if (HaveStartLocPlayer2)
                 {
-                    gameBatch.Draw(Player2StartLocTexture, (Vector2)Player2StartLoc - (Vector2)Player1Camera.pos, Color.White);
+                    gameBatch.Draw(Player2StartLocTexture, Player2StartLoc - Player1Camera.pos, Color.White);
                 }
             }
             // Last backdrop pass. It draws layers above 1 in front of the scene and draws the
@@ -466,7 +466,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // The drag selection box is stored in world coordinates and drawn at alpha 50.
                 if (dragarea != Microsoft.Xna.Framework.Rectangle.Empty)
                 {
-                    gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)((float)dragarea.X - (float)Player1Camera.pos.X), (int)((float)dragarea.Y - (float)Player1Camera.pos.Y), dragarea.Width, dragarea.Height), new Color((byte)255, (byte)255, (byte)255, (byte)50));
+                    gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)((float)dragarea.X - Player1Camera.pos.X), (int)((float)dragarea.Y - Player1Camera.pos.Y), dragarea.Width, dragarea.Height), new Color((byte)255, (byte)255, (byte)255, (byte)50));
                 }
                 // The file list is drawn with guiBatch in fixed screen coordinates. The top of the
                 // box uses MaxBackDrops as its Y value.
