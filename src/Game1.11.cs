@@ -222,7 +222,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // At most ten rectangular fields get particles per frame, and any
                                 // extra visible fields are skipped. The circle pool stops the
                                 // whole loop instead once it reaches ten.
-                                if (gravityfieldemitterpointer < 10)
+                                if (gravityfieldemitterpointer < MaxGravityFieldEmitters)
                                 {
                                     // The particles fall with the field's gravity plus normal
                                     // gravity, multiplied by 5 so the effect shows on screen.
@@ -258,7 +258,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // The break leaves the whole gravity-field loop, so when ten
                                 // circles are visible, later fields of either kind emit nothing
                                 // this frame.
-                                if (circulorGravityFieldEmitterPointer >= 10)
+                                if (circulorGravityFieldEmitterPointer >= MaxGravityFieldEmitters)
                                 {
                                     break;
                                 }

@@ -308,7 +308,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // A selected rectangular field that overlaps the viewport claims
                                 // one emitter slot, up to the 10 there are; later fields are still
                                 // drawn.
-                                if (ViewPort.Intersects(NewRect) && gravityfieldemitterpointer < 10)
+                                if (ViewPort.Intersects(NewRect) && gravityfieldemitterpointer < MaxGravityFieldEmitters)
                                 {
                                     gravityfieldemitterpointer++;
                                 }
