@@ -62,7 +62,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(0, 0, 1280, 100), Color.Black);
 
-            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(0, (int)(MaxBackDrops), 1280, 720-150), Color.Black);
+            guiBatch.Draw(ButtonHandler.TaskBar, new Rectangle(0, 150, 1280, 720-150), Color.Black);
 
             guiBatch.DrawString(FontPack.DebugFontLarge, "Game Menu", new Vector2(400, 200), Color.White);
 

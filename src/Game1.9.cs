@@ -345,21 +345,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             }
                             if (GameGravityFields[t].RotateCam)
                             {
-                                // The Y offset uses TotalNumberOfLevels as a pixel distance, so
-                                // this line moves whenever that count changes.
-                                gameBatch.DrawString(FontPack.DebugFont, "Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - TotalNumberOfLevels)) - Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 30)) - Player1Camera.pos, Color.White);
                             }
                             else
                             {
-                                gameBatch.DrawString(FontPack.DebugFont, "Don't Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - TotalNumberOfLevels)) - Player1Camera.pos, Color.White);
+                                gameBatch.DrawString(FontPack.DebugFont, "Don't Rotate Camara", new Vector2((float)(GameGravityFields[t].rect.X + 10), (float)(GameGravityFields[t].rect.Y - 30)) - Player1Camera.pos, Color.White);
                             }
                         }
                         else if (GameGravityFields[t].RectField)
                         {
-                            // An unselected rectangular field is a translucent fill. Its alpha
-                            // comes from MaxBackDrops cast to a byte, so it wraps if that value
-                            // exceeds 255.
-                            gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(GameGravityFields[t].rect.X - (int)Player1Camera.pos.X, GameGravityFields[t].rect.Y - (int)Player1Camera.pos.Y, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Height), new Color((byte)127, (byte)100, (byte)100, (byte)MaxBackDrops));
+                            // An unselected rectangular field is a translucent fill.
+                            gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(GameGravityFields[t].rect.X - (int)Player1Camera.pos.X, GameGravityFields[t].rect.Y - (int)Player1Camera.pos.Y, GameGravityFields[t].rect.Width, GameGravityFields[t].rect.Height), new Color((byte)127, (byte)100, (byte)100, (byte)150));
                         }
                         else
                         {
@@ -468,31 +464,30 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle((int)((float)dragarea.X - Player1Camera.pos.X), (int)((float)dragarea.Y - Player1Camera.pos.Y), dragarea.Width, dragarea.Height), new Color((byte)255, (byte)255, (byte)255, (byte)50));
                 }
-                // The file list is drawn with guiBatch in fixed screen coordinates. The top of the
-                // box uses MaxBackDrops as its Y value.
+                // The file list is drawn with guiBatch in fixed screen coordinates.
                 if (LoadFromFile)
                 {
-                    guiBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(200, MaxBackDrops, 880, 500), Color.White);
+                    guiBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(200, 150, 880, 500), Color.White);
                     // Clamps the selection after files are removed. With an empty list this sets
                     // it to -1.
                     if (filenumberselected >= filenames.Length)
                     {
                         filenumberselected = filenames.Length - 1;
                     }
-                    // Rows start at filenameoffset and are spaced TotalNumberOfLevels pixels
+                    // Rows start at filenameoffset and are spaced 30 pixels
                     // apart. The selected row gets a white face over a black shadow offset by 1,
                     // and every other row is black on black.
                     for (w = filenameoffset; w < filenames.Length; w++)
                     {
                         if (w == filenumberselected)
                         {
-                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(301f, (float)(201 + (w - filenameoffset) * TotalNumberOfLevels)), Color.Black);
-                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(300f, (float)(200 + (w - filenameoffset) * TotalNumberOfLevels)), Color.White);
+                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(301f, (float)(201 + (w - filenameoffset) * 30)), Color.Black);
+                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(300f, (float)(200 + (w - filenameoffset) * 30)), Color.White);
                         }
                         else
                         {
-                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(301f, (float)(201 + (w - filenameoffset) * TotalNumberOfLevels)), Color.Black);
-                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(300f, (float)(200 + (w - filenameoffset) * TotalNumberOfLevels)), Color.Black);
+                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(301f, (float)(201 + (w - filenameoffset) * 30)), Color.Black);
+                            guiBatch.DrawString(FontPack.DebugFontLarge, filenames[w], new Vector2(300f, (float)(200 + (w - filenameoffset) * 30)), Color.Black);
                         }
                         // The scroll offset is adjusted while drawing, by at most one step per
                         // row. The list keeps the selection between 2 rows below the top and 8
@@ -533,8 +528,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 if (deleteobj)
                 {
                     // The delete prompt draws on gameBatch in fixed coordinates with no camera
-                    // offset. Its Y value comes from MaxObjects.
-                    gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(365, MaxObjects, 550, 200), new Color((byte)0, (byte)0, (byte)0, (byte)250));
+                    // offset.
+                    gameBatch.Draw(ButtonHandler.TaskBar, new Microsoft.Xna.Framework.Rectangle(365, 300, 550, 200), new Color((byte)0, (byte)0, (byte)0, (byte)250));
                     gameBatch.DrawString(FontPack.DebugFontLarge, "Do You Wish To Delete?", new Vector2(455f, 340f), Color.White);
                     gameBatch.DrawString(FontPack.DebugFontLarge, "Yes!", new Vector2(465f, 400f), Color.Green);
                     gameBatch.Draw(buttonA, new Vector2(545f, 395f), Color.White);
