@@ -29,7 +29,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // measure distance from that point rather than from the camera's corner. For example,
             // a camera at (1000, 200) gives a cambox of (1640, 600).
             Vector2 cambox = Player1Camera.pos + new Vector2(640, 400);
-            Vector2 tegrvec = Vector2.Zero;
+            Vector2 parallax = Vector2.Zero;
             // First backdrop pass draws the layers at or below 1 behind everything else; the
             // layers above 1, and images 29 to 34 whatever their layer, are drawn in the second
             // pass near the end so they sit in front of the player and enemies.
@@ -47,44 +47,44 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Parallax factor: the backdrop moves by Layer times the camera
                             // movement. A Layer of 0.5 with the camera at (400, 0) shifts the
                             // backdrop 200 pixels left, and a Layer of 1 moves it with the world.
-                            tegrvec.X = GameBackDrops[i].Layer;
-                            tegrvec.Y = GameBackDrops[i].Layer;
+                            parallax.X = GameBackDrops[i].Layer;
+                            parallax.Y = GameBackDrops[i].Layer;
                             if (GameBackDrops[i].LockYAxis)
                             {
                                 // LockYAxis forces the X factor to 1 and LockXAxis forces the Y
                                 // factor to 1, so the locked names and the axes they set are
                                 // crossed; keep this pairing because level data depends on it.
-                                tegrvec.X = 1f;
+                                parallax.X = 1f;
                             }
                             if (GameBackDrops[i].LockXAxis)
                             {
-                                tegrvec.Y = 1f;
+                                parallax.Y = 1f;
                             }
-                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * tegrvec), Color.White);
+                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * parallax), Color.White);
                         }
                     }
                     else
                     {
                         if (GameBackDrops[i].Layer <= 1f)
                         {
-                            tegrvec.X = GameBackDrops[i].Layer;
-                            tegrvec.Y = GameBackDrops[i].Layer;
+                            parallax.X = GameBackDrops[i].Layer;
+                            parallax.Y = GameBackDrops[i].Layer;
                             if (GameBackDrops[i].LockYAxis)
                             {
-                                tegrvec.X = 1f;
+                                parallax.X = 1f;
                             }
                             if (GameBackDrops[i].LockXAxis)
                             {
-                                tegrvec.Y = 1f;
+                                parallax.Y = 1f;
                             }
 
                             // The fan is drawn at half its texture size past its position and
                             // rotated about that same point, so it turns about its centre while
                             // its top-left still lines up with Pos when the rotation is zero.
-                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * tegrvec) + new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), null, Color.White, Fan_Rotation, new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), 1f, SpriteEffects.None, 0f);
+                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * parallax) + new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), null, Color.White, Fan_Rotation, new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), 1f, SpriteEffects.None, 0f);
                             // The centre cap is not rotated and is drawn one pixel higher than the
                             // blades.
-                            gameBatch.Draw(TexturePack.Fan_Center_Texture, GameBackDrops[i].Pos - (Player1Camera.pos * tegrvec) + new Vector2(0f, -1f), Color.White);
+                            gameBatch.Draw(TexturePack.Fan_Center_Texture, GameBackDrops[i].Pos - (Player1Camera.pos * parallax) + new Vector2(0f, -1f), Color.White);
                         }
                     }
                 }
@@ -216,8 +216,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         if (GameGravityFields[aaa].RectField)
                         {
-                            Rectangle tegrect = new Rectangle(GameGravityFields[aaa].rect.X - (int)Player1Camera.pos.X, GameGravityFields[aaa].rect.Y - (int)Player1Camera.pos.Y, GameGravityFields[aaa].rect.Width, GameGravityFields[aaa].rect.Height);
-                            if (ViewPort.Intersects(tegrect))
+                            Rectangle screenRect = new Rectangle(GameGravityFields[aaa].rect.X - (int)Player1Camera.pos.X, GameGravityFields[aaa].rect.Y - (int)Player1Camera.pos.Y, GameGravityFields[aaa].rect.Width, GameGravityFields[aaa].rect.Height);
+                            if (ViewPort.Intersects(screenRect))
                             {
                                 // At most ten rectangular fields get particles per frame, and any
                                 // extra visible fields are skipped. The circle pool stops the
@@ -228,8 +228,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     // gravity, multiplied by 5 so the effect shows on screen.
                                     GravMod[gravityfieldemitterpointer].Gravity = (GameGravityFields[aaa].gravity + NormalGravity) * 5f;
                                     BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Modifiers[0] = GravMod[gravityfieldemitterpointer];
-                                    BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Width = tegrect.Width;
-                                    BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Height = tegrect.Height;
+                                    BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Width = screenRect.Width;
+                                    BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Height = screenRect.Height;
                                     // While the player is sensing, each field releases five
                                     // particles per trigger instead of one.
                                     if (Player1.IsSenceing)
@@ -237,7 +237,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     else
                                         ((RectEmitter)BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer]).ReleaseQuantity = 1;
 
-                                    BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Trigger(new Vector2(GameGravityFields[aaa].rect.X, GameGravityFields[aaa].rect.Y) + new Vector2(tegrect.Width / 2, tegrect.Height / 2));
+                                    BuildEmiters.GravityFieldEmiters[gravityfieldemitterpointer].Trigger(new Vector2(GameGravityFields[aaa].rect.X, GameGravityFields[aaa].rect.Y) + new Vector2(screenRect.Width / 2, screenRect.Height / 2));
                                     gravityfieldemitterpointer++;
                                 }
 
@@ -249,8 +249,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Circular fields use rect.Width as the diameter and are tested as a
                             // square centred on CirPos. However, the emitter below is triggered at
                             // rect.X and rect.Y, not at CirPos.
-                            Rectangle tegrect = new Rectangle((int)(GameGravityFields[aaa].CirPos.X - Player1Camera.pos.X) - GameGravityFields[aaa].rect.Width / 2, (int)(GameGravityFields[aaa].CirPos.Y - Player1Camera.pos.Y) - GameGravityFields[aaa].rect.Width / 2, GameGravityFields[aaa].rect.Width, GameGravityFields[aaa].rect.Width);
-                            if (ViewPort.Intersects(tegrect))
+                            Rectangle screenRect = new Rectangle((int)(GameGravityFields[aaa].CirPos.X - Player1Camera.pos.X) - GameGravityFields[aaa].rect.Width / 2, (int)(GameGravityFields[aaa].CirPos.Y - Player1Camera.pos.Y) - GameGravityFields[aaa].rect.Width / 2, GameGravityFields[aaa].rect.Width, GameGravityFields[aaa].rect.Width);
+                            if (ViewPort.Intersects(screenRect))
                             {
                                 BuildEmiters.CircleGravityFieldEmitters[circulorGravityFieldEmitterPointer].Radius = GameGravityFields[aaa].rect.Width / 2;
                                 BuildEmiters.CircleGravityFieldEmitters[circulorGravityFieldEmitterPointer].Trigger(new Vector2(GameGravityFields[aaa].rect.X, GameGravityFields[aaa].rect.Y));
@@ -508,17 +508,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                         GameBackDrops[i].imgid < 35))
                     {
-                        tegrvec.X = GameBackDrops[i].Layer;
-                        tegrvec.Y = GameBackDrops[i].Layer;
+                        parallax.X = GameBackDrops[i].Layer;
+                        parallax.Y = GameBackDrops[i].Layer;
                         if (GameBackDrops[i].LockYAxis)
                         {
-                            tegrvec.X = 1f;
+                            parallax.X = 1f;
                         }
                         if (GameBackDrops[i].LockXAxis)
                         {
-                            tegrvec.Y = 1f;
+                            parallax.Y = 1f;
                         }
-                        gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], (GameBackDrops[i].Pos - Player1Camera.pos) * tegrvec, Color.White);
+                        gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], (GameBackDrops[i].Pos - Player1Camera.pos) * parallax, Color.White);
                     }
                 }
             }
