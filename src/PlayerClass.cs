@@ -683,47 +683,47 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// <summary>
         /// for lerp business brob
         /// </summary>
-        /// <param name="num1"> the number</param>
-        /// <param name="num2">to reduce by</param>
+        /// <param name="value"> the number</param>
+        /// <param name="amount">to reduce by</param>
         /// <returns></returns>
-        public Vector2 dec(Vector2 num1, Vector2 num2)
+        public Vector2 dec(Vector2 value, Vector2 amount)
         {
-            num2.X = Math.Abs(num2.X);
-            num2.Y = Math.Abs(num2.Y);
-            if (num1.X > 0)
+            amount.X = Math.Abs(amount.X);
+            amount.Y = Math.Abs(amount.Y);
+            if (value.X > 0)
             {
-                num1.X = num1.X - num2.X;
-                if (num1.X < 0)
+                value.X = value.X - amount.X;
+                if (value.X < 0)
                 {
-                    num1.X = 0;
+                    value.X = 0;
                 }
             }
             else
             {
-                num1.X = num1.X + num2.X;
-                if (num1.X > 0)
+                value.X = value.X + amount.X;
+                if (value.X > 0)
                 {
-                    num1.X = 0;
+                    value.X = 0;
                 }
             }
-            if (num1.Y > 0)
+            if (value.Y > 0)
             {
-                num1.Y = num1.Y - num2.Y;
-                if (num1.Y < 0)
+                value.Y = value.Y - amount.Y;
+                if (value.Y < 0)
                 {
-                    num1.Y = 0;
+                    value.Y = 0;
                 }
             }
             else
             {
-                num1.Y = num1.Y + num2.Y;
-                if (num1.Y > 0)
+                value.Y = value.Y + amount.Y;
+                if (value.Y > 0)
                 {
-                    num1.Y = 0;
+                    value.Y = 0;
                 }
             }
 
-            return num1;
+            return value;
         }
         #endregion
 
