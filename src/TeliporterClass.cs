@@ -177,12 +177,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     // Records whether every one of the 15 puzzles was already complete before this
                     // one, so the completion reward is given only once.
-                    bool wasnotdone=true;
+                    bool allWereDone=true;
                     for (int i=0;i<15;i++)
                     {
                         if (parent.CompleatedLevelPuzzelMode[i] == false)
                         {
-                            wasnotdone = false;
+                            allWereDone = false;
                         }
 
                     }
@@ -196,7 +196,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     parent.SpeedRunsLevelsUnloced[parent.Menus.optSelected + 21] = true;
 
 
-                    if (!wasnotdone)
+                    if (!allWereDone)
                     {
                         bool iscompleated = true;
                         for (int i = 0; i < 15; i++)
