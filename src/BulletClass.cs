@@ -25,7 +25,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public BulletClass(Game1 theparent, Vector2 Pos, Vector2 Vel, Texture2D sprite)
         {
             parent = theparent;
-            size = new Vector2((float)sprite.Width, (float)sprite.Height);
+            size = new Vector2(sprite.Width, sprite.Height);
             center = size / 2;                      
 
             // The radius is half the sprite width and the mass is 1.
