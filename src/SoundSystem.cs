@@ -325,7 +325,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     this.walkingDt = 0;
                     // Footsteps play at 0.3 of the setting, so 10 gives 0.3. Post-increment
                     // followed by the wrap keeps the index in 0 to 4.
-                    this.Walking[this.currentWalkingEffect++].Play((((float)this.EffectVolume/(float)10)*0.3f), 0, 0);
+                    this.Walking[this.currentWalkingEffect++].Play(((this.EffectVolume/10)*0.3f), 0, 0);
                     if (this.currentWalkingEffect >= 5)
                     {
                         this.currentWalkingEffect = 0;
@@ -341,14 +341,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 // Volume is 0.6 of the setting, so 10 gives 0.6. Pitch is NextDouble() minus 1,
                 // which falls from -1 up to just under 0, up to an octave low.
-                this.JumpEffect.Play((((float)this.EffectVolume / (float)10) * 0.6f), ((float)this.randomNumber.NextDouble()-1), 0);
+                this.JumpEffect.Play(((this.EffectVolume / 10) * 0.6f), ((float)this.randomNumber.NextDouble()-1), 0);
             }
 
             public void BigExsplotion()
             {
                 // Two explosion samples are layered, both played an octave down.
-                this.Exsplotions[0].Play((float)((float)this.EffectVolume / (float)10), -1, 0);
-                this.Exsplotions[3].Play((float)((float)this.EffectVolume / (float)10), -1, 0);
+                this.Exsplotions[0].Play(this.EffectVolume / 10, -1, 0);
+                this.Exsplotions[3].Play(this.EffectVolume / 10, -1, 0);
             }
 
             /// <summary>
@@ -356,7 +356,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             /// </summary>
             public void PlayExplotion(int idnum)
             {
-                this.Exsplotions[idnum].Play((float)((float)this.EffectVolume / (float)10), -1, 0);
+                this.Exsplotions[idnum].Play(this.EffectVolume / 10, -1, 0);
             }
         }
         

@@ -57,7 +57,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 sec -= FpsIntervel;
                 // Scales the count to frames per second. With FpsIntervel 500 and 30 frames
                 // counted, this gives 60.
-                Fps = "Fps: " + ((float)frames * (1000f / FpsIntervel)).ToString();
+                Fps = "Fps: " + (frames * (1000f / FpsIntervel)).ToString();
                 frames = 0;
             }
 
