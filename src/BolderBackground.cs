@@ -276,7 +276,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public Vector2 Pos;
         Vector2 Vel;
         public float Angle;
-        float Rot;
+        float RotationSpeed;
         Texture2D sprite;
         Vector2 center;
         float scale;
@@ -288,7 +288,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Pos = new Vector2(parent.Soundsystem.EffectSystem.randomNumber.Next(0, 600), parent.Soundsystem.EffectSystem.randomNumber.Next(0, 720));
             Vel = new Vector2((float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() - 0.5f, (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() - 0.5f);
             Vel /= 2f;
-            Rot = (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() / 100;
+            RotationSpeed = (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() / 100;
             // This gives a random starting angle in [-pi, pi).
             Angle = (float)parent.Soundsystem.EffectSystem.randomNumber.NextDouble() * (MathHelper.Pi * 2) - MathHelper.Pi;
             sprite = parent.Content.Load<Texture2D>("imgs\\gui\\bolder" + parent.Soundsystem.EffectSystem.randomNumber.Next(1, 5).ToString());
@@ -300,7 +300,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public void Update()
         {
-            Angle += Rot;
+            Angle += RotationSpeed;
             Pos += Vel;
 
             // A velocity component flips once the position is past an edge. The rock may overshoot

@@ -173,10 +173,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
             //defolt pan
             #region defolt pan
-            Vector2 subto = pos - PanLoc;
+            Vector2 offset = pos - PanLoc;
             // Moves 1/20 of the remaining distance each update until within 2 units, then starts
             // counting down the hold.
-            if (PanHold > 0 && (Math.Abs(subto.X) > 2f || Math.Abs(subto.Y) > 2))
+            if (PanHold > 0 && (Math.Abs(offset.X) > 2f || Math.Abs(offset.Y) > 2))
                 pos += (PanLoc - pos) / PanningSpeed;
             else
             {
@@ -197,8 +197,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // Steps back by a fixed 1/20 of the whole pan distance, so the return
                         // takes about 20 updates.
                         pos -= (PanLoc - Originalpos) / PanningSpeed;
-                        subto = pos - Originalpos;
-                        if (Math.Abs(subto.X) < 5f && Math.Abs(subto.Y) < 5)
+                        offset = pos - Originalpos;
+                        if (Math.Abs(offset.X) < 5f && Math.Abs(offset.Y) < 5)
                         {
                             IsPaning = false;
                         }

@@ -12,7 +12,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     public class RsLib
     {
         static int frames = 0;
-        private static float sec = 0;
+        private static float elapsedMs = 0;
         private static string Fps = "";
         public static float FpsIntervel = 1000f;
 
@@ -50,11 +50,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public static string CalFps(ref GameTime Time)
         {
             frames++;
-            sec += (float)Time.ElapsedGameTime.TotalMilliseconds;
+            elapsedMs += (float)Time.ElapsedGameTime.TotalMilliseconds;
             // Subtracting instead of resetting keeps the overshoot, so the intervals do not drift.
-            if (sec > FpsIntervel)
+            if (elapsedMs > FpsIntervel)
             {
-                sec -= FpsIntervel;
+                elapsedMs -= FpsIntervel;
                 // Scales the count to frames per second. With FpsIntervel 500 and 30 frames
                 // counted, this gives 60.
                 Fps = "Fps: " + (frames * (1000f / FpsIntervel)).ToString();
