@@ -161,7 +161,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                         Parent.Player1.Helth = 100;
                                         Parent.Player1.body.Rotation = 0;
                                         Parent.CurrentTimeRun = TimeSpan.Zero;
-                                        StartLevel = numberofbackgroundbolders;
+                                        StartLevel = 30;
                                         // The player is frozen during the dialogue. Movement is
                                         // enabled again only when the move-around prompt appears.
                                         Parent.Player1.CanMove = false;
@@ -472,13 +472,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                                 timer = 0;
                                             }
 
-                                            // This block uses numberofbackgroundbolders both as a
-                                            // flag index and, further down, as a step value. Its
-                                            // firing condition is any step above 26.
-                                            if (!CinamaticTriggers[numberofbackgroundbolders] && CinamaticTriggers[27] && timer > 1000 && currentcinimatic > 26)
+                                            // This block fires on any step above 26.
+                                            if (!CinamaticTriggers[30] && CinamaticTriggers[27] && timer > 1000 && currentcinimatic > 26)
                                             {
                                                 ShowTextBackground = false;
-                                                CinamaticTriggers[numberofbackgroundbolders] = true;
+                                                CinamaticTriggers[30] = true;
                                                 Parent.OutputHandler.Clear();
                                                 Parent.OutputHandler.WriteMsg("[Dr Rove] You can reduce gravity around", ref time, Color.White, float.PositiveInfinity, Vector2.Zero, true);
                                                 Parent.OutputHandler.WriteMsg("yourself which gives you the ability to jump higher.", ref time, Color.White, float.PositiveInfinity, Vector2.Zero, true);
@@ -529,10 +527,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                                 Parent.OutputHandler.WriteMsg("to reduce gravity and stop you getting hurt.", ref time, Color.Yellow, float.PositiveInfinity, new Vector2(400, 280), true);
                                                 CinamaticTriggers[34] = true;
                                             }
-                                            // This step compares the counter with
-                                            // numberofbackgroundbolders rather than with a
-                                            // literal.
-                                            if (!CinamaticTriggers[35] && timer > 1000 && currentcinimatic == numberofbackgroundbolders)
+                                            if (!CinamaticTriggers[35] && timer > 1000 && currentcinimatic == 30)
                                             {
                                                 ShowTextBackground = false;
                                                 CinamaticTriggers[35] = true;
@@ -1031,7 +1026,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                         Parent.Player1.body.Rotation = 0;
                                         Parent.CreateLevelStart();
                                         Parent.CurrentTimeRun = TimeSpan.Zero;
-                                        StartLevel = numberofbackgroundbolders;
+                                        StartLevel = 30;
                                         Parent.Player1.CanMove = false;
                                         // The stats are replaced with a fresh object, which drops
                                         // the level 4 values set at the start of the opening.
@@ -1095,9 +1090,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     timer = 0;
                                     CinamaticTriggers[84] = true;
                                     Parent.Soundsystem.EffectSystem.PlayExplotion(3);
-                                    // The shake strength here is numberofbackgroundbolders rather
-                                    // than a literal.
-                                    Parent.Player1Camera.ShakeCam(numberofbackgroundbolders);
+                                    Parent.Player1Camera.ShakeCam(30);
                                 }
                                 if (!CinamaticTriggers[85] && timer > 2000)
                                 {
@@ -1524,10 +1517,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             Parent.GameMode = false;
                         }
                         currentLevel = 1;
-                        // Only the flags from numberofbackgroundbolders up to 199 are cleared, and
+                        // Only the flags from 30 up to 199 are cleared, and
                         // lower indices keep their values. The array must hold at least 200
                         // entries.
-                        for (int i = numberofbackgroundbolders; i < 200; i++)
+                        for (int i = 30; i < 200; i++)
                         {
                             CinamaticTriggers[i] = false;
                         }
