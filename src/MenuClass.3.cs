@@ -777,7 +777,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // 0 is shown first.
                         numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
 
-                        int book = 0;
+                        int count = 0;
                         Parent.Top50 = new Highscores.Highscore[50];
 
                         for (int I = 0; I < numberoftimeruns; I++)
@@ -785,13 +785,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                             if (Parent.SpeedRunScores[I].Message == optSelected.ToString())
                             {
-                                Parent.Top50[book] = Parent.SpeedRunScores[I];
-                                book++;
+                                Parent.Top50[count] = Parent.SpeedRunScores[I];
+                                count++;
                             }
                         }
                         // numberoftimeruns becomes the index of the last kept entry, so it is -1
                         // when nothing matched. For example, 3 matches give 2.
-                        numberoftimeruns = book-1 ;
+                        numberoftimeruns = count-1 ;
                     }
                     if (optSelected == 2)
                     {
@@ -806,7 +806,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                             Parent.Top50 = new Highscores.Highscore[50];
                             numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
-                            int book = 0;
+                            int count = 0;
 
                             // get 50 top scores for this one mode
                             for (int I = 0; I < numberoftimeruns; I++)
@@ -816,11 +816,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // optSelected + 55. For example, game 0 is tagged "55".
                                 if (Parent.SpeedRunScores[I].Message == (optSelected + 55).ToString())
                                 {
-                                    Parent.Top50[book] = Parent.SpeedRunScores[I];
-                                    book++;
+                                    Parent.Top50[count] = Parent.SpeedRunScores[I];
+                                    count++;
                                 }
                             }
-                            numberoftimeruns = book-1;
+                            numberoftimeruns = count-1;
                         }
                         else
                         {
@@ -893,15 +893,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Parent.GloableScores.Update(Parent.GloableTimeSpan);
                 numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
 
-                int book = 0;
+                int count = 0;
                 Parent.Top50 = new Highscores.Highscore[50];
 
                 for (int I = 0; I < numberoftimeruns; I++)
                 {
                     if (Parent.SpeedRunScores[I].Message == optSelected.ToString())
                     {
-                        Parent.Top50[book] = Parent.SpeedRunScores[I];
-                        book++;
+                        Parent.Top50[count] = Parent.SpeedRunScores[I];
+                        count++;
                     }
                 }
 
@@ -924,18 +924,18 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                     }
                 }
-                numberoftimeruns = book - 1;
+                numberoftimeruns = count - 1;
 
             }
         }
         /// <summary>
         /// Records a game result. Unlike speed runs, a higher amount is better and is stored as is.
-        /// overload is the tag the score is filed under.
+        /// tag is what the score is filed under.
         /// </summary>
-        public void AddPlayerTimeRun(int overload, float amount)
+        public void AddPlayerTimeRun(int tag, float amount)
         {
             RsLib.ClearFade();
-            Parent.GloableScores.SetNewScore(Parent.ProfileOne.Controler, (long)amount, overload.ToString());
+            Parent.GloableScores.SetNewScore(Parent.ProfileOne.Controler, (long)amount, tag.ToString());
             Parent.GloableScores.Update(Parent.GloableTimeSpan);
             numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
             Score_Last_Name = Gamer.SignedInGamers[Parent.ProfileOne.Controler]?.Gamertag;
@@ -948,16 +948,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Parent.PersonalBestTimes[optSelected + 37] = Score_Last_Score;
             }
             Parent.LastAttempt[optSelected + 37] = Score_Last_Score;
-            int book = 0;
+            int count = 0;
             Parent.Top50 = new Highscores.Highscore[50];
             for (int I = 0; I < numberoftimeruns; I++)
             {
-                // Filtering uses optSelected + 55, not overload. The two agree only when the
+                // Filtering uses optSelected + 55, not tag. The two agree only when the
                 // caller passes that same value.
                 if (Parent.SpeedRunScores[I].Message == (optSelected + 55).ToString())
                 {
-                    Parent.Top50[book] = Parent.SpeedRunScores[I];
-                    book++;
+                    Parent.Top50[count] = Parent.SpeedRunScores[I];
+                    count++;
                 }
             }
             for (int I = 0; I < 50; I++)
@@ -975,7 +975,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
             // As with speed runs, this holds the last index, or -1 when no entry matched.
-            numberoftimeruns = book - 1;
+            numberoftimeruns = count - 1;
         }
         /// <summary>
         /// Claims as player one the first pad, from One to Four, that has Start held. If none does,

@@ -109,7 +109,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             optSelected = optSelected - 1;
                             Score_Offset = 0;
                             numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
-                            int i2 = 0;
+                            int count = 0;
                             // Top50 is rebuilt with 50 slots on every level change, so more than
                             // 50 matching runs would throw IndexOutOfRangeException at the copy
                             // below.
@@ -121,14 +121,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // is kept.
                                 if (Parent.SpeedRunScores[i].Message == optSelected.ToString())
                                 {
-                                    Parent.Top50[i2] = Parent.SpeedRunScores[i];
-                                    i2++;
+                                    Parent.Top50[count] = Parent.SpeedRunScores[i];
+                                    count++;
                                 }
                             }
                             // The count becomes the index of the last copied entry, not a count,
                             // so it is -1 when no run matches this level and 0 when exactly one
                             // matches.
-                            numberoftimeruns = i2 - 1;
+                            numberoftimeruns = count - 1;
 
                         }
                     }
@@ -146,17 +146,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             Score_Last_Score = 0;
                             optSelected = optSelected + 1;
                             numberoftimeruns = Parent.GloableScores.GetHighscores(Parent.SpeedRunScores);
-                            int i2 = 0;
+                            int count = 0;
                             Parent.Top50 = new Highscores.Highscore[50];
                             for (int i = 0; i < numberoftimeruns; i++)
                             {
                                 if (Parent.SpeedRunScores[i].Message == optSelected.ToString())
                                 {
-                                    Parent.Top50[i2] = Parent.SpeedRunScores[i];
-                                    i2++;
+                                    Parent.Top50[count] = Parent.SpeedRunScores[i];
+                                    count++;
                                 }
                             }
-                            numberoftimeruns = i2 - 1;
+                            numberoftimeruns = count - 1;
                         }
                     }
                 }
