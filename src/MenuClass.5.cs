@@ -26,7 +26,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 backgroundBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
                 menuBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, SpeedRunNames[LevelSetSelected], new Vector2(150, 50), Color.White);
 
-                int numberofLevelsInSet = 0;
+                int levelIndex = 0;
                 // Scrolls the list so the selected preview always starts at Y 200. Each entry
                 // takes 110 (100 tall plus a 10 gap), so optSelected 3 puts the first preview at
                 // 200 - 330 - MenuViewPort.Y. Subtracting MenuViewPort.Y offsets the viewport's
@@ -40,19 +40,19 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 menuBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, null, null, null, null, ScaleMatrix);
                 for (int Level = 0; Level < Parent.NumberOfPuzzleLevels; Level++)
                 {
-                    // numberofLevelsInSet and Level start at 0 and step together, so this is the
+                    // levelIndex and Level start at 0 and step together, so this is the
                     // same index as Level.
-                    if (Parent.TexturePack.LevelTextures[numberofLevelsInSet] != null)
-                        menuBatch.Draw(Parent.TexturePack.LevelTextures[numberofLevelsInSet], LevelRect, Color.White);
+                    if (Parent.TexturePack.LevelTextures[levelIndex] != null)
+                        menuBatch.Draw(Parent.TexturePack.LevelTextures[levelIndex], LevelRect, Color.White);
                     // Every preview except the selected one is covered by a black box.
-                    if (numberofLevelsInSet != optSelected)
+                    if (levelIndex != optSelected)
                         menuBatch.Draw(Parent.ButtonHandler.TaskBar, LevelRect, Color.Black);
                     // The padlock goes through guiBatch rather than menuBatch, and is skipped for
                     // rows at Y 50 or above.
                     if (!Parent.SpeedRunsLevelsUnloced[Level] && LevelRect.Y > 50)
                         Parent.guiBatch.Draw(Parent.PadLockIcon, new Vector2(LevelRect.X + 60, LevelRect.Y + 122), Color.Red);
                     LevelRect.Y += 110;
-                    numberofLevelsInSet++;
+                    levelIndex++;
                 }
                 menuBatch.End();
                 Parent.GraphicsDevice.Viewport = Parent.RenderViewport;

@@ -226,7 +226,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "#", new Vector2(600, 270), Color.White);
             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "Name", new Vector2(650, 270), Color.White);
             menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "Score", new Vector2(950, 270), Color.White);
-            int e = 0;
+            int rowsDrawn = 0;
             // The scroll bar texture is drawn only when there is at least an eleventh entry to
             // scroll to.
             if (numberoftimeruns >= 10)
@@ -237,46 +237,46 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (Score_Offset < 0)
                 Score_Offset = 0;
             havehilighedscore = false;
-            for (int i2 = 0; i2 <= numberoftimeruns; i2++)
+            for (int row = 0; row <= numberoftimeruns; row++)
             {
 
                 // Both checks keep the index inside the 50-slot Top50 array, and null slots past
                 // the filtered entries are skipped.
-                if (i2 < 50 && (i2 + Score_Offset) < 50 && Parent.Top50[i2 + Score_Offset] != null)
+                if (row < 50 && (row + Score_Offset) < 50 && Parent.Top50[row + Score_Offset] != null)
                 {
                     // With no gamer signed in on ProfileOne's controller, no names or scores are
                     // drawn, only the rank numbers.
                     if (Gamer.SignedInGamers[Parent.ProfileOne.Controler] != null)
                     {
                         // Only the first row that matches the signed-in gamertag is yellow.
-                        if (Parent.Top50[i2 + Score_Offset].Gamer == Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag && !havehilighedscore)
+                        if (Parent.Top50[row + Score_Offset].Gamer == Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag && !havehilighedscore)
                         {
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i2 + Score_Offset].Gamer, new Vector2(650, 270 + (i2 + 1) * numberofbackgroundbolders), Color.Yellow);
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i2 + Score_Offset].Score.ToString(), new Vector2(950, 270 + (i2 + 1) * numberofbackgroundbolders), Color.Yellow);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Gamer, new Vector2(650, 270 + (row + 1) * numberofbackgroundbolders), Color.Yellow);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Score.ToString(), new Vector2(950, 270 + (row + 1) * numberofbackgroundbolders), Color.Yellow);
                             havehilighedscore = true;
                         }
                         else
                         {
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i2 + Score_Offset].Gamer, new Vector2(650, 270 + (i2 + 1) * numberofbackgroundbolders), Color.White);
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i2 + Score_Offset].Score.ToString(), new Vector2(950, 270 + (i2 + 1) * numberofbackgroundbolders), Color.White);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Gamer, new Vector2(650, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Score.ToString(), new Vector2(950, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
                         }
                     }
                     // A row whose score ties the row above reuses lastpos, so tied scores share
                     // one rank number.
-                    if ((i2 + Score_Offset - 1 >= 0) && Parent.Top50[i2 + Score_Offset] != null && Parent.Top50[i2 + Score_Offset].Score == Parent.Top50[i2 + Score_Offset - 1].Score)
+                    if ((row + Score_Offset - 1 >= 0) && Parent.Top50[row + Score_Offset] != null && Parent.Top50[row + Score_Offset].Score == Parent.Top50[row + Score_Offset - 1].Score)
                     {
-                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((lastpos + Score_Offset + 1)), new Vector2(600, 270 + (i2 + 1) * numberofbackgroundbolders), Color.White);
+                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((lastpos + Score_Offset + 1)), new Vector2(600, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
                     }
                     else
                     {
-                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((i2 + Score_Offset + 1)), new Vector2(600, 270 + (i2 + 1) * numberofbackgroundbolders), Color.White);
+                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((row + Score_Offset + 1)), new Vector2(600, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
                         // lastpos holds the row index relative to the current Score_Offset, and
                         // the tie branch adds the offset back when drawing.
-                        lastpos = (byte)i2;
+                        lastpos = (byte)row;
                     }
-                    e++;
+                    rowsDrawn++;
                     // Caps the visible leaderboard at ten rows whatever the offset.
-                    if (e == 10)
+                    if (rowsDrawn == 10)
                         break;
                 }
             }
