@@ -109,8 +109,7 @@ namespace Level_Saving_And_Loading
         private void findstoragedevice(IAsyncResult result)
         {
 
-            StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
-            MainDevice = device;
+            MainDevice = Guide.EndShowStorageDeviceSelector(result);
 
             SelectingDevice = false;
             if (MainDevice == null)
