@@ -36,7 +36,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     [Serializable]
     public class ProfileData
     {
-        public Datuma Level;
+        public Datuma Record;
         public Game1 parent;
         public ProfileData(Game1 TheParent)
         {
@@ -64,7 +64,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 
                 path = Path.Combine(container.Path, file);
-                Level = new Datuma();
+                Record = new Datuma();
                 try
                 {
                     if (File.Exists(path))
@@ -73,14 +73,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         try
                         {
                             XmlSerializer serializer = new XmlSerializer(typeof(Datuma));
-                            Level = (Datuma)serializer.Deserialize(stream);
+                            Record = (Datuma)serializer.Deserialize(stream);
                             // The file must hold at least three slots and, if times are present, 40 of
                             // them, or indexing throws.
                             for (int I = 0; I < 3; I++)
                             {
-                                parent.SaveData[I] = Level.GameSave[I];
+                                parent.SaveData[I] = Record.GameSave[I];
                             }
-                            parent.ContiuneSlot = Level.lastsaveslot;
+                            parent.ContiuneSlot = Record.lastsaveslot;
 
                             // -1 means no slot to continue; otherwise Continue is preselected.
                             if (parent.ContiuneSlot != -1)
@@ -89,9 +89,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             }
                             for (int I = 0; I < 40; I++)
                             {
-                                if (Level.SpeedRunTimesSave != null)
+                                if (Record.SpeedRunTimesSave != null)
                                 {
-                                    parent.PersonalBestTimes[I] = Level.SpeedRunTimesSave[I];
+                                    parent.PersonalBestTimes[I] = Record.SpeedRunTimesSave[I];
                                 }
                             }
                         }
@@ -133,10 +133,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     FileStream stream = File.Open(filename, FileMode.Create);
                     try
                     {
-                        Level = new Datuma(parent);
+                        Record = new Datuma(parent);
 
                         XmlSerializer serializer = new XmlSerializer(typeof(Datuma));
-                        serializer.Serialize(stream, Level);
+                        serializer.Serialize(stream, Record);
 
                     }
                     finally
