@@ -173,7 +173,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // The origin assumes about 20 pixels per character (15 for slot text) to centre the
             // text on the sprite.
             if (!SelectingSlot)
-                menuBatch.DrawString(Parent.FontPack.DebugFontLarge, text[SelectingNewGame], DrawNewGameBolder.Pos, Color.White, DrawNewGameBolder.Rotation, new Vector2(text[SelectingNewGame].Length * 20 / 2, 10), 1.0f, SpriteEffects.None, 0f);
+                menuBatch.DrawString(Parent.FontPack.DebugFontLarge, NewGameOptions[SelectingNewGame], DrawNewGameBolder.Pos, Color.White, DrawNewGameBolder.Rotation, new Vector2(NewGameOptions[SelectingNewGame].Length * 20 / 2, 10), 1.0f, SpriteEffects.None, 0f);
             else
                 menuBatch.DrawString(Parent.FontPack.DebugFontLarge, slotText[SlotSelected], DrawNewGameBolder.Pos, Color.White, DrawNewGameBolder.Rotation, new Vector2(slotText[SlotSelected].Length * 15 / 2, 10), 1.0f, SpriteEffects.None, 0f);
 

@@ -115,7 +115,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         Texture2D exitingtexture;
 
-        string[] text = new string[3] { "Continue", "New Game", "Load Game" };
+        string[] NewGameOptions = new string[3] { "Continue", "New Game", "Load Game" };
         string[] slotText = new string[3] { "Slot 1", "Slot 2", "Slot 3" };
 
         public void SavePlayerDataToFile()
