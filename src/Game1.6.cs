@@ -203,10 +203,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     Player1.Give_Damage((ColDir.Length() - (77 + Player1.Stats.Staminer.Level + +Player1.Stats.GravityProject.Level)) * 8, false);
                 }
-                // Keeps the largest impact speed seen in damage; this handler only ever raises it.
-                if (ColDir.Length() > damage)
+                // Keeps the largest impact speed seen; this handler only ever raises it.
+                if (ColDir.Length() > MaxImpactSpeed)
                 {
-                    damage = ColDir.Length();
+                    MaxImpactSpeed = ColDir.Length();
                 }
                 // 1.370796325 is Pi/2 - 0.2, so a contact counts as ground when its normal is
                 // within about 78 degrees of the player's down direction. The second test covers

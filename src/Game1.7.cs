@@ -80,7 +80,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The {
 				Player1.CanMove = false;
 				// The menu opens only once the red fade has reached 250 or is at 0. It preselects
 				// option 2 (checkpoint) when one exists, otherwise option 1 (restart).
-				if (RsLib.FadeColor >= 250 || RsLib.FadeColor == 0) {
+				if (RsLib.FadeAlpha >= 250 || RsLib.FadeAlpha == 0) {
 					InGameMenu = true;
 					if (GotCheckPoint) {
 						InGameMenuOpt = 2;

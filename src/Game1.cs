@@ -257,7 +257,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public KeyboardState kb;
         public KeyboardState lastkb;
 
-        float damage = 0f;
+        float MaxImpactSpeed = 0f;
 
         bool IsGettingKeyboardInput = false;
         bool SaveCompleate = false;
@@ -629,7 +629,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             Soundsystem.setmode("menu");
 
-            RsLib.FadeText = Content.Load<Texture2D>("imgs\\gui\\black");
+            RsLib.FadeTexture = Content.Load<Texture2D>("imgs\\gui\\black");
 
             PlayerReciveDamage = Content.Load<Texture2D>("imgs\\mobs\\damage");
 

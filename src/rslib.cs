@@ -64,17 +64,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             return Fps;
         }
 
-        public static Texture2D FadeText;
-        public static int FadeColor = 0;
+        public static Texture2D FadeTexture;
+        public static int FadeAlpha = 0;
         private static int Fade = 0;
 
         /// <summary>
-        /// Fades in from FadeColor 1 and rises 4 per drawn frame. At 257 it is clamped to 255 and
+        /// Fades in from FadeAlpha 1 and rises 4 per drawn frame. At 257 it is clamped to 255 and
         /// stops there. The screen then stays covered until ClearFade or FadeFromColor.
         /// </summary>
         public static void FadeToColor()
         {
-            FadeColor = 1;
+            FadeAlpha = 1;
             Fade = 1;
         }
 
@@ -82,7 +82,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public static void FadeToColor(Color col)
         {
-            FadeColor = 1;
+            FadeAlpha = 1;
             Fade = 1;
             ColorFade = col;
         }
@@ -93,13 +93,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public static void FadeFromColor()
         {
-            FadeColor = 254;
+            FadeAlpha = 254;
             Fade = -1;
         }
 
         public static void ClearFade()
         {
-            FadeColor = 0;
+            FadeAlpha = 0;
         }
 
         /// <summary>
@@ -108,22 +108,22 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public static void DrawFade(ref SpriteBatch sb, ref Rectangle view)
         {
-            if (FadeColor > 0 && FadeColor <= 255)
+            if (FadeAlpha > 0 && FadeAlpha <= 255)
             {
-                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), new Color(ColorFade, (byte)FadeColor));
+                sb.Draw(FadeTexture, new Rectangle(0, 0, 1280, 800), new Color(ColorFade, (byte)FadeAlpha));
 
-                FadeColor += Fade * 4;
+                FadeAlpha += Fade * 4;
 
 
-                if (FadeColor <= 0)
+                if (FadeAlpha <= 0)
                 {
                     Fade = 0;
-                    FadeColor = 0;
+                    FadeAlpha = 0;
                 }
 
-                if (FadeColor >= 255)
+                if (FadeAlpha >= 255)
                 {
-                    FadeColor = 255;
+                    FadeAlpha = 255;
                     Fade = 0;
                 }
             }
@@ -146,7 +146,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (lenghtofflash > 0)
             {
                 lenghtofflash--;
-                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), flashcol);
+                sb.Draw(FadeTexture, new Rectangle(0, 0, 1280, 800), flashcol);
             }
         }
 
