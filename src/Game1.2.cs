@@ -242,9 +242,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // level without waiting for another pass.
                                 CreateLevelStartData();
                                 CurrentTimeRun = TimeSpan.Zero;
-                                // Sets the menu start level to TotalNumberOfLevels right after a
-                                // load.
-                                Menus.StartLevel = TotalNumberOfLevels;
+                                // The run timer starts 30 frames after a load.
+                                Menus.StartLevel = 30;
                             }
                         }
                         catch { MessageBoxHander.NewMsg("Error", "There was an error loading data.", "Please ensure that the storage ", "device is connected properly."); }

@@ -714,9 +714,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             if (typedName != null)
             {
-                // A name must be longer than 4 characters and shorter than TotalNumberOfLevels.
+                // A name must be longer than 4 characters and shorter than 30.
                 // Anything else falls through to the error messages below.
-                if (typedName.Length > 4 && typedName.Length < TotalNumberOfLevels)
+                if (typedName.Length > 4 && typedName.Length < 30)
                 {
                     // ".map" is added unless the name already ends with it, so "cave" becomes
                     // "cave.map".
@@ -783,7 +783,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
                 else
                 {
-                    if (typedName.Length >= TotalNumberOfLevels)
+                    if (typedName.Length >= 30)
                     {
                         MessageBoxHander.NewMsg("Error", "You must enter a map name with less ", "than 30 characters");
                     }

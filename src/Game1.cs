@@ -33,7 +33,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public const int MaxPuzzleLevels = 37;
         /// <summary>
-        /// Sizes LockedLevelSpeedRun and is passed to PlayerClass; InizializeSpeedRunData walks
+        /// Sizes LockedLevelSpeedRun; InizializeSpeedRunData walks
         /// twice this many slots, so 30 gives 60 outer passes.
         /// </summary>
         const int TotalNumberOfLevels = 30;
@@ -612,7 +612,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // The player needs the content manager and this game instance, so it is built here and
             // not in the constructor.
-            Player1 = new PlayerClass(Vector2.Zero, TotalNumberOfLevels,
+            Player1 = new PlayerClass(Vector2.Zero, 30,
                 Content.Load<Texture2D>("imgs\\mobs\\player"), this);
 
             dottexture = Content.Load<Texture2D>("imgs\\gui\\dot");
