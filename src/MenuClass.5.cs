@@ -101,21 +101,21 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // turning yellow.
                                 if ((Parent.Top50[i + Score_Offset].Gamer == Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag) && !havehilighedscore)
                                 {
-                                    menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i + Score_Offset].Gamer, new Vector2(650, 270 + (i + 1) * numberofbackgroundbolders), Color.Yellow);
+                                    menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i + Score_Offset].Gamer, new Vector2(650, 270 + (i + 1) * 30), Color.Yellow);
                                     // Scores are held negated. Multiplying by -1 restores the
                                     // positive tick count for TimeSpan.
-                                    menuBatch.DrawString(Parent.FontPack.DebugFontLarge, RsLib.Timespan_To_String(new TimeSpan(Parent.Top50[i + Score_Offset].Score * -1)), new Vector2(950, 270 + (i + 1) * numberofbackgroundbolders), Color.Yellow);
+                                    menuBatch.DrawString(Parent.FontPack.DebugFontLarge, RsLib.Timespan_To_String(new TimeSpan(Parent.Top50[i + Score_Offset].Score * -1)), new Vector2(950, 270 + (i + 1) * 30), Color.Yellow);
                                     havehilighedscore = true;
                                 }
                                 else
                                 {
-                                    menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i + Score_Offset].Gamer, new Vector2(650, 270 + (i + 1) * numberofbackgroundbolders), Color.White);
+                                    menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[i + Score_Offset].Gamer, new Vector2(650, 270 + (i + 1) * 30), Color.White);
                                     // Admin mode shows the raw tick count in light blue instead of
                                     // formatted time. The highlighted row above ignores this flag.
                                     if (!Parent.AdminMode)
-                                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, RsLib.Timespan_To_String(new TimeSpan(Parent.Top50[i + Score_Offset].Score * -1)), new Vector2(950, 270 + (i + 1) * numberofbackgroundbolders), Color.White);
+                                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, RsLib.Timespan_To_String(new TimeSpan(Parent.Top50[i + Score_Offset].Score * -1)), new Vector2(950, 270 + (i + 1) * 30), Color.White);
                                     else
-                                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (Parent.Top50[i + Score_Offset].Score * -1).ToString(), new Vector2(950, 270 + (i + 1) * numberofbackgroundbolders), Color.LightBlue);
+                                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (Parent.Top50[i + Score_Offset].Score * -1).ToString(), new Vector2(950, 270 + (i + 1) * 30), Color.LightBlue);
                                 }
                             }
                             numberofitems++;
@@ -125,12 +125,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // added back. For example, if rows 3 and 4 tie, both show 4. Empty rows
                         // get no rank.
                         if (((i + Score_Offset - 1) >= 0) && (Parent.Top50[i + Score_Offset] != null && Parent.Top50[i + Score_Offset].Score == Parent.Top50[i + Score_Offset - 1].Score))
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (lastpos + Score_Offset + 1).ToString(), new Vector2(600, 270 + (i + 1) * numberofbackgroundbolders), Color.White);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (lastpos + Score_Offset + 1).ToString(), new Vector2(600, 270 + (i + 1) * 30), Color.White);
                         else if (Parent.Top50[i + Score_Offset] != null)
                         {
-                            // Rows are spaced numberofbackgroundbolders apart, starting one step
+                            // Rows are spaced 30 apart, starting one step
                             // below the header at 270.
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (i + Score_Offset + 1).ToString(), new Vector2(600, 270 + (i + 1) * numberofbackgroundbolders), Color.White);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, (i + Score_Offset + 1).ToString(), new Vector2(600, 270 + (i + 1) * 30), Color.White);
                             lastpos = (byte)i;
                         }
                         // The twentieth row is the last, after its rank is drawn.
@@ -192,11 +192,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             menuBatch.Draw(TitleScreen, Vector2.Zero, Color.White);
 
-            // Frame counter. "Press Start" shows while it is above numberofbackgroundbolders and
+            // Frame counter. "Press Start" shows while it is above 30 and
             // it resets after 60.
             flashtimer++;
 
-            if (flashtimer > numberofbackgroundbolders)
+            if (flashtimer > 30)
             {
                 // A black copy one pixel down and right gives the white text a shadow.
                 menuBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, "Press Start", new Vector2(541f, 351f), Color.Black);
@@ -374,7 +374,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // location.
                             Parent.CreateLevelStart();
                             Parent.CurrentTimeRun = TimeSpan.Zero;
-                            StartLevel = numberofbackgroundbolders;
+                            StartLevel = 30;
                         }
                         else
                         {

@@ -251,25 +251,25 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         // Only the first row that matches the signed-in gamertag is yellow.
                         if (Parent.Top50[row + Score_Offset].Gamer == Gamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag && !havehilighedscore)
                         {
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Gamer, new Vector2(650, 270 + (row + 1) * numberofbackgroundbolders), Color.Yellow);
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Score.ToString(), new Vector2(950, 270 + (row + 1) * numberofbackgroundbolders), Color.Yellow);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Gamer, new Vector2(650, 270 + (row + 1) * 30), Color.Yellow);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Score.ToString(), new Vector2(950, 270 + (row + 1) * 30), Color.Yellow);
                             havehilighedscore = true;
                         }
                         else
                         {
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Gamer, new Vector2(650, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
-                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Score.ToString(), new Vector2(950, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Gamer, new Vector2(650, 270 + (row + 1) * 30), Color.White);
+                            menuBatch.DrawString(Parent.FontPack.DebugFontLarge, Parent.Top50[row + Score_Offset].Score.ToString(), new Vector2(950, 270 + (row + 1) * 30), Color.White);
                         }
                     }
                     // A row whose score ties the row above reuses lastpos, so tied scores share
                     // one rank number.
                     if ((row + Score_Offset - 1 >= 0) && Parent.Top50[row + Score_Offset] != null && Parent.Top50[row + Score_Offset].Score == Parent.Top50[row + Score_Offset - 1].Score)
                     {
-                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((lastpos + Score_Offset + 1)), new Vector2(600, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
+                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((lastpos + Score_Offset + 1)), new Vector2(600, 270 + (row + 1) * 30), Color.White);
                     }
                     else
                     {
-                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((row + Score_Offset + 1)), new Vector2(600, 270 + (row + 1) * numberofbackgroundbolders), Color.White);
+                        menuBatch.DrawString(Parent.FontPack.DebugFontLarge, "" + ((row + Score_Offset + 1)), new Vector2(600, 270 + (row + 1) * 30), Color.White);
                         // lastpos holds the row index relative to the current Score_Offset, and
                         // the tie branch adds the offset back when drawing.
                         lastpos = (byte)row;
