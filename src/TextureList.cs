@@ -124,9 +124,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             BackDropTextures[37] = parent.Content.Load<Texture2D>(@"imgs\backdrops\drrove");
             BackDropTextures[38] = parent.Content.Load<Texture2D>(@"imgs\backdrops\air-vents");
             BackDropTextures[39] = parent.Content.Load<Texture2D>(@"imgs\backdrops\air-vents2-hole");
-            // MaxTextures is 40, so this is slot 40 of the 44 backdrop slots. The value is tied to
-            // the size of the other array.
-            BackDropTextures[MaxTextures] = parent.Content.Load<Texture2D>(@"imgs\backdrops\air-vents2-rotate-helix");
+            BackDropTextures[40] = parent.Content.Load<Texture2D>(@"imgs\backdrops\air-vents2-rotate-helix");
             BackDropTextures[41] = parent.Content.Load<Texture2D>(@"imgs\backdrops\crack1");
             BackDropTextures[42] = parent.Content.Load<Texture2D>(@"imgs\backdrops\crack2");
             BackDropTextures[43] = parent.Content.Load<Texture2D>(@"imgs\backdrops\crack3");
