@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Input;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Math;
+using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics;
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The

@@ -7,13 +7,6 @@ namespace FarseerGames.FarseerPhysics.Mathematics
     }
 }
 
-namespace FarseerGames.FarseerPhysics.Math
-{
-    internal static class NamespacePlaceholder
-    {
-    }
-}
-
 namespace FarseerGames.FarseerPhysics.Interfaces
 {
     internal static class NamespacePlaceholder
