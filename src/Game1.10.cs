@@ -38,7 +38,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             else
                 guiBatch.DrawString(FontPack.DebugFontLarge, "Clear Level", new Vector2(400, 300), Color.Yellow);
 
-            // While GotDevice is true Save is always grey, even when InGameMenuOpt is 2, so it
+            // While GotDevice is 1 Save is always grey, even when InGameMenuOpt is 2, so it
             // never shows the white selected colour.
             if (DeviceHander.GotDevice == 1)
                 guiBatch.DrawString(FontPack.DebugFontLarge, "Save Level", new Vector2(400, 350), Color.Gray);
@@ -48,7 +48,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 else
                     guiBatch.DrawString(FontPack.DebugFontLarge, "Save Level", new Vector2(400, 350), Color.Yellow);
 
-            // Same rule as Save: grey whenever GotDevice is true, whatever InGameMenuOpt holds.
+            // Same rule as Save: grey whenever GotDevice is 1, whatever InGameMenuOpt holds.
             if (DeviceHander.GotDevice == 1)
                 guiBatch.DrawString(FontPack.DebugFontLarge, "Load Level", new Vector2(400, 400), Color.Gray);
             else
