@@ -156,7 +156,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     Rotation = MathHelper.WrapAngle(Rotation + 0.05f * turn);
                 }
-                // On letting go, so the same press does not also link items (Game1.5.cs).
+                // On letting go, so the same press does not also link items
+                // (Game1.LevelEditorInput.cs).
                 if (mouse.Rbutton == ButtonState.Released && mouse.lastRbutton == ButtonState.Pressed)
                 {
                     buttonSelect = -1;

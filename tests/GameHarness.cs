@@ -74,7 +74,7 @@ namespace Tests
 
         /// <summary>
         /// Runs frames. Each waits (up to half a second) for the physics thread's pass, since an
-        /// Update that finds the pass still running skips its whole input block (Game1.4.cs,
+        /// Update that finds the pass still running skips its whole input block (Game1.Update.cs,
         /// _Can_Load), and a busy machine would lose input. The wait is then dropped from the
         /// game's clock, so that a frame runs one update, not the catch-up updates of a busy machine.
         /// </summary>
