@@ -1,6 +1,7 @@
-// Level maps: LevelData queues map loads and saves for the physics thread (Game1.2.cs), and
-// reads and writes the map files. A map is XML written by XmlSerializer (as SetProfile.cs saves
-// progress): the start locations and every filled slot of Game1's entity arrays, at its index.
+// Level maps: LevelData queues map loads and saves for the physics thread
+// (Game1.PhysicsThreadAndEditorItems.cs), and reads and writes the map files. A map is XML written
+// by XmlSerializer (as ProfileData.cs saves progress): the start locations and every filled slot
+// of Game1's entity arrays, at its index.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -433,7 +434,8 @@ namespace Level_Saving_And_Loading
         }
 
         /// <summary>
-        /// The settings AddObject gives (Game1.2.cs), then the values the editor changes.
+        /// The settings AddObject gives (Game1.PhysicsThreadAndEditorItems.cs), then the values the
+        /// editor changes.
         /// </summary>
         private void BuildObject(MapObject item)
         {
