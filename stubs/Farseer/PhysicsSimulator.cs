@@ -1,7 +1,8 @@
 // Working replacement for Farseer Physics 2.x: the simulator. Each Update integrates forces,
-// gravity and drag (semi-implicit Euler, in sub-steps of at most 0.04 s), finds the contacts,
-// raises the collision events and resolves the contacts with impulses (friction, restitution)
-// and a separate position correction. Written from the game's calls; units are pixels, y down.
+// gravity and drag (semi-implicit Euler, in at most 8 equal sub-steps, each 0.04 s or less unless
+// the update is longer than 0.32 s), finds the contacts, raises the collision events and resolves
+// the contacts with impulses (friction, restitution) and a separate position correction. Written
+// from the game's calls; units are pixels, y down.
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using FarseerGames.FarseerPhysics.Collisions;
