@@ -226,7 +226,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                         // Both components are reassigned before each use, so a value from the
                         // previous backdrop never carries over.
-                        Vector2 parallax = Vector2.Zero;
+                        Vector2 ParalaxMod = Vector2.Zero;
                         for (int i = BackdropPointer - 1; i >= 0; i--)
                         {
                             if (GameBackDrops[i] != null)
@@ -239,21 +239,21 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     Rectangle backdrop = new Rectangle((int)GameBackDrops[i].Pos.X, (int)GameBackDrops[i].Pos.Y, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height);
 
 
-                                    parallax.X = GameBackDrops[i].Layer;
-                                    parallax.Y = GameBackDrops[i].Layer;
+                                    ParalaxMod.X = GameBackDrops[i].Layer;
+                                    ParalaxMod.Y = GameBackDrops[i].Layer;
 
                                     // LockYAxis fixes the horizontal factor at 1, and LockXAxis
                                     // fixes the vertical factor at 1.
                                     if (GameBackDrops[i].LockYAxis)
-                                        parallax.X = 1;
+                                        ParalaxMod.X = 1;
                                     if (GameBackDrops[i].LockXAxis)
-                                        parallax.Y = 1;
+                                        ParalaxMod.Y = 1;
 
                                     // Backdrops are tested in screen space, offset by the camera
                                     // position scaled per axis. For example, Layer 0.5, camera
                                     // (200,100) and mouse (40,30) give a test point of (40+100,
                                     // 30+50) = (140,80).
-                                    if (backdrop.Contains((int)(gameMouse.pos.X) + (int)(Player1Camera.pos.X * parallax.X), (int)gameMouse.pos.Y + (int)(Player1Camera.pos.Y * parallax.Y)))
+                                    if (backdrop.Contains((int)(gameMouse.pos.X) + (int)(Player1Camera.pos.X * ParalaxMod.X), (int)gameMouse.pos.Y + (int)(Player1Camera.pos.Y * ParalaxMod.Y)))
                                     {
                                         GameBackDrops[i].Selected = true;
                                         anySelected = true;

@@ -29,7 +29,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // measure distance from that point rather than from the camera's corner. For example,
             // a camera at (1000, 200) gives a cambox of (1640, 600).
             Vector2 cambox = Player1Camera.pos + new Vector2(640, 400);
-            Vector2 parallax = Vector2.Zero;
+            Vector2 ParalaxMod = Vector2.Zero;
             // First backdrop pass draws the layers at or below 1 behind everything else; the
             // layers above 1, and images 29 to 34 whatever their layer, are drawn in the second
             // pass near the end so they sit in front of the player and enemies.
@@ -47,44 +47,44 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Parallax factor: the backdrop moves by Layer times the camera
                             // movement. A Layer of 0.5 with the camera at (400, 0) shifts the
                             // backdrop 200 pixels left, and a Layer of 1 moves it with the world.
-                            parallax.X = GameBackDrops[i].Layer;
-                            parallax.Y = GameBackDrops[i].Layer;
+                            ParalaxMod.X = GameBackDrops[i].Layer;
+                            ParalaxMod.Y = GameBackDrops[i].Layer;
                             if (GameBackDrops[i].LockYAxis)
                             {
                                 // LockYAxis forces the X factor to 1 and LockXAxis forces the Y
                                 // factor to 1, so the locked names and the axes they set are
                                 // crossed; keep this pairing because level data depends on it.
-                                parallax.X = 1f;
+                                ParalaxMod.X = 1f;
                             }
                             if (GameBackDrops[i].LockXAxis)
                             {
-                                parallax.Y = 1f;
+                                ParalaxMod.Y = 1f;
                             }
-                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * parallax), Color.White);
+                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * ParalaxMod), Color.White);
                         }
                     }
                     else
                     {
                         if (GameBackDrops[i].Layer <= 1f)
                         {
-                            parallax.X = GameBackDrops[i].Layer;
-                            parallax.Y = GameBackDrops[i].Layer;
+                            ParalaxMod.X = GameBackDrops[i].Layer;
+                            ParalaxMod.Y = GameBackDrops[i].Layer;
                             if (GameBackDrops[i].LockYAxis)
                             {
-                                parallax.X = 1f;
+                                ParalaxMod.X = 1f;
                             }
                             if (GameBackDrops[i].LockXAxis)
                             {
-                                parallax.Y = 1f;
+                                ParalaxMod.Y = 1f;
                             }
 
                             // The fan is drawn at half its texture size past its position and
                             // rotated about that same point, so it turns about its centre while
                             // its top-left still lines up with Pos when the rotation is zero.
-                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * parallax) + new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), null, Color.White, Fan_Rotation, new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), 1f, SpriteEffects.None, 0f);
+                            gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], GameBackDrops[i].Pos - (Player1Camera.pos * ParalaxMod) + new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), null, Color.White, Fan_Rotation, new Vector2(TexturePack.BackDropTextures[GameBackDrops[i].imgid].Width / 2, TexturePack.BackDropTextures[GameBackDrops[i].imgid].Height / 2), 1f, SpriteEffects.None, 0f);
                             // The centre cap is not rotated and is drawn one pixel higher than the
                             // blades.
-                            gameBatch.Draw(TexturePack.Fan_Center_Texture, GameBackDrops[i].Pos - (Player1Camera.pos * parallax) + new Vector2(0f, -1f), Color.White);
+                            gameBatch.Draw(TexturePack.Fan_Center_Texture, GameBackDrops[i].Pos - (Player1Camera.pos * ParalaxMod) + new Vector2(0f, -1f), Color.White);
                         }
                     }
                 }
@@ -508,17 +508,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                         GameBackDrops[i].imgid < 35))
                     {
-                        parallax.X = GameBackDrops[i].Layer;
-                        parallax.Y = GameBackDrops[i].Layer;
+                        ParalaxMod.X = GameBackDrops[i].Layer;
+                        ParalaxMod.Y = GameBackDrops[i].Layer;
                         if (GameBackDrops[i].LockYAxis)
                         {
-                            parallax.X = 1f;
+                            ParalaxMod.X = 1f;
                         }
                         if (GameBackDrops[i].LockXAxis)
                         {
-                            parallax.Y = 1f;
+                            ParalaxMod.Y = 1f;
                         }
-                        gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], (GameBackDrops[i].Pos - Player1Camera.pos) * parallax, Color.White);
+                        gameBatch.Draw(TexturePack.BackDropTextures[GameBackDrops[i].imgid], (GameBackDrops[i].Pos - Player1Camera.pos) * ParalaxMod, Color.White);
                     }
                 }
             }
