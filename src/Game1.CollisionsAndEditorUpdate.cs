@@ -283,13 +283,18 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     // Keeps the player body out of the simulation every editor frame.
                     Player1.body.Enabled = false;
-                    // Saving is deferred until the user confirms the dialog; the save uses
-                    // WaitForUsrPathName but records UsrPathname as the current file.
+                    // Saving is deferred until the user confirms the dialog, and dropped when they
+                    // decline it; the save uses WaitForUsrPathName but records UsrPathname as the
+                    // current file.
                     if (WaitForUsrConfermation && MessageBoxHander.Confirm)
                     {
                         LevelSavingLoading.Save(WaitForUsrPathName);
                         SaveCompleate = true;
                         leveleditorcurrentfilename = UsrPathname;
+                        WaitForUsrConfermation = false;
+                    }
+                    else if (MessageBoxHander.Cancel)
+                    {
                         WaitForUsrConfermation = false;
                     }
 

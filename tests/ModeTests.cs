@@ -443,6 +443,23 @@ namespace Tests
                     Assert.True(File.Exists(Path.Combine(folder, "allkinds.map")));
                     h.Tap(Keys.Back);
 
+                    // No to an overwrite drops that save: the Yes to the next box, a delete, leaves the declined file as it was.
+                    string secondText = File.ReadAllText(second);
+                    SelectInLoadList(h, "allkinds.map");
+                    h.Tap(Keys.Enter);
+                    WaitForEditorLoad(h);
+                    EditorMenu(h, 2);
+                    h.Type("text second");
+                    Assert.Equal("File Already Exists!", MenuTests.MessageTitle(h));
+                    h.Tap(Keys.B);
+                    SelectInLoadList(h, "allkinds.map");
+                    h.Tap(Keys.Y);
+                    EditorTests.Click(h, Buttons.A);
+                    h.Step(3);
+                    Assert.False(File.Exists(Path.Combine(folder, "allkinds.map")));
+                    Assert.True(h.StepUntil(() => !h.Game._Thread_Physics_SaveMapRequest && !h.Game._Thread_Phyiscs_Prossesing_Save, 100));
+                    Assert.Equal(secondText, File.ReadAllText(second));
+
                     // Clear empties the level outright, start locations too.
                     GameHarness.OnGameThread(() => h.Game.Menus.ClearMenu());
                     WaitForEditorLoad(h);
